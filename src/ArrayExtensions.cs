@@ -1,0 +1,8 @@
+public static class ArrayExtensions {
+    public static int IndexOf<T>(this T[] arr, T item) {
+        for (int i = 0; i < arr.Length; i++) {
+            if (arr[i].Equals(item)) return i;
+        }
+        return -1;
+    }
+}

@@ -1,0 +1,94 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GameplayDialogHint : GameplayHint
+{
+    /// <summary>
+    /// Index of currently shown hint
+    /// </summary>
+    protected int currentHintID = 0;
+    protected float nextClickTime = 0.0f;
+
+    public float delayBetweenHints = 1.0f;
+
+    private void UpdateNextClickTime()
+    {
+        nextClickTime = Time.time + delayBetweenHints;
+    }
+
+    protected virtual void OnEnable()
+    {
+        currentHintID = 0;
+        UpdateNextClickTime();
+
+        ShowHint(currentHintID);
+    }
+
+    public virtual void ShowHint(int index)
+    {
+        if (index >= GetHintsCount())
+        {
+            return;
+        }
+        Transform hintTransform = transform.GetChild(index);
+        hintTransform.gameObject.SetActive(true);
+    }
+
+    public virtual void HideHint(int index)
+    {
+        Transform hintTransform = transform.GetChild(index);
+        hintTransform.gameObject.SetActive(false);
+    }
+
+    /// <summary>
+    /// returns count of all hints in this group
+    /// </summary>
+    /// <returns></returns>
+    protected int GetHintsCount()
+    {
+        return transform.childCount;
+    }
+
+    protected virtual IEnumerator Coordinator()
+    {
+        while (currentHintID < GetHintsCount())
+        {
+            yield return null;
+        }
+    }
+
+    public override Coroutine GetCoordinator()
+    {
+        return StartCoroutine(Coordinator());
+    }
+
+    /// <summary>
+    /// Hides current hint and shows new one
+    /// </summary>
+    protected virtual void MoveToNextHint()
+    {
+        // Ensure next valid hint index
+        currentHintID++;
+        // now show
+        ShowHint(currentHintID);
+    }
+
+    private void Update()
+    {
+        if (Time.time < nextClickTime)
+        {
+            return;
+        }
+
+        if (Input.GetMouseButtonDown(0) && currentHintID < GetHintsCount())
+        {
+            // hide current
+            HideHint(currentHintID);
+            // show next tip
+            MoveToNextHint();
+
+            UpdateNextClickTime();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections;
+
+public abstract class LoadingAction
+{
+    public abstract float progress { get; }
+    public abstract bool isDone { get; }
+
+    public abstract IEnumerator GetAction();
+}

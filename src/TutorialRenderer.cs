@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class TutorialRenderer : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
