@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sirenix.OdinInspector;
 using UnityEngine.SceneManagement;
 
 public class Collectable : ImpulseSender

@@ -202,7 +202,7 @@ public class GameManager : Singleton<GameManager> {
 		};
 	}
 
-	void OnSceneLoaded( Scene scene, LoadSceneMode mode ) {
+	void OnSceneLoaded( UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode ) {
 
 	}
 

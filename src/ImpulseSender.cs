@@ -92,6 +92,14 @@ public class ImpulseSender : ImpulseReceiver
         }
     }
 
+    protected void InvokeEvent(Action impulseEvent)
+    {
+        if (impulseEvent != null)
+        {
+            impulseEvent();
+        }
+    }
+
     public void InitializeEventDelegates()
     {
         var type = (GetType());

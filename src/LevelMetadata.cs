@@ -1,5 +1,4 @@
 using Brinonex;
-using SimpleJSON;
 using System.Collections.Generic;
 using UnityEngine;
 

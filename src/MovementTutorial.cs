@@ -49,7 +49,7 @@ public class MovementTutorial : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    void OnSceneLoaded(UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode)
     {
         gameObject.SetActive(false);
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Brinonex;
-using DG.Tweening;
 using UnityEngine;
 
 public class ObstacleShatteringBlock : Obstacle

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Brinonex;
-using DG.Tweening;
 using UnityEngine;
 
 [ExecuteInEditMode]

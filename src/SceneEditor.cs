@@ -37,7 +37,8 @@ public class SceneEditor : Singleton<SceneEditor>
 
     public void SaveCurrentLevelAs(string path)
     {
-        
+        System.IO.File.WriteAllText(path, Brinonex.BrinonexSerializer.SerializeGameObjectToJson(scene.gameObject));
+        settings.lastSavedLevelPath = path;
     }
 
 	public void LoadLevel(string path)

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using VoxelBusters.NativePlugins;
+
+public static class Commands
+{
+    public static void Execute(string line)
+    {
+        string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        string rest = line.Trim().Substring(words[0].Length).Trim();
+        switch (words[0])
+        {
+            case "wait":
+                Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+                break;
+            case "tap":
+                Input.Tap();
+                Host.Frame();
+                Host.Frame();
+                break;
+            case "click":
+                Click(rest);
+                Host.Frame();
+                break;
+            case "drag":
+                Drag(string.Join(" ", words, 1, words.Length - 3), Parse(words[words.Length - 2]), Parse(words[words.Length - 1]));
+                Host.Frame();
+                break;
+            case "key":
+                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+                Host.Frame();
+                break;
+            case "scene":
+                SceneManager.LoadScene(rest);
+                Host.Frame();
+                break;
+            case "call":
+                Call(words[1], words[2], words.Skip(3).ToArray());
+                Host.Frame();
+                break;
+            case "show":
+                Show(rest);
+                break;
+            case "prefs":
+                Console.WriteLine(File.Exists(PlayerPrefs.filePath) ? File.ReadAllText(PlayerPrefs.filePath) : "{}");
+                break;
+            default:
+                Console.WriteLine("Unknown command: " + words[0]);
+                break;
+        }
+    }
+
+    static float Parse(string value)
+    {
+        return float.Parse(value, CultureInfo.InvariantCulture);
+    }
+
+    public static IEnumerable<Transform> ActiveObjects()
+    {
+        var stack = new Stack<Transform>(Host.AllActive().Select(x => x.transform).Reverse());
+        while (stack.Count > 0)
+        {
+            Transform current = stack.Pop();
+            if (!current.gameObject.activeInHierarchy)
+                continue;
+            yield return current;
+            for (int i = current.childCount - 1; i >= 0; --i)
+                stack.Push(current.GetChild(i));
+        }
+    }
+
+    public static GameObject Find(string name)
+    {
+        Transform found = ActiveObjects().FirstOrDefault(x => x.name == name);
+        if (found == null)
+            Console.WriteLine("No active object named " + name);
+        return found != null ? found.gameObject : null;
+    }
+
+    public static void Click(string name)
+    {
+        if (NPUI.Press(name))
+            return;
+        GameObject target = Find(name);
+        if (target == null)
+            return;
+        Button button = target.GetComponent<Button>();
+        if (button != null)
+        {
+            if (!button.Press())
+                Console.WriteLine(name + " is not interactable");
+            return;
+        }
+        var eventData = new PointerEventData(null);
+        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+            handler.OnPointerDown(eventData);
+        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+            handler.OnPointerUp(eventData);
+        foreach (IPointerClickHandler handler in target.GetComponents<IPointerClickHandler>())
+            handler.OnPointerClick(eventData);
+    }
+
+    public static void Drag(string name, float x, float y)
+    {
+        GameObject target = Find(name);
+        if (target == null)
+            return;
+        Vector3 start = target.transform.position;
+        var eventData = new PointerEventData(null) { position = start, pressPosition = start };
+        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+            handler.OnPointerDown(eventData);
+        foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
+            handler.OnBeginDrag(eventData);
+        const int steps = 10;
+        for (int i = 1; i <= steps; ++i)
+        {
+            Vector2 position = Vector2.Lerp(start, new Vector2(x, y), i / (float)steps);
+            eventData.delta = position - eventData.position;
+            eventData.position = position;
+            foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
+                handler.OnDrag(eventData);
+            Host.Frame();
+        }
+        foreach (IEndDragHandler handler in target.GetComponents<IEndDragHandler>())
+            handler.OnEndDrag(eventData);
+        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+            handler.OnPointerUp(eventData);
+    }
+
+    public static void Call(string name, string method, string[] args)
+    {
+        GameObject target = Find(name);
+        if (target == null)
+            return;
+        foreach (Component component in target.GetComponents<Component>())
+        {
+            MethodInfo info = component.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == args.Length);
+            if (info == null)
+                continue;
+            object[] values = info.GetParameters()
+                .Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
+            object result = info.Invoke(component, values);
+            if (result != null)
+                Console.WriteLine(result);
+            return;
+        }
+        Console.WriteLine("No method " + method + " on " + name);
+    }
+
+    public static void Show(string name)
+    {
+        IEnumerable<Transform> roots = string.IsNullOrEmpty(name)
+            ? Host.AllActive().Select(x => x.transform)
+            : ActiveObjects().Where(x => x.name == name);
+        foreach (Transform root in roots)
+            Show(root, 0);
+    }
+
+    static void Show(Transform current, int depth)
+    {
+        if (!current.gameObject.activeInHierarchy)
+            return;
+        string line = new string(' ', depth * 2) + current.name;
+        Text text = current.GetComponent<Text>();
+        if (text != null && !string.IsNullOrEmpty(text.text))
+            line += " \"" + text.text + "\"";
+        Button button = current.GetComponent<Button>();
+        if (button != null)
+            line += button.interactable ? " [button]" : " [button, not interactable]";
+        Console.WriteLine(line);
+        foreach (Transform child in current)
+            Show(child, depth + 1);
+    }
+}

@@ -1,0 +1,6 @@
+public enum BoltIconState
+{
+    Disabled,
+    Collected,
+    NotCollected
+}

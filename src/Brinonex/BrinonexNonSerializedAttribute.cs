@@ -1,0 +1,9 @@
+using System;
+
+namespace Brinonex
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Field)]
+    public class BrinonexNonSerializedAttribute : Attribute
+    {
+    }
+}

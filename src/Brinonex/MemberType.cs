@@ -1,0 +1,10 @@
+namespace Brinonex
+{
+    public enum MemberType
+    {
+        Field,
+        Property,
+        ListEntry,
+        ArrayEntry,
+    }
+}

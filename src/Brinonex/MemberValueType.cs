@@ -1,0 +1,12 @@
+namespace Brinonex
+{
+    public enum MemberValueType
+    {
+        Primitive,
+        ClassOrStruct,
+        SceneReference,
+        Enum,
+        List,
+        Array,
+    }
+}

@@ -1,0 +1,9 @@
+public class CollectableVial : Collectable
+{
+    public override void Collect()
+    {
+        base.Collect();
+
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,8 @@
+public enum ColorMixMode
+{
+    None,
+    Add,
+    Substract,
+    Multiply,
+    Divide
+}

@@ -1,0 +1,9 @@
+public enum HintID
+{
+    TapToGrab,
+    CollectBolts,
+    CollectVials,
+    WorldMap,
+    NewCharacterAvialable,
+    Laboratory
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface IPhysicsMessageReceiver
+{
+    void OnTriggerStay2D(Collider2D collider);
+    void OnTriggerExit2D(Collider2D collider);
+}

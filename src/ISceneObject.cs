@@ -1,0 +1,5 @@
+public interface ISceneObject
+{
+    void Initialize();
+    void EditorInitialize();
+}

@@ -1,0 +1,12 @@
+using System;
+
+[AttributeUsage(AttributeTargets.Field)]
+public class ImpulseEventAttribute : Attribute
+{
+    public string description = string.Empty;
+
+    public ImpulseEventAttribute(string description = "")
+    {
+        this.description = description;
+    }
+}

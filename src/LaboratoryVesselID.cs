@@ -1,0 +1,6 @@
+public enum LaboratoryVesselID
+{
+    None,
+    Left,
+    Right
+}

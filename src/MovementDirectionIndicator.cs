@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MovementDirectionIndicator : MonoBehaviour {
+    public void Dispose() {
+        Destroy(this.gameObject);
+    }
+}

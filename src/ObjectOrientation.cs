@@ -1,0 +1,5 @@
+public enum ObjectOrientation
+{
+    In,
+    Out
+}

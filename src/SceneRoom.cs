@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SceneRoom : MonoBehaviour
+{
+    public Collider2D area;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Tile : MonoBehaviour
+{
+    public Vector2INT index;
+    public int variation;
+}

@@ -1,0 +1,5 @@
+public enum TilesDataUpdateResultAction
+{
+    Added,
+    Replaced
+}

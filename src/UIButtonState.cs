@@ -1,0 +1,5 @@
+public enum UIButtonState
+{
+    Normal,
+    Pressed
+}

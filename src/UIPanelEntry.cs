@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UIPanelEntry {
+
+	public UIPanelID ID;
+	public UIPanel panel;
+}

@@ -1,0 +1,9 @@
+public enum UIPanelID
+{
+    Pause,
+    Settings,
+    Laboratory,
+    CharacterUnlocked,
+    AllPack,
+    AllWorlds
+}

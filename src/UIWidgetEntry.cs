@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class UIWidgetEntry {
+
+	public UIWidgetID ID;
+	public UIWidget widget;
+}

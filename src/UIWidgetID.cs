@@ -1,0 +1,10 @@
+public enum UIWidgetID
+{
+    PauseButton,
+    SettingsButton,
+    LaboratoryButton,
+    ReturnToMapButton,
+    Bolts,
+    Vials,
+    WorldTransfer
+}

@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.UI.LayoutRebuilder (engine not available here; there is no layout pass).
+namespace UnityEngine.UI
+{
+    public static class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable (engine not available here).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour
+    {
+        [SerializeField] private bool m_Interactable = true;
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set { m_Interactable = value; }
+        }
+
+        public virtual bool IsInteractable()
+        {
+            return m_Interactable;
+        }
+    }
+}

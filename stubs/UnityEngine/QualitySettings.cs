@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.QualitySettings (engine not available here).
+namespace UnityEngine
+{
+    public sealed class QualitySettings : Object
+    {
+        public static int vSyncCount { get; set; } = 1;
+    }
+}
