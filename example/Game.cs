@@ -6,6 +6,8 @@ using Object = UnityEngine.Object;
 
 public static partial class Game
 {
+    static readonly Vector2 screenSize = new Vector2(1080, 1920);
+
     public static void Boot()
     {
         BuildTilesets();
@@ -83,6 +85,7 @@ public static partial class Game
     static Canvas CanvasNode(string name, Transform parent)
     {
         GameObject node = UINode(name, parent, typeof(Canvas));
+        ((RectTransform)node.transform).sizeDelta = screenSize;
         return node.GetComponent<Canvas>();
     }
 

@@ -171,7 +171,7 @@ public class GameModeBaseStoryWorldSettings : ScriptableSingleton<GameModeBaseSt
 
         if(npcIndex != -1)
         {
-            int prefabIndex = source.IndexOf("\"prefabID\": ", npcIndex);
+            int prefabIndex = source.LastIndexOf("\"prefabID\": ", npcIndex);
             int commaIndex = source.IndexOf(",", prefabIndex);
 
             int startIndex = prefabIndex + 12;
@@ -270,7 +270,7 @@ public class GameModeBaseStoryWorldSettings : ScriptableSingleton<GameModeBaseSt
 
                     if (npcIndex != -1)
                     {
-                        int prefabIndex = text.IndexOf("\"prefabID\": ", npcIndex);
+                        int prefabIndex = text.LastIndexOf("\"prefabID\": ", npcIndex);
                         int commaIndex = text.IndexOf(",", prefabIndex);
 
                         int startIndex = prefabIndex + 12;

@@ -105,7 +105,7 @@ public class Preloader : MonoBehaviour
 
         cloudSynchroInfo.SetActive(false);
 
-        bool firstLaunch = PlayerData.GetGameLaunchCount() < 1;
+        bool firstLaunch = PlayerData.GetGameLaunchCount() <= 1;
 
         if (!firstLaunch)
         {

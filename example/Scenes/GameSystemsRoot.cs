@@ -17,7 +17,8 @@ public static partial class Game
 
     static void BuildGameSystems()
     {
-        GameObject root = Node("GameSystems", null);
+        GameObject root = UINode("GameSystems", null);
+        ((RectTransform)root.transform).sizeDelta = screenSize;
         root.AddComponent<GameSystems>().doNotDestroyOnLoad = true;
 
         GameObject manager = Node("GameManager", root.transform);

@@ -18,6 +18,7 @@ public static partial class Game
         node.tag = "Player";
         node.layer = LayerMask.NameToLayer("Player");
         PlayerControler player = node.AddComponent<PlayerControler>();
+        node.AddComponent<Rigidbody2D>().isKinematic = true;
 
         BoxCollider2D collider = node.AddComponent<BoxCollider2D>();
         collider.size = new Vector2(0.5f, 0.8f);

@@ -125,11 +125,7 @@ namespace Brinonex
             {
                 return false;
             }
-            if (IsPrimitive(type) || type.IsEnum)
-            {
-                return true;
-            }
-            if (typeof(UnityEngine.Object).IsAssignableFrom(type))
+            if (IsPrimitive(type) || type.IsEnum || typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
                 return true;
             }
@@ -146,7 +142,7 @@ namespace Brinonex
                 return SupportedUnityDataTypes.IsTypeSupported(type);
             }
 
-            return !type.IsGenericType && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type) && (type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(object).Assembly;
+            return !type.IsGenericType && (type.Attributes & TypeAttributes.Serializable) != 0 && type.Assembly != typeof(object).Assembly;
         }
 
         public static FieldInfo[] GetSerializableFields(Type type)

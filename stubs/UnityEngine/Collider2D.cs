@@ -10,6 +10,7 @@ namespace UnityEngine
         public Vector2 offset { get => m_Offset; set => m_Offset = value; }
 
         public Bounds bounds => GetWorldBounds();
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
 
         public bool OverlapPoint(Vector2 point) => ContainsPoint(point);
 

@@ -67,6 +67,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            FlushDestroys();
             SceneManager.ProcessLoads();
             Time.BeginFrame();
             Input.NextFrame();

@@ -95,7 +95,7 @@ namespace UnityEngine
             return result;
         }
 
-        // Called by the player loop after each fixed step: sends OnTriggerEnter2D/Stay2D/Exit2D.
+        // Called by the player loop after each fixed step: sends OnTriggerEnter2D/Stay2D/Exit2D for pairs where one body has a Rigidbody2D.
         internal static void Simulate()
         {
             List<Collider2D> colliders = ActiveColliders();
@@ -110,6 +110,8 @@ namespace UnityEngine
                     if (!a.isTrigger && !b.isTrigger)
                         continue;
                     if (a.gameObject == b.gameObject)
+                        continue;
+                    if (a.attachedRigidbody == null && b.attachedRigidbody == null)
                         continue;
                     if (!Overlap(a, b))
                         continue;
