@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Spine.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -79,10 +80,20 @@ public static class Commands
 
     public static GameObject Find(string name)
     {
-        Transform found = ActiveObjects().FirstOrDefault(x => x.name == name);
+        Transform found = ActiveObjects().FirstOrDefault(x => Matches(x, name));
         if (found == null)
             Console.WriteLine("No active object named " + name);
         return found != null ? found.gameObject : null;
+    }
+
+    static bool Matches(Transform current, string path)
+    {
+        string[] names = path.Split('/');
+        int i = names.Length - 2;
+        for (Transform node = current.parent; node != null && i >= 0; node = node.parent)
+            if (node.name == names[i])
+                i--;
+        return current.name == names[names.Length - 1] && i < 0;
     }
 
     public static void Click(string name)
@@ -99,13 +110,22 @@ public static class Commands
                 Console.WriteLine(name + " is not interactable");
             return;
         }
-        var eventData = new PointerEventData(null);
-        foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
+        Vector2 at = target.transform.position;
+        var eventData = new PointerEventData(null) { position = at, pressPosition = at, pointerCurrentRaycast = new RaycastResult { gameObject = target, screenPosition = at } };
+        foreach (IPointerDownHandler handler in Handlers<IPointerDownHandler>(target))
             handler.OnPointerDown(eventData);
-        foreach (IPointerUpHandler handler in target.GetComponents<IPointerUpHandler>())
+        foreach (IPointerUpHandler handler in Handlers<IPointerUpHandler>(target))
             handler.OnPointerUp(eventData);
-        foreach (IPointerClickHandler handler in target.GetComponents<IPointerClickHandler>())
+        foreach (IPointerClickHandler handler in Handlers<IPointerClickHandler>(target))
             handler.OnPointerClick(eventData);
+    }
+
+    static T[] Handlers<T>(GameObject target)
+    {
+        for (Transform current = target.transform; current != null; current = current.parent)
+            if (current.GetComponents<T>().Length > 0)
+                return current.GetComponents<T>();
+        return new T[0];
     }
 
     public static void Drag(string name, float x, float y)
@@ -117,14 +137,16 @@ public static class Commands
         var eventData = new PointerEventData(null) { position = start, pressPosition = start };
         foreach (IPointerDownHandler handler in target.GetComponents<IPointerDownHandler>())
             handler.OnPointerDown(eventData);
-        foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
-            handler.OnBeginDrag(eventData);
         const int steps = 10;
         for (int i = 1; i <= steps; ++i)
         {
             Vector2 position = Vector2.Lerp(start, new Vector2(x, y), i / (float)steps);
             eventData.delta = position - eventData.position;
             eventData.position = position;
+            eventData.pointerCurrentRaycast = new RaycastResult { screenPosition = position };
+            if (i == 1)
+                foreach (IBeginDragHandler handler in target.GetComponents<IBeginDragHandler>())
+                    handler.OnBeginDrag(eventData);
             foreach (IDragHandler handler in target.GetComponents<IDragHandler>())
                 handler.OnDrag(eventData);
             Host.Frame();
@@ -148,9 +170,16 @@ public static class Commands
                 continue;
             object[] values = info.GetParameters()
                 .Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-            object result = info.Invoke(component, values);
-            if (result != null)
-                Console.WriteLine(result);
+            try
+            {
+                object result = info.Invoke(component, values);
+                if (result != null)
+                    Console.WriteLine(result);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
             return;
         }
         Console.WriteLine("No method " + method + " on " + name);
@@ -160,9 +189,12 @@ public static class Commands
     {
         IEnumerable<Transform> roots = string.IsNullOrEmpty(name)
             ? Host.AllActive().Select(x => x.transform)
-            : ActiveObjects().Where(x => x.name == name);
+            : ActiveObjects().Where(x => Matches(x, name));
         foreach (Transform root in roots)
             Show(root, 0);
+        if (string.IsNullOrEmpty(name))
+            foreach (var dialog in NPUI.openDialogs)
+                Console.WriteLine("Dialog: " + dialog);
     }
 
     static void Show(Transform current, int depth)
@@ -176,6 +208,18 @@ public static class Commands
         Button button = current.GetComponent<Button>();
         if (button != null)
             line += button.interactable ? " [button]" : " [button, not interactable]";
+        Image image = current.GetComponent<Image>();
+        if (image != null && image.color.a < 0.5f)
+            line += " (dim)";
+        SkeletonGraphic graphic = current.GetComponent<SkeletonGraphic>();
+        if (graphic != null && graphic.IsValid && graphic.Skeleton.Skin != null && graphic.Skeleton.Skin.Name != SkeletonDataAsset.DefaultSkinName)
+            line += " (" + graphic.Skeleton.Skin.Name + ")";
+        SkeletonAnimation animation = current.GetComponent<SkeletonAnimation>();
+        if (animation != null && !string.IsNullOrEmpty(animation.AnimationName))
+            line += " (" + animation.AnimationName + ")";
+        float turned = Mathf.Round(current.localEulerAngles.z) % 360;
+        if (turned != 0 && !(current is RectTransform))
+            line += " (turned " + turned + ")";
         Console.WriteLine(line);
         foreach (Transform child in current)
             Show(child, depth + 1);

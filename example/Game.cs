@@ -19,6 +19,7 @@ public static partial class Game
         SceneManager.RegisterScene("Preloader", BuildPreloader);
         SceneManager.RegisterScene("LevelLoader", BuildLevelLoader);
         SceneManager.RegisterScene("MainMenu", BuildMainMenu);
+        BuildEditorAndLevelList();
 
         SceneManager.LoadScene("Intro");
     }

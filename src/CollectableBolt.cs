@@ -4,6 +4,7 @@ using Spine.Unity;
 public class CollectableBolt : Collectable
 {
     [Header("References")]
+    [Brinonex.BrinonexNonSerialized]
     public SkeletonAnimation skeleton;
 
     public override void Collect()

@@ -133,6 +133,7 @@ public class GameManager : Singleton<GameManager> {
 
 	public static void UnlockAllStuff() {
 
+		PlayerData.SetFlagStatus( "ASU", true );
 		UnlockAllHeroes();
 		UnlockAllWorlds();
 	}
@@ -204,6 +205,10 @@ public class GameManager : Singleton<GameManager> {
 
 	void OnSceneLoaded( UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode ) {
 
+		if( scene.name == "LevelLoader" && !string.IsNullOrEmpty( levelToLoad ) ) {
+			LoadLevel( levelToLoad, typeof( GameModeBaseStory ) );
+			levelToLoad = string.Empty;
+		}
 	}
 
 	#endregion

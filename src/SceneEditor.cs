@@ -26,7 +26,13 @@ public class SceneEditor : Singleton<SceneEditor>
 
     public void CreateNewLevel()
     {
-        
+        if (scene)
+        {
+            DestroyImmediate(scene.gameObject);
+        }
+
+        Instantiate(settings.scenePrefab).name = settings.scenePrefab.name;
+        settings.lastSavedLevelPath = string.Empty;
     }
 
     public void QuickSaveCurrentLevel()

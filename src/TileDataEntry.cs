@@ -3,6 +3,7 @@ public class TileDataEntry
 {
     public Vector2INT index;
     public int variation;
+    [Brinonex.BrinonexNonSerialized]
     public Tile tile;
 
     public TileDataEntry()

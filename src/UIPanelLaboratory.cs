@@ -146,7 +146,7 @@ public class UIPanelLaboratory : UIPanel
 
         PlayerData.SetTotalVialsCount(PlayerData.GetTotalVialsCount() - cost);
 
-        if (outcomeCharacterID != null)
+        if (outcomeCharacterID != null && !PlayerData.IsNPCUnlocked(outcomeCharacterID))
         {
             PlayerData.SetNPCUnlocked(outcomeCharacterID);
             Initialize();

@@ -16,6 +16,7 @@ public static partial class Game
             GameModeBaseStory mode = node.AddComponent<GameModeBaseStory>();
             mode.gameUIPrefab = gameUI;
             mode.tutorialManager = node.AddComponent<GameModeBaseStoryTutorialManager>();
+            mode.tutorialManager.mechanicTutorials.AddRange(BuildMechanicTutorials());
             return (GameMode)mode;
         });
     }
@@ -95,7 +96,7 @@ public static partial class Game
         UISummaryScreenWinStory win = node.AddComponent<UISummaryScreenWinStory>();
         win.canvasGroup = node.AddComponent<CanvasGroup>();
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
-        Label("Title", node.transform, "LEVEL COMPLETE");
+        LocalLabel("Title", node.transform, "LEVEL_COMPLETE");
 
         GameObject levelBoard = UINode("LevelNumber", node.transform);
         win.levelNameText = levelBoard.AddComponent<Text>();

@@ -53,6 +53,8 @@ public static partial class Game
 
         AddPanel(global, UIPanelID.Pause, pause);
         AddPanel(global, UIPanelID.Settings, settings);
+        BuildStorePanels(root, global);
+        BuildLaboratoryPanels(root, global);
 
         global.laboratoryButtonTutorial = BuildLaboratoryButtonTutorial(root, laboratoryButton);
     }
@@ -62,7 +64,7 @@ public static partial class Game
         GameObject node = Inactive(UINode("PausePanel", parent));
         UIPanel panel = node.AddComponent<UIPanel>();
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
-        Label("Title", node.transform, "PAUSE");
+        LocalLabel("Title", node.transform, "PAUSE");
 
         ButtonNode("ResumeButton", node.transform, panel, "Close", "RESUME");
 
@@ -85,12 +87,14 @@ public static partial class Game
         GameObject node = Inactive(UINode("SettingsPanel", parent));
         UIPanelSettings settings = node.AddComponent<UIPanelSettings>();
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
-        Label("Title", node.transform, "SETTINGS");
+        LocalLabel("Title", node.transform, "SETTINGS");
 
-        Button music = ButtonNode("MusicButton", node.transform, settings, "OnToggleMusicButtonClicked", "MUSIC");
+        Button music = ButtonNode("MusicButton", node.transform, settings, "OnToggleMusicButtonClicked");
+        LocalLabel("Text", music.transform, "MUSIC");
         settings.musicEnabledMarker = Marker("MusicOff", music.transform);
 
-        Button sfx = ButtonNode("SoundButton", node.transform, settings, "OnToggleSFXButtonClicked", "SOUND");
+        Button sfx = ButtonNode("SoundButton", node.transform, settings, "OnToggleSFXButtonClicked");
+        LocalLabel("Text", sfx.transform, "SOUND");
         settings.sfxEnabledMarker = Marker("SoundOff", sfx.transform);
 
         Button tracking = ButtonNode("AdsTrackingButton", node.transform, settings, "OnToggleAdsTrackingButtonClicked", "ADS TRACKING");
@@ -106,6 +110,7 @@ public static partial class Game
         ButtonNode("UnlockAllHeroesButton", node.transform, global, "OnUnlockAllHeroesButtonClicked", "UNLOCK ALL HEROES");
         ButtonNode("UnlockAllLevelsButton", node.transform, global, "OnUnlockAllLevelsButtonClicked", "UNLOCK ALL LEVELS");
         ButtonNode("CloseSettingsButton", node.transform, global, "CloseSettings", "CLOSE");
+        BuildLanguageButtons(node.transform);
 
         return settings;
     }

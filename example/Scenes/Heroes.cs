@@ -4,11 +4,12 @@ using UnityEngine;
 
 public static partial class Game
 {
-    static readonly string[] heroIds = { "profesor", "astronaut", "cowboy", "zombie" };
+    static readonly string[] heroIds = { "profesor", "hela", "cowboy", "zombie" };
 
     static readonly string[][] heroMutations = {
-        new[] { "profesor", "astronaut", "cowboy" },
+        new[] { "profesor", "hela", "cowboy" },
         new[] { "profesor", "cowboy", "zombie" },
+        new[] { "hela", "cowboy", "zombie" },
     };
 
     static readonly string[] heroAnimations = {
@@ -66,7 +67,7 @@ public static partial class Game
         {
             heroModels.Add(Host.Asset(() =>
             {
-                GameObject node = Node("PlayerModel_" + id, null);
+                GameObject node = Node("PlayerModel_" + id, null, typeof(MeshRenderer));
                 SkeletonAnimation skeleton = node.AddComponent<SkeletonAnimation>();
                 skeleton.skeletonDataAsset = heroSkeletonData;
                 skeleton.initialSkinName = id;

@@ -19,6 +19,7 @@ public static partial class Game
 
         intro.introGraphic = UINode("IntroGraphic", canvas.transform).AddComponent<SkeletonGraphic>();
         intro.introGraphic.skeletonDataAsset = SpineData("intro_SkeletonData", "transfer", 2f);
+        intro.introGraphic.startingAnimation = "transfer";
 
         intro.overlay = Overlay("Overlay", canvas.transform, new Color(1, 1, 1, 0));
         intro.skipButton = ButtonNode("SkipButton", canvas.transform, intro, "Skip", "SKIP").gameObject;

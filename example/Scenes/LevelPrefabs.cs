@@ -39,7 +39,7 @@ public static partial class Game
 
     static GameObject TriggerNode(string name, float radius, params Type[] components)
     {
-        GameObject node = Node(name, null, typeof(SpriteRenderer));
+        GameObject node = Node(name, null);
         CircleCollider2D collider = node.AddComponent<CircleCollider2D>();
         collider.isTrigger = true;
         collider.radius = radius;
@@ -110,7 +110,7 @@ public static partial class Game
 
         LevelPrefab(TrapSpikesID, "TrapSpikes", () =>
         {
-            GameObject node = Node("TrapSpikes", null, typeof(SpriteRenderer));
+            GameObject node = Node("TrapSpikes", null);
             node.tag = "TRAP-COLLIDER";
             BoxCollider2D collider = node.AddComponent<BoxCollider2D>();
             collider.isTrigger = true;
@@ -118,5 +118,7 @@ public static partial class Game
             node.AddComponent<TriggerEnterTrap>();
             return node;
         });
+
+        BuildMechanicPrefabs();
     }
 }

@@ -13,6 +13,7 @@ public static partial class Game
     {
         Camera camera = CameraNode("Main Camera", null, "MainCamera");
         camera.orthographicSize = 9.6f;
+        camera.gameObject.AddComponent<MapExitHandler>();
         BoundedCameraControler cameraControler = camera.gameObject.AddComponent<BoundedCameraControler>();
 
         Canvas canvas = CanvasNode("WorldMapCanvas", null);

@@ -2,46 +2,45 @@
 using System;
 using UnityEngine;
 
-namespace CodeStage.AntiCheat.ObscuredTypes
+namespace CodeStage.AntiCheat.ObscuredTypes;
+
+[Serializable]
+public struct ObscuredInt : IEquatable<ObscuredInt>
 {
-    [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    [SerializeField] private int hiddenValue;
+
+    private ObscuredInt(int value)
     {
-        [SerializeField] private int hiddenValue;
+        hiddenValue = value;
+    }
 
-        private ObscuredInt(int value)
-        {
-            hiddenValue = value;
-        }
+    public static implicit operator ObscuredInt(int value)
+    {
+        return new ObscuredInt(value);
+    }
 
-        public static implicit operator ObscuredInt(int value)
-        {
-            return new ObscuredInt(value);
-        }
+    public static implicit operator int(ObscuredInt value)
+    {
+        return value.hiddenValue;
+    }
 
-        public static implicit operator int(ObscuredInt value)
-        {
-            return value.hiddenValue;
-        }
+    public bool Equals(ObscuredInt other)
+    {
+        return hiddenValue == other.hiddenValue;
+    }
 
-        public bool Equals(ObscuredInt other)
-        {
-            return hiddenValue == other.hiddenValue;
-        }
+    public override bool Equals(object obj)
+    {
+        return obj is ObscuredInt && Equals((ObscuredInt)obj);
+    }
 
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt && Equals((ObscuredInt)obj);
-        }
+    public override int GetHashCode()
+    {
+        return hiddenValue.GetHashCode();
+    }
 
-        public override int GetHashCode()
-        {
-            return hiddenValue.GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return hiddenValue.ToString();
-        }
+    public override string ToString()
+    {
+        return hiddenValue.ToString();
     }
 }

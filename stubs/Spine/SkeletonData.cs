@@ -2,45 +2,44 @@
 using System;
 using System.Collections.Generic;
 
-namespace Spine
+namespace Spine;
+
+public class SkeletonData
 {
-    public class SkeletonData
+    private readonly List<Animation> animations = new List<Animation>();
+    private readonly List<Skin> skins = new List<Skin>();
+
+    public string Name { get; set; }
+    public List<Animation> Animations { get { return animations; } }
+    public List<Skin> Skins { get { return skins; } }
+    public Skin DefaultSkin { get; set; }
+
+    public Animation FindAnimation(string animationName)
     {
-        private readonly List<Animation> animations = new List<Animation>();
-        private readonly List<Skin> skins = new List<Skin>();
-
-        public string Name { get; set; }
-        public List<Animation> Animations { get { return animations; } }
-        public List<Skin> Skins { get { return skins; } }
-        public Skin DefaultSkin { get; set; }
-
-        public Animation FindAnimation(string animationName)
+        if (animationName == null)
+            throw new ArgumentNullException("animationName", "animationName cannot be null.");
+        foreach (Animation animation in animations)
         {
-            if (animationName == null)
-                throw new ArgumentNullException("animationName", "animationName cannot be null.");
-            foreach (Animation animation in animations)
-            {
-                if (animation.Name == animationName)
-                    return animation;
-            }
-            return null;
+            if (animation.Name == animationName)
+                return animation;
         }
+        return null;
+    }
 
-        public Skin FindSkin(string skinName)
+    public Skin FindSkin(string skinName)
+    {
+        if (skinName == null)
+            throw new ArgumentNullException("skinName", "skinName cannot be null.");
+        foreach (Skin skin in skins)
         {
-            if (skinName == null)
-                throw new ArgumentNullException("skinName", "skinName cannot be null.");
-            foreach (Skin skin in skins)
-            {
-                if (skin.Name == skinName)
-                    return skin;
-            }
-            return null;
+            if (skin.Name == skinName)
+                return skin;
         }
+        return null;
+    }
 
-        public override string ToString()
-        {
-            return Name ?? base.ToString();
-        }
+    public override string ToString()
+    {
+        return Name ?? base.ToString();
     }
 }

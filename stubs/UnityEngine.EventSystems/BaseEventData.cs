@@ -1,18 +1,17 @@
 // Stand-in for Unity's UnityEngine.EventSystems.BaseEventData (engine not available here).
-namespace UnityEngine.EventSystems
+namespace UnityEngine.EventSystems;
+
+public class BaseEventData
 {
-    public class BaseEventData
+    private readonly EventSystem m_EventSystem;
+
+    public BaseEventData(EventSystem eventSystem)
     {
-        private readonly EventSystem m_EventSystem;
+        m_EventSystem = eventSystem;
+    }
 
-        public BaseEventData(EventSystem eventSystem)
-        {
-            m_EventSystem = eventSystem;
-        }
-
-        protected EventSystem eventSystem
-        {
-            get { return m_EventSystem; }
-        }
+    protected EventSystem eventSystem
+    {
+        get { return m_EventSystem; }
     }
 }

@@ -1,21 +1,20 @@
 // Stand-in for Unity's UnityEngine.EventSystems.UIBehaviour (engine not available here).
-namespace UnityEngine.EventSystems
+namespace UnityEngine.EventSystems;
+
+public abstract class UIBehaviour : MonoBehaviour
 {
-    public abstract class UIBehaviour : MonoBehaviour
+    protected virtual void Awake() { }
+
+    protected virtual void OnEnable() { }
+
+    protected virtual void Start() { }
+
+    protected virtual void OnDisable() { }
+
+    protected virtual void OnDestroy() { }
+
+    public virtual bool IsActive()
     {
-        protected virtual void Awake() { }
-
-        protected virtual void OnEnable() { }
-
-        protected virtual void Start() { }
-
-        protected virtual void OnDisable() { }
-
-        protected virtual void OnDestroy() { }
-
-        public virtual bool IsActive()
-        {
-            return enabled && gameObject.activeInHierarchy;
-        }
+        return enabled && gameObject.activeInHierarchy;
     }
 }

@@ -3,65 +3,64 @@ using System;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 
-namespace UnityEngine.Events
+namespace UnityEngine.Events;
+
+[Serializable]
+public class PersistentCall
 {
-    [Serializable]
-    public class PersistentCall
+    public UnityEngine.Object target;
+    public string methodName;
+    public string stringArgument;
+
+    public PersistentCall() { }
+
+    public PersistentCall(UnityEngine.Object target, string methodName, string stringArgument)
     {
-        public UnityEngine.Object target;
-        public string methodName;
-        public string stringArgument;
+        this.target = target;
+        this.methodName = methodName;
+        this.stringArgument = stringArgument;
+    }
 
-        public PersistentCall() { }
+    internal void Invoke()
+    {
+        if (target == null || string.IsNullOrEmpty(methodName))
+            return;
 
-        public PersistentCall(UnityEngine.Object target, string methodName, string stringArgument)
+        MethodInfo method = FindMethod(target.GetType(), methodName, stringArgument != null);
+        if (method == null)
+            throw new MissingMethodException(target.GetType().Name, methodName);
+
+        object[] arguments = method.GetParameters().Length == 0 ? null : new object[] { stringArgument };
+        try
         {
-            this.target = target;
-            this.methodName = methodName;
-            this.stringArgument = stringArgument;
+            method.Invoke(target, arguments);
         }
-
-        internal void Invoke()
+        catch (TargetInvocationException e) when (e.InnerException != null)
         {
-            if (target == null || string.IsNullOrEmpty(methodName))
-                return;
-
-            MethodInfo method = FindMethod(target.GetType(), methodName, stringArgument != null);
-            if (method == null)
-                throw new MissingMethodException(target.GetType().Name, methodName);
-
-            object[] arguments = method.GetParameters().Length == 0 ? null : new object[] { stringArgument };
-            try
-            {
-                method.Invoke(target, arguments);
-            }
-            catch (TargetInvocationException e) when (e.InnerException != null)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-            }
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
         }
+    }
 
-        private static MethodInfo FindMethod(Type type, string name, bool preferString)
+    private static MethodInfo FindMethod(Type type, string name, bool preferString)
+    {
+        MethodInfo noArgs = null;
+        MethodInfo stringArg = null;
+        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        for (Type t = type; t != null; t = t.BaseType)
         {
-            MethodInfo noArgs = null;
-            MethodInfo stringArg = null;
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (Type t = type; t != null; t = t.BaseType)
+            foreach (MethodInfo m in t.GetMethods(flags))
             {
-                foreach (MethodInfo m in t.GetMethods(flags))
-                {
-                    if (m.Name != name || m.IsGenericMethodDefinition)
-                        continue;
-                    ParameterInfo[] parameters = m.GetParameters();
-                    if (parameters.Length == 0 && noArgs == null)
-                        noArgs = m;
-                    else if (parameters.Length == 1 && parameters[0].ParameterType == typeof(string) && stringArg == null)
-                        stringArg = m;
-                }
+                if (m.Name != name || m.IsGenericMethodDefinition)
+                    continue;
+                ParameterInfo[] parameters = m.GetParameters();
+                if (parameters.Length == 0 && noArgs == null)
+                    noArgs = m;
+                else if (parameters.Length == 1 && parameters[0].ParameterType == typeof(string) && stringArg == null)
+                    stringArg = m;
             }
-            if (preferString)
-                return stringArg ?? noArgs;
-            return noArgs ?? stringArg;
         }
+        if (preferString)
+            return stringArg ?? noArgs;
+        return noArgs ?? stringArg;
     }
 }

@@ -2,39 +2,38 @@
 using System;
 using System.Collections.Generic;
 
-namespace UnityEngine.Events
+namespace UnityEngine.Events;
+
+[Serializable]
+public class UnityEvent : UnityEventBase
 {
-    [Serializable]
-    public class UnityEvent : UnityEventBase
+    [NonSerialized] private List<UnityAction> m_Calls;
+
+    public void AddListener(UnityAction call)
     {
-        [NonSerialized] private List<UnityAction> m_Calls;
+        if (m_Calls == null)
+            m_Calls = new List<UnityAction>();
+        m_Calls.Add(call);
+    }
 
-        public void AddListener(UnityAction call)
-        {
-            if (m_Calls == null)
-                m_Calls = new List<UnityAction>();
-            m_Calls.Add(call);
-        }
+    public void RemoveListener(UnityAction call)
+    {
+        if (m_Calls != null)
+            m_Calls.Remove(call);
+    }
 
-        public void RemoveListener(UnityAction call)
-        {
-            if (m_Calls != null)
-                m_Calls.Remove(call);
-        }
+    public void RemoveAllListeners()
+    {
+        if (m_Calls != null)
+            m_Calls.Clear();
+    }
 
-        public void RemoveAllListeners()
-        {
-            if (m_Calls != null)
-                m_Calls.Clear();
-        }
-
-        public void Invoke()
-        {
-            InvokePersistentCalls();
-            if (m_Calls == null)
-                return;
-            foreach (UnityAction call in m_Calls.ToArray())
-                call();
-        }
+    public void Invoke()
+    {
+        InvokePersistentCalls();
+        if (m_Calls == null)
+            return;
+        foreach (UnityAction call in m_Calls.ToArray())
+            call();
     }
 }

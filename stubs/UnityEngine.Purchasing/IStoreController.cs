@@ -1,10 +1,9 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.IStoreController (the store is an outside service).
-namespace UnityEngine.Purchasing
+namespace UnityEngine.Purchasing;
+
+public interface IStoreController
 {
-    public interface IStoreController
-    {
-        ProductCollection products { get; }
-        void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
-    }
+    ProductCollection products { get; }
+    void InitiatePurchase(Product product);
+    void InitiatePurchase(string productId);
 }

@@ -1,11 +1,10 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.IStoreListener (the store is an outside service).
-namespace UnityEngine.Purchasing
+namespace UnityEngine.Purchasing;
+
+public interface IStoreListener
 {
-    public interface IStoreListener
-    {
-        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
-        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
-        void OnPurchaseFailed(Product i, PurchaseFailureReason p);
-    }
+    void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+    void OnInitializeFailed(InitializationFailureReason error);
+    PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+    void OnPurchaseFailed(Product i, PurchaseFailureReason p);
 }

@@ -1,38 +1,37 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.ProductCollection (the store is an outside service).
-namespace UnityEngine.Purchasing
+namespace UnityEngine.Purchasing;
+
+public class ProductCollection
 {
-    public class ProductCollection
+    private readonly Product[] m_Products;
+
+    internal ProductCollection(Product[] products)
     {
-        private readonly Product[] m_Products;
+        m_Products = products;
+    }
 
-        internal ProductCollection(Product[] products)
-        {
-            m_Products = products;
-        }
+    public Product[] all
+    {
+        get { return m_Products; }
+    }
 
-        public Product[] all
+    public Product WithID(string id)
+    {
+        foreach (Product product in m_Products)
         {
-            get { return m_Products; }
+            if (product.definition.id == id)
+                return product;
         }
+        return null;
+    }
 
-        public Product WithID(string id)
+    public Product WithStoreSpecificID(string id)
+    {
+        foreach (Product product in m_Products)
         {
-            foreach (Product product in m_Products)
-            {
-                if (product.definition.id == id)
-                    return product;
-            }
-            return null;
+            if (product.definition.storeSpecificId == id)
+                return product;
         }
-
-        public Product WithStoreSpecificID(string id)
-        {
-            foreach (Product product in m_Products)
-            {
-                if (product.definition.storeSpecificId == id)
-                    return product;
-            }
-            return null;
-        }
+        return null;
     }
 }

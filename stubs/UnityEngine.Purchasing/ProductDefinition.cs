@@ -1,32 +1,31 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.ProductDefinition (the store is an outside service).
-namespace UnityEngine.Purchasing
+namespace UnityEngine.Purchasing;
+
+public class ProductDefinition
 {
-    public class ProductDefinition
+    public ProductDefinition(string id, string storeSpecificId, ProductType type)
     {
-        public ProductDefinition(string id, string storeSpecificId, ProductType type)
-        {
-            this.id = id;
-            this.storeSpecificId = storeSpecificId;
-            this.type = type;
-        }
+        this.id = id;
+        this.storeSpecificId = storeSpecificId;
+        this.type = type;
+    }
 
-        public ProductDefinition(string id, ProductType type) : this(id, id, type)
-        {
-        }
+    public ProductDefinition(string id, ProductType type) : this(id, id, type)
+    {
+    }
 
-        public string id { get; private set; }
-        public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
+    public string id { get; private set; }
+    public string storeSpecificId { get; private set; }
+    public ProductType type { get; private set; }
 
-        public override bool Equals(object obj)
-        {
-            ProductDefinition other = obj as ProductDefinition;
-            return other != null && id == other.id;
-        }
+    public override bool Equals(object obj)
+    {
+        ProductDefinition other = obj as ProductDefinition;
+        return other != null && id == other.id;
+    }
 
-        public override int GetHashCode()
-        {
-            return id == null ? 0 : id.GetHashCode();
-        }
+    public override int GetHashCode()
+    {
+        return id == null ? 0 : id.GetHashCode();
     }
 }

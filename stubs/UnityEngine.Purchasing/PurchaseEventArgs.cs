@@ -1,13 +1,12 @@
 // Stand-in for Unity IAP's UnityEngine.Purchasing.PurchaseEventArgs (the store is an outside service).
-namespace UnityEngine.Purchasing
-{
-    public class PurchaseEventArgs
-    {
-        internal PurchaseEventArgs(Product purchasedProduct)
-        {
-            this.purchasedProduct = purchasedProduct;
-        }
+namespace UnityEngine.Purchasing;
 
-        public Product purchasedProduct { get; private set; }
+public class PurchaseEventArgs
+{
+    internal PurchaseEventArgs(Product purchasedProduct)
+    {
+        this.purchasedProduct = purchasedProduct;
     }
+
+    public Product purchasedProduct { get; private set; }
 }

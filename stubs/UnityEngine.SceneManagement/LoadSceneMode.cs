@@ -1,9 +1,8 @@
 // Stand-in for Unity's UnityEngine.SceneManagement.LoadSceneMode (engine not available here).
-namespace UnityEngine.SceneManagement
+namespace UnityEngine.SceneManagement;
+
+public enum LoadSceneMode
 {
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
+    Single = 0,
+    Additive = 1
 }

@@ -3,36 +3,35 @@ using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Button : Selectable, IPointerClickHandler
 {
-    public class Button : Selectable, IPointerClickHandler
+    [Serializable]
+    public class ButtonClickedEvent : UnityEvent
     {
-        [Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
+    }
 
-        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+    [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-        public ButtonClickedEvent onClick
-        {
-            get { return m_OnClick; }
-            set { m_OnClick = value; }
-        }
+    public ButtonClickedEvent onClick
+    {
+        get { return m_OnClick; }
+        set { m_OnClick = value; }
+    }
 
-        public bool Press()
-        {
-            if (!IsActive() || !IsInteractable())
-                return false;
-            m_OnClick.Invoke();
-            return true;
-        }
+    public bool Press()
+    {
+        if (!IsActive() || !IsInteractable())
+            return false;
+        m_OnClick.Invoke();
+        return true;
+    }
 
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData != null && eventData.button != PointerEventData.InputButton.Left)
-                return;
-            Press();
-        }
+    public virtual void OnPointerClick(PointerEventData eventData)
+    {
+        if (eventData != null && eventData.button != PointerEventData.InputButton.Left)
+            return;
+        Press();
     }
 }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.UI.LayoutRebuilder (engine not available here; there is no layout pass).
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public static class LayoutRebuilder
 {
-    public static class LayoutRebuilder
+    public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
     {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-        {
-        }
     }
 }

@@ -1,14 +1,13 @@
 // Stand-in for Unity's UnityEngine.UI.MaskableGraphic (engine not available here).
-namespace UnityEngine.UI
-{
-    public abstract class MaskableGraphic : Graphic
-    {
-        [SerializeField] private bool m_Maskable = true;
+namespace UnityEngine.UI;
 
-        public bool maskable
-        {
-            get { return m_Maskable; }
-            set { m_Maskable = value; }
-        }
+public abstract class MaskableGraphic : Graphic
+{
+    [SerializeField] private bool m_Maskable = true;
+
+    public bool maskable
+    {
+        get { return m_Maskable; }
+        set { m_Maskable = value; }
     }
 }

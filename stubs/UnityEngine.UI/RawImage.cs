@@ -1,21 +1,20 @@
 // Stand-in for Unity's UnityEngine.UI.RawImage (engine not available here).
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class RawImage : MaskableGraphic
 {
-    public class RawImage : MaskableGraphic
+    [SerializeField] private Texture m_Texture;
+    [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+
+    public Texture texture
     {
-        [SerializeField] private Texture m_Texture;
-        [SerializeField] private Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
+        get { return m_Texture; }
+        set { m_Texture = value; }
+    }
 
-        public Texture texture
-        {
-            get { return m_Texture; }
-            set { m_Texture = value; }
-        }
-
-        public Rect uvRect
-        {
-            get { return m_UVRect; }
-            set { m_UVRect = value; }
-        }
+    public Rect uvRect
+    {
+        get { return m_UVRect; }
+        set { m_UVRect = value; }
     }
 }

@@ -1,21 +1,20 @@
 // Stand-in for Unity's UnityEngine.UI.Selectable (engine not available here).
 using UnityEngine.EventSystems;
 
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Selectable : UIBehaviour
 {
-    public class Selectable : UIBehaviour
+    [SerializeField] private bool m_Interactable = true;
+
+    public bool interactable
     {
-        [SerializeField] private bool m_Interactable = true;
+        get { return m_Interactable; }
+        set { m_Interactable = value; }
+    }
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        public virtual bool IsInteractable()
-        {
-            return m_Interactable;
-        }
+    public virtual bool IsInteractable()
+    {
+        return m_Interactable;
     }
 }

@@ -1,21 +1,20 @@
 // Stand-in for Unity's UnityEngine.UI.Text (engine not available here).
-namespace UnityEngine.UI
+namespace UnityEngine.UI;
+
+public class Text : MaskableGraphic
 {
-    public class Text : MaskableGraphic
+    [SerializeField] private string m_Text = string.Empty;
+    [SerializeField] private int m_FontSize = 14;
+
+    public virtual string text
     {
-        [SerializeField] private string m_Text = string.Empty;
-        [SerializeField] private int m_FontSize = 14;
+        get { return m_Text; }
+        set { m_Text = value ?? string.Empty; }
+    }
 
-        public virtual string text
-        {
-            get { return m_Text; }
-            set { m_Text = value ?? string.Empty; }
-        }
-
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set { m_FontSize = value; }
-        }
+    public int fontSize
+    {
+        get { return m_FontSize; }
+        set { m_FontSize = value; }
     }
 }

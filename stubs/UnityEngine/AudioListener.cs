@@ -1,9 +1,8 @@
 // Stand-in for Unity's UnityEngine.AudioListener (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class AudioListener : Behaviour
 {
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1f;
-        public static bool pause;
-    }
+    public static float volume = 1f;
+    public static bool pause;
 }

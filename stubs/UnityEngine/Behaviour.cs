@@ -1,22 +1,21 @@
 // Stand-in for Unity's UnityEngine.Behaviour (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Behaviour : Component
 {
-    public class Behaviour : Component
+    [SerializeField] private bool m_Enabled = true;
+
+    public bool enabled
     {
-        [SerializeField] private bool m_Enabled = true;
-
-        public bool enabled
+        get => m_Enabled;
+        set
         {
-            get => m_Enabled;
-            set
-            {
-                if (m_Enabled == value)
-                    return;
-                m_Enabled = value;
-                Host.Refresh(this);
-            }
+            if (m_Enabled == value)
+                return;
+            m_Enabled = value;
+            Host.Refresh(this);
         }
-
-        public bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
     }
+
+    public bool isActiveAndEnabled => m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy;
 }

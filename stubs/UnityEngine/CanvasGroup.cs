@@ -1,16 +1,15 @@
 // Stand-in for Unity's UnityEngine.CanvasGroup (engine not available here).
-namespace UnityEngine
-{
-    public class CanvasGroup : Behaviour
-    {
-        [SerializeField] private float m_Alpha = 1f;
-        [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
-        [SerializeField] private bool m_IgnoreParentGroups;
+namespace UnityEngine;
 
-        public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
-        public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
-        public bool ignoreParentGroups { get => m_IgnoreParentGroups; set => m_IgnoreParentGroups = value; }
-    }
+public class CanvasGroup : Behaviour
+{
+    [SerializeField] private float m_Alpha = 1f;
+    [SerializeField] private bool m_Interactable = true;
+    [SerializeField] private bool m_BlocksRaycasts = true;
+    [SerializeField] private bool m_IgnoreParentGroups;
+
+    public float alpha { get => m_Alpha; set => m_Alpha = Mathf.Clamp01(value); }
+    public bool interactable { get => m_Interactable; set => m_Interactable = value; }
+    public bool blocksRaycasts { get => m_BlocksRaycasts; set => m_BlocksRaycasts = value; }
+    public bool ignoreParentGroups { get => m_IgnoreParentGroups; set => m_IgnoreParentGroups = value; }
 }

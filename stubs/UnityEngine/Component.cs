@@ -1,45 +1,20 @@
 // Stand-in for Unity's UnityEngine.Component (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Component : Object
 {
-    public class Component : Object
-    {
-        internal GameObject m_GameObject;
-        internal bool m_Awoken;
-        internal bool m_EnabledState;
-        internal bool m_Started;
+    internal GameObject m_GameObject;
+    internal bool m_Awoken;
+    internal bool m_EnabledState;
+    internal bool m_Started;
 
-        public Transform transform => m_GameObject?.transform;
-
-        public GameObject gameObject => m_GameObject;
-
-        public string tag
-        {
-            get => m_GameObject.tag;
-            set => m_GameObject.tag = value;
-        }
-
-        public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
-
-        public Component GetComponent(System.Type type) => m_GameObject.GetComponent(type);
-
-        public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-
-        public T GetComponentInChildren<T>() => m_GameObject.GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive) => m_GameObject.GetComponentInChildren<T>(includeInactive);
-
-        public T[] GetComponentsInChildren<T>() => m_GameObject.GetComponentsInChildren<T>(false);
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
-
-        public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>(false);
-
-        public T GetComponentInParent<T>(bool includeInactive) => m_GameObject.GetComponentInParent<T>(includeInactive);
-
-        public void SendMessage(string methodName) => m_GameObject.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => m_GameObject.SendMessage(methodName, value);
-    }
+    public Transform transform => m_GameObject?.transform;
+    public GameObject gameObject => m_GameObject;
+    public bool CompareTag(string tag) => m_GameObject.CompareTag(tag);
+    public Component GetComponent(System.Type type) => m_GameObject.GetComponent(type);
+    public T GetComponent<T>() => m_GameObject.GetComponent<T>();
+    public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
+    public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
+    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
+    public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();
 }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.FlareLayer (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class FlareLayer : Behaviour
 {
-    public class FlareLayer : Behaviour
-    {
-    }
 }

@@ -1,39 +1,28 @@
 // Stand-in for Unity's UnityEngine.Keyframe (engine not available here).
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+[Serializable]
+public struct Keyframe
 {
-    [Serializable]
-    public struct Keyframe
+    [SerializeField] private float m_Time, m_Value, m_InTangent, m_OutTangent;
+    [SerializeField] private int m_TangentMode;
+
+    public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+    public Keyframe(float time, float value, float inTangent, float outTangent)
     {
-        [SerializeField] private float m_Time;
-        [SerializeField] private float m_Value;
-        [SerializeField] private float m_InTangent;
-        [SerializeField] private float m_OutTangent;
-        [SerializeField] private int m_TangentMode;
-
-        public Keyframe(float time, float value)
-        {
-            m_Time = time;
-            m_Value = value;
-            m_InTangent = 0f;
-            m_OutTangent = 0f;
-            m_TangentMode = 0;
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            m_Time = time;
-            m_Value = value;
-            m_InTangent = inTangent;
-            m_OutTangent = outTangent;
-            m_TangentMode = 0;
-        }
-
-        public float time { get => m_Time; set => m_Time = value; }
-        public float value { get => m_Value; set => m_Value = value; }
-        public float inTangent { get => m_InTangent; set => m_InTangent = value; }
-        public float outTangent { get => m_OutTangent; set => m_OutTangent = value; }
-        public int tangentMode { get => m_TangentMode; set => m_TangentMode = value; }
+        m_Time = time;
+        m_Value = value;
+        m_InTangent = inTangent;
+        m_OutTangent = outTangent;
+        m_TangentMode = 0;
     }
+
+    public float time { get => m_Time; set => m_Time = value; }
+    public float value { get => m_Value; set => m_Value = value; }
+    public float inTangent { get => m_InTangent; set => m_InTangent = value; }
+    public float outTangent { get => m_OutTangent; set => m_OutTangent = value; }
+    public int tangentMode { get => m_TangentMode; set => m_TangentMode = value; }
 }

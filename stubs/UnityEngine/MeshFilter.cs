@@ -1,42 +1,41 @@
 // Stand-in for Unity's UnityEngine.MeshFilter (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class MeshFilter : Component
 {
-    public class MeshFilter : Component
+    [SerializeField] private Mesh m_Mesh;
+    private bool ownsMesh;
+
+    public Mesh sharedMesh
     {
-        [SerializeField] private Mesh m_Mesh;
-        private bool ownsMesh;
-
-        public Mesh sharedMesh
+        get => m_Mesh;
+        set
         {
-            get => m_Mesh;
-            set
-            {
-                m_Mesh = value;
-                ownsMesh = false;
-            }
+            m_Mesh = value;
+            ownsMesh = false;
         }
+    }
 
-        public Mesh mesh
+    public Mesh mesh
+    {
+        get
         {
-            get
+            if (m_Mesh == null)
             {
-                if (m_Mesh == null)
-                {
-                    m_Mesh = new Mesh();
-                    ownsMesh = true;
-                }
-                else if (!ownsMesh)
-                {
-                    m_Mesh = m_Mesh.Copy(m_Mesh.name + " Instance");
-                    ownsMesh = true;
-                }
-                return m_Mesh;
-            }
-            set
-            {
-                m_Mesh = value;
+                m_Mesh = new Mesh();
                 ownsMesh = true;
             }
+            else if (!ownsMesh)
+            {
+                m_Mesh = m_Mesh.Copy(m_Mesh.name + " Instance");
+                ownsMesh = true;
+            }
+            return m_Mesh;
+        }
+        set
+        {
+            m_Mesh = value;
+            ownsMesh = true;
         }
     }
 }

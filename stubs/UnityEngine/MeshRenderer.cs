@@ -1,7 +1,6 @@
 // Stand-in for Unity's UnityEngine.MeshRenderer (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class MeshRenderer : Renderer
 {
-    public class MeshRenderer : Renderer
-    {
-    }
 }

@@ -1,8 +1,7 @@
 // Stand-in for Unity's UnityEngine.QualitySettings (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public sealed class QualitySettings : Object
 {
-    public sealed class QualitySettings : Object
-    {
-        public static int vSyncCount { get; set; } = 1;
-    }
+    public static int vSyncCount { get; set; } = 1;
 }

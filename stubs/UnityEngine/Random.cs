@@ -1,41 +1,40 @@
 // Stand-in for Unity's UnityEngine.Random (engine not available here).
 using System;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public static class Random
 {
-    public static class Random
+    private static System.Random generator = new System.Random();
+
+    public static void InitState(int seed)
     {
-        private static System.Random generator = new System.Random();
+        generator = new System.Random(seed);
+    }
 
-        public static void InitState(int seed)
+    public static float value => (float)generator.NextDouble();
+
+    public static float Range(float minInclusive, float maxInclusive)
+    {
+        return minInclusive + (maxInclusive - minInclusive) * value;
+    }
+
+    public static int Range(int minInclusive, int maxExclusive)
+    {
+        if (minInclusive == maxExclusive)
+            return minInclusive;
+        if (minInclusive < maxExclusive)
+            return generator.Next(minInclusive, maxExclusive);
+        return generator.Next(maxExclusive + 1, minInclusive + 1);
+    }
+
+    public static Vector2 insideUnitCircle
+    {
+        get
         {
-            generator = new System.Random(seed);
-        }
-
-        public static float value => (float)generator.NextDouble();
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (maxInclusive - minInclusive) * value;
-        }
-
-        public static int Range(int minInclusive, int maxExclusive)
-        {
-            if (minInclusive == maxExclusive)
-                return minInclusive;
-            if (minInclusive < maxExclusive)
-                return generator.Next(minInclusive, maxExclusive);
-            return generator.Next(maxExclusive + 1, minInclusive + 1);
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                double angle = generator.NextDouble() * 2.0 * Math.PI;
-                double radius = Math.Sqrt(generator.NextDouble());
-                return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
-            }
+            double angle = generator.NextDouble() * 2.0 * Math.PI;
+            double radius = Math.Sqrt(generator.NextDouble());
+            return new Vector2((float)(Math.Cos(angle) * radius), (float)(Math.Sin(angle) * radius));
         }
     }
 }

@@ -2,118 +2,43 @@
 using System;
 using Newtonsoft.Json;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+[Serializable]
+[JsonObject(MemberSerialization.Fields)]
+public struct Rect
 {
-    [Serializable]
-    [JsonObject(MemberSerialization.Fields)]
-    public struct Rect : IEquatable<Rect>
+    [SerializeField] private float m_XMin, m_YMin, m_Width, m_Height;
+
+    public Rect(float x, float y, float width, float height)
     {
-        [SerializeField] private float m_XMin;
-        [SerializeField] private float m_YMin;
-        [SerializeField] private float m_Width;
-        [SerializeField] private float m_Height;
-
-        public Rect(float x, float y, float width, float height)
-        {
-            m_XMin = x;
-            m_YMin = y;
-            m_Width = width;
-            m_Height = height;
-        }
-
-        public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y)
-        {
-        }
-
-        public Rect(Rect source) : this(source.m_XMin, source.m_YMin, source.m_Width, source.m_Height)
-        {
-        }
-
-        public static Rect zero => new Rect(0f, 0f, 0f, 0f);
-
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) => new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
-
-        public float x { get => m_XMin; set => m_XMin = value; }
-        public float y { get => m_YMin; set => m_YMin = value; }
-        public float width { get => m_Width; set => m_Width = value; }
-        public float height { get => m_Height; set => m_Height = value; }
-
-        public Vector2 position
-        {
-            get => new Vector2(m_XMin, m_YMin);
-            set { m_XMin = value.x; m_YMin = value.y; }
-        }
-
-        public Vector2 size
-        {
-            get => new Vector2(m_Width, m_Height);
-            set { m_Width = value.x; m_Height = value.y; }
-        }
-
-        public Vector2 center
-        {
-            get => new Vector2(x + m_Width / 2f, y + m_Height / 2f);
-            set { m_XMin = value.x - m_Width / 2f; m_YMin = value.y - m_Height / 2f; }
-        }
-
-        public Vector2 min
-        {
-            get => new Vector2(xMin, yMin);
-            set { xMin = value.x; yMin = value.y; }
-        }
-
-        public Vector2 max
-        {
-            get => new Vector2(xMax, yMax);
-            set { xMax = value.x; yMax = value.y; }
-        }
-
-        public float xMin
-        {
-            get => Math.Min(m_XMin, m_XMin + m_Width);
-            set { float oldXMax = xMax; m_XMin = value; m_Width = oldXMax - m_XMin; }
-        }
-
-        public float yMin
-        {
-            get => Math.Min(m_YMin, m_YMin + m_Height);
-            set { float oldYMax = yMax; m_YMin = value; m_Height = oldYMax - m_YMin; }
-        }
-
-        public float xMax
-        {
-            get => Math.Max(m_XMin, m_XMin + m_Width);
-            set => m_Width = value - m_XMin;
-        }
-
-        public float yMax
-        {
-            get => Math.Max(m_YMin, m_YMin + m_Height);
-            set => m_Height = value - m_YMin;
-        }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public bool Contains(Vector3 point) => Contains((Vector2)point);
-
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
-
-        public static bool operator ==(Rect lhs, Rect rhs) => lhs.Equals(rhs);
-        public static bool operator !=(Rect lhs, Rect rhs) => !lhs.Equals(rhs);
-
-        public override bool Equals(object other) => other is Rect r && Equals(r);
-        public bool Equals(Rect other) => x == other.x && y == other.y && width == other.width && height == other.height;
-        public override int GetHashCode() => x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
-
-        public override string ToString()
-        {
-            return "(x:" + Mathf.Format(x, "F2") + ", y:" + Mathf.Format(y, "F2") + ", width:" + Mathf.Format(width, "F2") + ", height:" + Mathf.Format(height, "F2") + ")";
-        }
+        m_XMin = x;
+        m_YMin = y;
+        m_Width = width;
+        m_Height = height;
     }
+
+    public float width => m_Width;
+    public float height => m_Height;
+
+    public Vector2 min
+    {
+        get => new Vector2(xMin, yMin);
+        set { float oldXMax = xMax, oldYMax = yMax; m_XMin = value.x; m_Width = oldXMax - m_XMin; m_YMin = value.y; m_Height = oldYMax - m_YMin; }
+    }
+
+    public Vector2 max
+    {
+        get => new Vector2(xMax, yMax);
+        set { m_Width = value.x - m_XMin; m_Height = value.y - m_YMin; }
+    }
+
+    private float xMin => Math.Min(m_XMin, m_XMin + m_Width);
+    private float yMin => Math.Min(m_YMin, m_YMin + m_Height);
+    private float xMax => Math.Max(m_XMin, m_XMin + m_Width);
+    private float yMax => Math.Max(m_YMin, m_YMin + m_Height);
+
+    public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+
+    public override string ToString() => "(x:" + Mathf.Format(m_XMin, "F2") + ", y:" + Mathf.Format(m_YMin, "F2") + ", width:" + Mathf.Format(m_Width, "F2") + ", height:" + Mathf.Format(m_Height, "F2") + ")";
 }

@@ -1,51 +1,32 @@
-// Stand-in for Unity's UnityEngine.Shader: named shaders and global values kept in memory (engine not available here).
+// Stand-in for Unity's UnityEngine.Shader: named shaders and the global values set on them, read back as Unity's GetGlobal* does (engine not available here).
 using System.Collections.Generic;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Shader : Object
 {
-    public class Shader : Object
+    private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+    private static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
+
+    private Shader() { }
+
+    public static Shader Find(string name)
     {
-        private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
-        private static readonly Dictionary<string, float> globalFloats = new Dictionary<string, float>();
-        private static readonly Dictionary<string, Vector4> globalVectors = new Dictionary<string, Vector4>();
-        private static readonly Dictionary<string, Vector4[]> globalVectorArrays = new Dictionary<string, Vector4[]>();
+        if (!shaders.TryGetValue(name, out Shader shader) || shader == null)
+            shaders[name] = shader = new Shader { name = name };
+        return shader;
+    }
 
-        private Shader()
-        {
-        }
+    public static void SetGlobalFloat(string name, float value) => globals[name] = value;
+    public static void SetGlobalInt(string name, int value) => globals[name] = (float)value;
+    public static void SetGlobalVectorArray(string name, List<Vector4> values) => globals[name] = values.ToArray();
+    public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out object value) ? (float)value : 0f;
+    public static int GetGlobalInt(string name) => (int)GetGlobalFloat(name);
+    public static Vector4[] GetGlobalVectorArray(string name) => globals.TryGetValue(name, out object value) ? (Vector4[])value : null;
 
-        public static Shader Find(string name)
-        {
-            if (!shaders.TryGetValue(name, out Shader shader) || shader == null)
-            {
-                shader = new Shader { name = name };
-                shaders[name] = shader;
-            }
-            return shader;
-        }
-
-        public static void SetGlobalFloat(string name, float value) => globalFloats[name] = value;
-        public static float GetGlobalFloat(string name) => globalFloats.TryGetValue(name, out float value) ? value : 0f;
-
-        public static void SetGlobalInt(string name, int value) => globalFloats[name] = value;
-        public static int GetGlobalInt(string name) => (int)GetGlobalFloat(name);
-
-        public static void SetGlobalVector(string name, Vector4 value) => globalVectors[name] = value;
-        public static Vector4 GetGlobalVector(string name) => globalVectors.TryGetValue(name, out Vector4 value) ? value : default(Vector4);
-
-        public static void SetGlobalColor(string name, Color value) => globalVectors[name] = value;
-        public static Color GetGlobalColor(string name) => GetGlobalVector(name);
-
-        public static void SetGlobalVectorArray(string name, List<Vector4> values) => globalVectorArrays[name] = values.ToArray();
-        public static void SetGlobalVectorArray(string name, Vector4[] values) => globalVectorArrays[name] = (Vector4[])values.Clone();
-        public static Vector4[] GetGlobalVectorArray(string name) => globalVectorArrays.TryGetValue(name, out Vector4[] values) ? (Vector4[])values.Clone() : null;
-
-        internal static void ResetGlobals()
-        {
-            shaders.Clear();
-            globalFloats.Clear();
-            globalVectors.Clear();
-            globalVectorArrays.Clear();
-        }
+    internal static void ResetGlobals()
+    {
+        shaders.Clear();
+        globals.Clear();
     }
 }

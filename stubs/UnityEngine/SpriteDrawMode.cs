@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.SpriteDrawMode (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum SpriteDrawMode
 {
-    public enum SpriteDrawMode
-    {
-        Simple = 0,
-        Sliced = 1,
-        Tiled = 2,
-    }
+    Simple = 0,
+    Sliced = 1,
+    Tiled = 2,
 }

@@ -1,10 +1,9 @@
 // Stand-in for Unity's UnityEngine.SpriteMaskInteraction (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public enum SpriteMaskInteraction
 {
-    public enum SpriteMaskInteraction
-    {
-        None = 0,
-        VisibleInsideMask = 1,
-        VisibleOutsideMask = 2,
-    }
+    None = 0,
+    VisibleInsideMask = 1,
+    VisibleOutsideMask = 2,
 }

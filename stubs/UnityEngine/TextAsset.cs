@@ -1,38 +1,37 @@
 // Stand-in for Unity's UnityEngine.TextAsset (engine not available here).
 using System.Text;
 
-namespace UnityEngine
+namespace UnityEngine;
+
+public class TextAsset : Object
 {
-    public class TextAsset : Object
+    private readonly byte[] m_Bytes;
+
+    public TextAsset() : this("")
     {
-        private readonly byte[] m_Bytes;
-
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
-        internal TextAsset(string name, byte[] bytes)
-        {
-            this.name = name;
-            m_Bytes = bytes;
-        }
-
-        public byte[] bytes => m_Bytes;
-
-        public string text
-        {
-            get
-            {
-                int bom = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
-                return Encoding.UTF8.GetString(m_Bytes, bom, m_Bytes.Length - bom);
-            }
-        }
-
-        public override string ToString() => text;
     }
+
+    public TextAsset(string text)
+    {
+        m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
+    }
+
+    internal TextAsset(string name, byte[] bytes)
+    {
+        this.name = name;
+        m_Bytes = bytes;
+    }
+
+    public byte[] bytes => m_Bytes;
+
+    public string text
+    {
+        get
+        {
+            int bom = m_Bytes.Length >= 3 && m_Bytes[0] == 0xEF && m_Bytes[1] == 0xBB && m_Bytes[2] == 0xBF ? 3 : 0;
+            return Encoding.UTF8.GetString(m_Bytes, bom, m_Bytes.Length - bom);
+        }
+    }
+
+    public override string ToString() => text;
 }

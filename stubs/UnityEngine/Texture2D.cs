@@ -1,12 +1,11 @@
 // Stand-in for Unity's UnityEngine.Texture2D (engine not available here).
-namespace UnityEngine
+namespace UnityEngine;
+
+public class Texture2D : Texture
 {
-    public class Texture2D : Texture
+    public Texture2D(int width, int height)
     {
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        this.width = width;
+        this.height = height;
     }
 }

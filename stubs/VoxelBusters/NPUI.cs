@@ -3,50 +3,49 @@ using System.Collections.Generic;
 using UnityEngine;
 using VoxelBusters.NativePlugins.UI;
 
-namespace VoxelBusters.NativePlugins
+namespace VoxelBusters.NativePlugins;
+
+public class NPUI : MonoBehaviour
 {
-    public class NPUI : MonoBehaviour
+    public delegate void AlertDialogCompletion(string buttonPressed);
+
+    private static readonly List<AlertDialog> s_OpenDialogs = new List<AlertDialog>();
+
+    public static IList<AlertDialog> openDialogs
     {
-        public delegate void AlertDialogCompletion(string buttonPressed);
-
-        private static readonly List<AlertDialog> s_OpenDialogs = new List<AlertDialog>();
-
-        public static IList<AlertDialog> openDialogs
-        {
-            get
-            {
-                s_OpenDialogs.RemoveAll(dialog => dialog.owner == null);
-                return s_OpenDialogs.AsReadOnly();
-            }
-        }
-
-        public void ShowAlertDialogWithMultipleButtons(string title, string message, string[] buttons, AlertDialogCompletion onCompletion)
-        {
-            AlertDialog dialog = new AlertDialog(title, message, buttons, onCompletion);
-            dialog.owner = this;
-            s_OpenDialogs.Add(dialog);
-            Debug.Log("Dialog: " + dialog);
-        }
-
-        public static bool Press(string button)
+        get
         {
             s_OpenDialogs.RemoveAll(dialog => dialog.owner == null);
-            for (int i = s_OpenDialogs.Count - 1; i >= 0; i--)
-            {
-                AlertDialog dialog = s_OpenDialogs[i];
-                if (!dialog.HasButton(button))
-                    continue;
-                s_OpenDialogs.RemoveAt(i);
-                if (dialog.completion != null)
-                    dialog.completion(button);
-                return true;
-            }
-            return false;
+            return s_OpenDialogs.AsReadOnly();
         }
+    }
 
-        private void OnDestroy()
+    public void ShowAlertDialogWithMultipleButtons(string title, string message, string[] buttons, AlertDialogCompletion onCompletion)
+    {
+        AlertDialog dialog = new AlertDialog(title, message, buttons, onCompletion);
+        dialog.owner = this;
+        s_OpenDialogs.Add(dialog);
+        Debug.Log("Dialog: " + dialog);
+    }
+
+    public static bool Press(string button)
+    {
+        s_OpenDialogs.RemoveAll(dialog => dialog.owner == null);
+        for (int i = s_OpenDialogs.Count - 1; i >= 0; i--)
         {
-            s_OpenDialogs.RemoveAll(dialog => dialog.owner == this || dialog.owner == null);
+            AlertDialog dialog = s_OpenDialogs[i];
+            if (!dialog.HasButton(button))
+                continue;
+            s_OpenDialogs.RemoveAt(i);
+            if (dialog.completion != null)
+                dialog.completion(button);
+            return true;
         }
+        return false;
+    }
+
+    private void OnDestroy()
+    {
+        s_OpenDialogs.RemoveAll(dialog => dialog.owner == this || dialog.owner == null);
     }
 }

@@ -1,19 +1,18 @@
 // Stand-in for VoxelBusters Native Plugins' Utility component, reached as NPBinding.Utility (an outside service).
 using UnityEngine;
 
-namespace VoxelBusters.NativePlugins
+namespace VoxelBusters.NativePlugins;
+
+public class Utility : MonoBehaviour
 {
-    public class Utility : MonoBehaviour
+    public RateMyApp RateMyApp
     {
-        public RateMyApp RateMyApp
+        get
         {
-            get
-            {
-                RateMyApp rateMyApp = GetComponent<RateMyApp>();
-                if (rateMyApp == null)
-                    rateMyApp = gameObject.AddComponent<RateMyApp>();
-                return rateMyApp;
-            }
+            RateMyApp rateMyApp = GetComponent<RateMyApp>();
+            if (rateMyApp == null)
+                rateMyApp = gameObject.AddComponent<RateMyApp>();
+            return rateMyApp;
         }
     }
 }

@@ -2,93 +2,92 @@
 using System;
 using UnityEngine;
 
-namespace Spine.Unity
+namespace Spine.Unity;
+
+public class SkeletonAnimation : SkeletonRenderer
 {
-    public class SkeletonAnimation : SkeletonRenderer
+    public float timeScale = 1;
+    public bool loop;
+
+    [SerializeField] protected string _animationName;
+
+    [NonSerialized] public Spine.AnimationState state;
+
+    public Spine.AnimationState AnimationState
     {
-        public float timeScale = 1;
-        public bool loop;
+        get { return state; }
+    }
 
-        [SerializeField] protected string _animationName;
-
-        [NonSerialized] public Spine.AnimationState state;
-
-        public Spine.AnimationState AnimationState
+    public string AnimationName
+    {
+        get
         {
-            get { return state; }
+            if (!valid)
+                return _animationName;
+            TrackEntry entry = state.GetCurrent(0);
+            return entry == null ? null : entry.Animation.Name;
         }
-
-        public string AnimationName
+        set
         {
-            get
+            if (_animationName == value)
             {
-                if (!valid)
-                    return _animationName;
-                TrackEntry entry = state.GetCurrent(0);
-                return entry == null ? null : entry.Animation.Name;
-            }
-            set
-            {
-                if (_animationName == value)
-                {
-                    TrackEntry entry = valid ? state.GetCurrent(0) : null;
-                    if (entry != null && entry.Loop == loop)
-                        return;
-                }
-                _animationName = value;
-
-                if (!valid)
+                TrackEntry entry = valid ? state.GetCurrent(0) : null;
+                if (entry != null && entry.Loop == loop)
                     return;
-                if (string.IsNullOrEmpty(value))
-                {
-                    state.ClearTrack(0);
-                }
-                else
-                {
-                    Spine.Animation animation = skeletonDataAsset.GetSkeletonData(false).FindAnimation(value);
-                    if (animation != null)
-                        state.SetAnimation(0, animation, loop);
-                }
             }
-        }
+            _animationName = value;
 
-        public override void ClearState()
-        {
-            base.ClearState();
-            if (state != null)
-                state.ClearTracks();
-        }
-
-        public override void Initialize(bool overwrite)
-        {
-            if (valid && !overwrite)
-                return;
-
-            base.Initialize(overwrite);
             if (!valid)
                 return;
-
-            state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
-            if (!string.IsNullOrEmpty(_animationName))
+            if (string.IsNullOrEmpty(value))
             {
-                Spine.Animation animation = skeletonDataAsset.GetSkeletonData(false).FindAnimation(_animationName);
+                state.ClearTrack(0);
+            }
+            else
+            {
+                Spine.Animation animation = skeletonDataAsset.GetSkeletonData(false).FindAnimation(value);
                 if (animation != null)
                     state.SetAnimation(0, animation, loop);
             }
         }
+    }
 
-        void Update()
-        {
-            Update(Time.deltaTime);
-        }
+    public override void ClearState()
+    {
+        base.ClearState();
+        if (state != null)
+            state.ClearTracks();
+    }
 
-        public void Update(float deltaTime)
+    public override void Initialize(bool overwrite)
+    {
+        if (valid && !overwrite)
+            return;
+
+        base.Initialize(overwrite);
+        if (!valid)
+            return;
+
+        state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
+        if (!string.IsNullOrEmpty(_animationName))
         {
-            if (!valid)
-                return;
-            deltaTime *= timeScale;
-            skeleton.Update(deltaTime);
-            state.Update(deltaTime);
+            Spine.Animation animation = skeletonDataAsset.GetSkeletonData(false).FindAnimation(_animationName);
+            if (animation != null)
+                state.SetAnimation(0, animation, loop);
         }
+    }
+
+    void Update()
+    {
+        Update(Time.deltaTime);
+    }
+
+    public void Update(float deltaTime)
+    {
+        if (!valid)
+            return;
+        deltaTime *= timeScale;
+        skeleton.Update(deltaTime);
+        state.Update(deltaTime);
     }
 }

@@ -3,79 +3,78 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace Spine.Unity
+namespace Spine.Unity;
+
+public class SkeletonDataAsset : ScriptableObject
 {
-    public class SkeletonDataAsset : ScriptableObject
+    [Serializable]
+    public class AnimationEntry
     {
-        [Serializable]
-        public class AnimationEntry
+        public string name;
+        public float duration;
+
+        public AnimationEntry()
         {
-            public string name;
-            public float duration;
-
-            public AnimationEntry()
-            {
-            }
-
-            public AnimationEntry(string name, float duration)
-            {
-                this.name = name;
-                this.duration = duration;
-            }
         }
 
-        public const string DefaultSkinName = "default";
-
-        public List<AnimationEntry> animations = new List<AnimationEntry>();
-        public List<string> skins = new List<string>();
-        public float defaultMix;
-
-        [NonSerialized] private SkeletonData skeletonData;
-        [NonSerialized] private AnimationStateData stateData;
-
-        public SkeletonData GetSkeletonData(bool quiet)
+        public AnimationEntry(string name, float duration)
         {
-            if (skeletonData != null)
-                return skeletonData;
+            this.name = name;
+            this.duration = duration;
+        }
+    }
 
-            SkeletonData data = new SkeletonData();
-            data.Name = name;
-            data.DefaultSkin = new Skin(DefaultSkinName);
-            data.Skins.Add(data.DefaultSkin);
-            if (skins != null)
-            {
-                foreach (string skinName in skins)
-                {
-                    if (!string.IsNullOrEmpty(skinName) && data.FindSkin(skinName) == null)
-                        data.Skins.Add(new Skin(skinName));
-                }
-            }
-            if (animations != null)
-            {
-                foreach (AnimationEntry entry in animations)
-                {
-                    if (entry != null && !string.IsNullOrEmpty(entry.name) && data.FindAnimation(entry.name) == null)
-                        data.Animations.Add(new Animation(entry.name, entry.duration));
-                }
-            }
+    public const string DefaultSkinName = "default";
 
-            skeletonData = data;
-            stateData = new AnimationStateData(data);
-            stateData.DefaultMix = defaultMix;
+    public List<AnimationEntry> animations = new List<AnimationEntry>();
+    public List<string> skins = new List<string>();
+    public float defaultMix;
+
+    [NonSerialized] private SkeletonData skeletonData;
+    [NonSerialized] private AnimationStateData stateData;
+
+    public SkeletonData GetSkeletonData(bool quiet)
+    {
+        if (skeletonData != null)
             return skeletonData;
+
+        SkeletonData data = new SkeletonData();
+        data.Name = name;
+        data.DefaultSkin = new Skin(DefaultSkinName);
+        data.Skins.Add(data.DefaultSkin);
+        if (skins != null)
+        {
+            foreach (string skinName in skins)
+            {
+                if (!string.IsNullOrEmpty(skinName) && data.FindSkin(skinName) == null)
+                    data.Skins.Add(new Skin(skinName));
+            }
+        }
+        if (animations != null)
+        {
+            foreach (AnimationEntry entry in animations)
+            {
+                if (entry != null && !string.IsNullOrEmpty(entry.name) && data.FindAnimation(entry.name) == null)
+                    data.Animations.Add(new Animation(entry.name, entry.duration));
+            }
         }
 
-        public AnimationStateData GetAnimationStateData()
-        {
-            if (stateData == null)
-                GetSkeletonData(false);
-            return stateData;
-        }
+        skeletonData = data;
+        stateData = new AnimationStateData(data);
+        stateData.DefaultMix = defaultMix;
+        return skeletonData;
+    }
 
-        public void Clear()
-        {
-            skeletonData = null;
-            stateData = null;
-        }
+    public AnimationStateData GetAnimationStateData()
+    {
+        if (stateData == null)
+            GetSkeletonData(false);
+        return stateData;
+    }
+
+    public void Clear()
+    {
+        skeletonData = null;
+        stateData = null;
     }
 }

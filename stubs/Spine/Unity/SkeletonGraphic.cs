@@ -3,105 +3,104 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Spine.Unity
+namespace Spine.Unity;
+
+public class SkeletonGraphic : MaskableGraphic
 {
-    public class SkeletonGraphic : MaskableGraphic
+    public SkeletonDataAsset skeletonDataAsset;
+    public string initialSkinName = SkeletonDataAsset.DefaultSkinName;
+    public string startingAnimation;
+    public bool startingLoop;
+    public float timeScale = 1f;
+    public bool freeze;
+
+    [NonSerialized] protected Skeleton skeleton;
+    [NonSerialized] protected Spine.AnimationState state;
+
+    public SkeletonDataAsset SkeletonDataAsset
     {
-        public SkeletonDataAsset skeletonDataAsset;
-        public string initialSkinName = SkeletonDataAsset.DefaultSkinName;
-        public string startingAnimation;
-        public bool startingLoop;
-        public float timeScale = 1f;
-        public bool freeze;
+        get { return skeletonDataAsset; }
+    }
 
-        [NonSerialized] protected Skeleton skeleton;
-        [NonSerialized] protected Spine.AnimationState state;
-
-        public SkeletonDataAsset SkeletonDataAsset
+    public Skeleton Skeleton
+    {
+        get
         {
-            get { return skeletonDataAsset; }
+            Initialize(false);
+            return skeleton;
         }
+    }
 
-        public Skeleton Skeleton
+    public Spine.AnimationState AnimationState
+    {
+        get
         {
-            get
+            Initialize(false);
+            return state;
+        }
+    }
+
+    public bool IsValid
+    {
+        get { return skeleton != null; }
+    }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        if (!IsValid)
+            Initialize(false);
+    }
+
+    public virtual void Update()
+    {
+        if (freeze)
+            return;
+        Update(Time.deltaTime);
+    }
+
+    public virtual void Update(float deltaTime)
+    {
+        if (!IsValid)
+            return;
+        deltaTime *= timeScale;
+        skeleton.Update(deltaTime);
+        state.Update(deltaTime);
+    }
+
+    public void LateUpdate()
+    {
+    }
+
+    public void Clear()
+    {
+        skeleton = null;
+        state = null;
+    }
+
+    public void Initialize(bool overwrite)
+    {
+        if (IsValid && !overwrite)
+            return;
+        if (skeletonDataAsset == null)
+            return;
+        SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
+        if (skeletonData == null)
+            return;
+
+        state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
+        skeleton = new Skeleton(skeletonData);
+
+        if (!string.IsNullOrEmpty(initialSkinName))
+            skeleton.SetSkin(initialSkinName);
+
+        if (!string.IsNullOrEmpty(startingAnimation))
+        {
+            Spine.Animation animation = skeletonData.FindAnimation(startingAnimation);
+            if (animation != null)
             {
-                Initialize(false);
-                return skeleton;
-            }
-        }
-
-        public Spine.AnimationState AnimationState
-        {
-            get
-            {
-                Initialize(false);
-                return state;
-            }
-        }
-
-        public bool IsValid
-        {
-            get { return skeleton != null; }
-        }
-
-        protected override void Awake()
-        {
-            base.Awake();
-            if (!IsValid)
-                Initialize(false);
-        }
-
-        public virtual void Update()
-        {
-            if (freeze)
-                return;
-            Update(Time.deltaTime);
-        }
-
-        public virtual void Update(float deltaTime)
-        {
-            if (!IsValid)
-                return;
-            deltaTime *= timeScale;
-            skeleton.Update(deltaTime);
-            state.Update(deltaTime);
-        }
-
-        public void LateUpdate()
-        {
-        }
-
-        public void Clear()
-        {
-            skeleton = null;
-            state = null;
-        }
-
-        public void Initialize(bool overwrite)
-        {
-            if (IsValid && !overwrite)
-                return;
-            if (skeletonDataAsset == null)
-                return;
-            SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
-            if (skeletonData == null)
-                return;
-
-            state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
-            skeleton = new Skeleton(skeletonData);
-
-            if (!string.IsNullOrEmpty(initialSkinName))
-                skeleton.SetSkin(initialSkinName);
-
-            if (!string.IsNullOrEmpty(startingAnimation))
-            {
-                Spine.Animation animation = skeletonData.FindAnimation(startingAnimation);
-                if (animation != null)
-                {
-                    state.SetAnimation(0, animation, startingLoop);
-                    Update(0);
-                }
+                state.SetAnimation(0, animation, startingLoop);
+                Update(0);
             }
         }
     }

@@ -2,58 +2,57 @@
 using System;
 using UnityEngine;
 
-namespace Spine.Unity
+namespace Spine.Unity;
+
+public class SkeletonRenderer : MonoBehaviour
 {
-    public class SkeletonRenderer : MonoBehaviour
+    public SkeletonDataAsset skeletonDataAsset;
+    public string initialSkinName;
+
+    [NonSerialized] public bool valid;
+    [NonSerialized] public Skeleton skeleton;
+
+    public SkeletonDataAsset SkeletonDataAsset
     {
-        public SkeletonDataAsset skeletonDataAsset;
-        public string initialSkinName;
+        get { return skeletonDataAsset; }
+    }
 
-        [NonSerialized] public bool valid;
-        [NonSerialized] public Skeleton skeleton;
-
-        public SkeletonDataAsset SkeletonDataAsset
-        {
-            get { return skeletonDataAsset; }
-        }
-
-        public Skeleton Skeleton
-        {
-            get
-            {
-                Initialize(false);
-                return skeleton;
-            }
-        }
-
-        public virtual void Awake()
+    public Skeleton Skeleton
+    {
+        get
         {
             Initialize(false);
+            return skeleton;
         }
+    }
 
-        public virtual void ClearState()
-        {
-            skeleton = null;
-            valid = false;
-        }
+    public virtual void Awake()
+    {
+        Initialize(false);
+    }
 
-        public virtual void Initialize(bool overwrite)
-        {
-            if (valid && !overwrite)
-                return;
+    public virtual void ClearState()
+    {
+        skeleton = null;
+        valid = false;
+    }
 
-            ClearState();
+    public virtual void Initialize(bool overwrite)
+    {
+        if (valid && !overwrite)
+            return;
 
-            if (skeletonDataAsset == null)
-                return;
-            SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
-            if (skeletonData == null)
-                return;
+        ClearState();
 
-            valid = true;
-            skeleton = new Skeleton(skeletonData);
-            if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != SkeletonDataAsset.DefaultSkinName)
-                skeleton.SetSkin(initialSkinName);
-        }
+        if (skeletonDataAsset == null)
+            return;
+        SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
+        if (skeletonData == null)
+            return;
+
+        valid = true;
+        skeleton = new Skeleton(skeletonData);
+        if (!string.IsNullOrEmpty(initialSkinName) && initialSkinName != SkeletonDataAsset.DefaultSkinName)
+            skeleton.SetSkin(initialSkinName);
     }
 }

@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Game
+{
+    static TutorialCharacterController BuildTutorialCharacter()
+    {
+        return Host.Asset(() =>
+        {
+            GameObject node = Node("TutorialCharacter", null);
+            node.AddComponent<Rigidbody2D>().isKinematic = true;
+            TutorialCharacterController character = node.AddComponent<TutorialCharacterController>();
+            BoxCollider2D collider = node.AddComponent<BoxCollider2D>();
+            collider.size = new Vector2(0.5f, 0.8f);
+            collider.offset = new Vector2(0f, 0.4f);
+            character.myCollider = collider;
+            character.modelContainer = Node("ModelContainer", node.transform).transform;
+            character.lineShooterContainer = Node("LineShooterContainer", node.transform).transform;
+            character.raycastOrigin = Node("RaycastOrigin", node.transform).transform;
+            character.raycastOrigin.localPosition = new Vector3(0f, 0.25f, 0f);
+            character.movementMask = character.lineShootMask = LayerMask.GetMask("Tiles");
+            character.movementIndicatorPrefab = movementIndicatorPrefab;
+            character.defaultModelPrefab = HeroModel("profesor");
+            return character;
+        });
+    }
+
+    static GameMechanicTutorial MechanicTutorial<T>(string name, TutorialCharacterController character, params string[] messages) where T : GameMechanicTutorial
+    {
+        return Host.Asset<GameMechanicTutorial>(() =>
+        {
+            Canvas canvas = CanvasNode(name, null);
+            T tutorial = canvas.gameObject.AddComponent<T>();
+            tutorial.sceneAsset = Resources.Load<TextAsset>("Levels/MainStory/World02/Map05");
+            tutorial.characterControllerPrefab = character;
+            Overlay("Background", canvas.transform, new Color(0, 0, 0, 0.7f));
+
+            GameObject monitor = UINode("Monitor", canvas.transform, typeof(TutorialRenderer));
+            tutorial.monitor = monitor.AddComponent<TutorialMonitor>();
+            tutorial.monitor.display = UINode("Display", monitor.transform).AddComponent<RawImage>();
+            tutorial.monitor.display.rectTransform.sizeDelta = new Vector2(800, 600);
+
+            tutorial.robot = Inactive(UINode("Robot", canvas.transform, typeof(GameplayHintRobotSpeaking)));
+            tutorial.robotMessagesContainer = UINode("Messages", tutorial.robot.transform).transform;
+            for (int i = 0; i < messages.Length; i++)
+                Inactive(Label("Message" + (i + 1), tutorial.robotMessagesContainer, messages[i]).gameObject);
+            ButtonNode("CloseButton", canvas.transform, tutorial, "OnCloseButtonClicked", "X");
+            return tutorial;
+        });
+    }
+
+    static GameMechanicTutorial[] BuildMechanicTutorials()
+    {
+        TutorialCharacterController character = BuildTutorialCharacter();
+        return new[] {
+            MechanicTutorial<GameMechanicTutorialLever>("LeverTutorial", character,
+                "RUN INTO A LEVER TO SWITCH IT", "THE LEVER MOVES THE BALK CONNECTED TO IT"),
+            MechanicTutorial<GameMechanicTutorialGatekey>("GatekeyTutorial", character,
+                "TAKE THE KEY TO OPEN THE GATE OF ITS COLOUR"),
+            MechanicTutorial<GameMechanicTutorialShatteringBlocks>("ShatteringBlocksTutorial", character,
+                "A CRACKED BLOCK BREAKS ONCE YOU LEAVE IT"),
+        };
+    }
+}

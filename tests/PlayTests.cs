@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests
+{
+    static Transform hero => PlayerControler.self.transform;
+
+    static GameObject Find(string name) => Commands.ActiveObjects().FirstOrDefault(x => x.name == name)?.gameObject;
+
+    static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
+
+    static void RunUntil(Func<bool> condition, float seconds = 20)
+    {
+        for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
+            Host.Frame();
+        Assert.True(condition());
+    }
+
+    // The hero runs round the room by itself; a tap on the floor's middle cell flies it through the middle of the room.
+    static void TapInTheMiddleAndWin()
+    {
+        RunUntil(() => PlayerControler.self.isGrounded && Mathf.Abs(hero.position.x - 1f) < 0.1f && hero.position.y < 0f);
+        Commands.Execute("tap");
+        RunUntil(() => Find("WinSummary") != null);
+    }
+
+    static void Play(string map)
+    {
+        GameManager.self.LoadLevel(map, typeof(GameModeBaseStory));
+        Host.Run(3);
+        Commands.Execute("tap");
+        TapInTheMiddleAndWin();
+    }
+
+    [Fact]
+    public void TheFirstMapIsWonByRunningAndATapAndSavesTheProgress()
+    {
+        TestGame.Start();
+        Host.Run(8);
+        Commands.Execute("click OK");
+        Host.Run(6);
+        Assert.Equal("0/3", Text("VialsCount"));
+        Commands.Execute("tap");
+
+        TapInTheMiddleAndWin();
+
+        Assert.Equal(1, PlayerControler.self.jumpCount);
+        Assert.Equal("1", Text("LevelNumber"));
+        Assert.NotNull(Find("StateNormal"));
+        Assert.True(PlayerData.IsLevelFinished(0, 0));
+        Assert.Equal(3, PlayerData.GetVialCount(0, 0));
+        Assert.True(PlayerData.IsLevelUnlocked(0, 1));
+        Assert.Equal(3, PlayerData.GetTotalVialsCount());
+
+        Commands.Execute("click NextLevelButton");
+        Assert.Equal("Map02", Singleton<Scene>.self.name);
+    }
+
+    static void StartAtTheWorldsLastMap(int bolts)
+    {
+        TestGame.Start();
+        Host.Run(8);
+        Commands.Execute("click OK");
+        PlayerData.SetLevelFinished(0, 0);
+        PlayerData.SetLevelFinished(0, 1);
+        PlayerData.SetTotalBoltsCount(bolts);
+        Play("Map03");
+    }
+
+    [Fact]
+    public void TheWorldsLastMapRescuesItsHeroAndOffersTheWarpOnlyWithEnoughBolts()
+    {
+        StartAtTheWorldsLastMap(0);
+        Assert.True(PlayerData.IsNPCUnlocked("hela"));
+        Assert.Equal(1, PlayerData.GetBoltsCount(0, 2));
+        Assert.NotNull(Find("StateNotEnoughBolts"));
+        Assert.Equal("YOU NEED 1 MORE BOLTS", Text("NeedMoreBolts"));
+
+        StartAtTheWorldsLastMap(1);
+        Assert.NotNull(Find("StateWarpToNextWorld"));
+        Commands.Execute("click WarpButton");
+        Host.Run(2);
+        Assert.True(PlayerData.IsWorldUnlocked(1));
+        Assert.Equal("Map04", Singleton<Scene>.self.name);
+    }
+}
