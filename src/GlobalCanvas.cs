@@ -228,6 +228,7 @@ public class GlobalCanvas : Singleton<GlobalCanvas> {
 
 		if( !isPanelOpened( UIPanelID.Pause ) ) {
 			OpenPanel( UIPanelID.Pause );
+			TimeManager.SetPlayerTimeScale( 0f );
 		}
 	}
 

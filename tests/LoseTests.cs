@@ -1,28 +1,129 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
-public class LoseTests
+public class LoseTests : IDisposable
 {
-    readonly ITestOutputHelper output;
-    public LoseTests(ITestOutputHelper output) { this.output = output; }
+    static Transform hero => PlayerControler.self.transform;
 
-    [Fact]
-    public void Explore()
+    static bool Active(string name) => Commands.ActiveObjects().Any(x => x.name == name);
+
+    static string Text(string path) => Commands.Find(path).GetComponent<Text>().text;
+
+    static void RunUntil(Func<bool> condition, float seconds = 20)
+    {
+        for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
+            Host.Frame();
+        Assert.True(condition());
+    }
+
+    public void Dispose() => AdsManager.videoAvailable = false;
+
+    // Map02: the hero runs round the room, picks the corner vial and meets the spikes on the floor.
+    static void StartAtTheTrapMap(int vials, bool video = false)
     {
         TestGame.Start();
         Host.Run(8);
         Commands.Execute("click OK");
         PlayerData.SetLevelFinished(0, 0);
         PlayerData.SetHintSeen(HintID.CollectBolts);
-        PlayerData.SetTotalVialsCount(20);
+        PlayerData.SetTotalVialsCount(vials);
+        AdsManager.videoAvailable = video;
         GameManager.self.LoadLevel("Map02", typeof(GameModeBaseStory));
-        for (int i = 0; i < 60 * 8; i++)
+        Host.Run(1);
+    }
+
+    static void Die(bool giveUp = true)
+    {
+        RunUntil(() => Active("ContinuePanel") || Active("LoseSummary"));
+        if (giveUp && Active("ContinuePanel"))
+            Commands.Execute("click CloseButton");
+    }
+
+    [Fact]
+    public void ContinuingPaysTheVialsAndRevivesTheHeroOnlyWithEnoughVials()
+    {
+        StartAtTheTrapMap(10);
+        Die(false);
+        Assert.Equal("PAY 10 VIALS", Text("Cost"));
+        Commands.Execute("click PayButton");
+        Assert.Equal(0, PlayerData.GetTotalVialsCount());
+        Assert.False(Active("ContinuePanel"));
+        Assert.Equal(Scene.self.startPosition.position, (Vector2)hero.position);
+        RunUntil(() => hero.position.x < 0.5f);
+        Die(false);
+        Assert.True(Active("LoseSummary"));
+
+        StartAtTheTrapMap(9);
+        Die(false);
+        Assert.False(Commands.Find("PayButton").GetComponent<Button>().interactable);
+        Commands.Execute("click CloseButton");
+        Assert.Equal(9, PlayerData.GetTotalVialsCount());
+        Assert.Equal("2", Text("VialsBar/LevelNumber"));
+        Assert.Equal("1/3", Text("VialsBar/VialsCount"));
+        Assert.True(Active("BoltNotCollected"));
+        Commands.Execute("click RestartButton");
+        Assert.False(Active("LoseSummary"));
+        Assert.Equal("0/3", Text("VialsProgress/VialsCount"));
+    }
+
+    [Fact]
+    public void TheLoseSummaryOffersTheSkipOnlyAfterTheSetFailsAndWithAVideo()
+    {
+        StartAtTheTrapMap(0);
+        bool[] videos = { true, true, false, true };
+        for (int fail = 0; fail < videos.Length; fail++)
         {
-            Host.Frame();
-            if (i % 6 == 0) output.WriteLine(i + " " + PlayerControler.self.transform.position + " " + PlayerControler.self.transform.rotation.eulerAngles.z + " g=" + PlayerControler.self.isGrounded + " " + PlayerControler.self.model.animator.GetType());
+            if (fail > 0)
+                Commands.Execute("click RestartButton");
+            AdsManager.videoAvailable = videos[fail];
+            Die();
+            Assert.Equal(fail == 3, Active("SkipLevel"));
         }
+        Commands.Execute("click SkipLevelButton");
+        Assert.True(PlayerData.IsLevelFinished(0, 1));
+        Assert.True(PlayerData.IsLevelUnlocked(0, 2));
+        Assert.Equal("Map03", Scene.self.name);
+    }
+
+    // A tap on the left wall flies the hero through the top right vial, one on the floor through the middle one.
+    static void TapAt(float x, float y)
+    {
+        RunUntil(() => PlayerControler.self.isGrounded && Vector2.Distance(hero.position, new Vector2(x, y)) < 0.1f);
+        Commands.Execute("tap");
+    }
+
+    [Fact]
+    public void AWinWithBoltsLeftAndAVideoOffersThemAndTheVideoCollectsThem()
+    {
+        StartAtTheTrapMap(0, true);
+        TapAt(-0.5f, 2f);
+        TapAt(1f, -0.5f);
+        RunUntil(() => Active("CollectBoltsPanel"));
+        Assert.Equal("LVL 2", Text("CollectBoltsPanel/LevelNumber"));
+        Commands.Execute("click VideoButton");
+        RunUntil(() => Active("WinSummary"));
+        Assert.Equal(1, PlayerData.GetBoltsCount(0, 1));
+    }
+
+    [Fact]
+    public void TheBackKeyAndThePauseButtonPauseTheHeroAndThePanelLeadsToTheMap()
+    {
+        StartAtTheTrapMap(0);
+        Host.Run(1);
+        Commands.Execute("key Escape");
+        Assert.True(Active("PausePanel"));
+        Vector3 paused = hero.position;
+        Host.Run(1);
+        Assert.Equal(paused, hero.position);
+        Commands.Execute("click ResumeButton");
+        Host.Run(0.2f);
+        Assert.NotEqual(paused, hero.position);
+
+        Commands.Execute("click PauseButton");
+        Commands.Execute("click PauseMapButton");
+        Assert.True(Active("WorldMapCanvas"));
     }
 }

@@ -10,6 +10,8 @@ public class MechanicsTests
     static void Play(float seconds)
     {
         TestGame.Start();
+        foreach (string tutorial in new[] { "LeverTutorial", "GatekeyTutorial", "ShatteringBlocksTutorial" })
+            PlayerData.SetFlagStatus(tutorial, true);
         Commands.Execute("scene LevelList");
         GameManager.self.LoadLevel("Map05", typeof(GameModeBaseStory));
         Host.Run(seconds);

@@ -66,7 +66,8 @@ public static partial class Game
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
         LocalLabel("Title", node.transform, "PAUSE");
 
-        ButtonNode("ResumeButton", node.transform, panel, "Close", "RESUME");
+        Button resume = ButtonNode("ResumeButton", node.transform, panel, "Close", "RESUME");
+        resume.onClick.AddPersistentListener(parent.parent.GetComponentInChildren<TimeManager>(), "Reset");
 
         Button restart = ButtonNode("PauseRestartButton", node.transform, panel, "Close", "RESTART");
         restart.onClick.AddPersistentListener(global, "OnRestartButtonClicked");

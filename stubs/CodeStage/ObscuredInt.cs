@@ -9,38 +9,11 @@ public struct ObscuredInt : IEquatable<ObscuredInt>
 {
     [SerializeField] private int hiddenValue;
 
-    private ObscuredInt(int value)
-    {
-        hiddenValue = value;
-    }
+    public static implicit operator ObscuredInt(int value) => new ObscuredInt { hiddenValue = value };
+    public static implicit operator int(ObscuredInt value) => value.hiddenValue;
 
-    public static implicit operator ObscuredInt(int value)
-    {
-        return new ObscuredInt(value);
-    }
-
-    public static implicit operator int(ObscuredInt value)
-    {
-        return value.hiddenValue;
-    }
-
-    public bool Equals(ObscuredInt other)
-    {
-        return hiddenValue == other.hiddenValue;
-    }
-
-    public override bool Equals(object obj)
-    {
-        return obj is ObscuredInt && Equals((ObscuredInt)obj);
-    }
-
-    public override int GetHashCode()
-    {
-        return hiddenValue.GetHashCode();
-    }
-
-    public override string ToString()
-    {
-        return hiddenValue.ToString();
-    }
+    public bool Equals(ObscuredInt other) => hiddenValue == other.hiddenValue;
+    public override bool Equals(object obj) => obj is ObscuredInt other && Equals(other);
+    public override int GetHashCode() => hiddenValue.GetHashCode();
+    public override string ToString() => hiddenValue.ToString();
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Spine runtime's Spine.AnimationState (runtime not available here): which animation plays on each track and for how long.
+// Stand-in for the Spine runtime's Spine.AnimationState (which animation plays on each track and for how long) and AnimationStateData.
 using System;
 using System.Collections.Generic;
 
@@ -8,24 +8,16 @@ public class AnimationState
 {
     private readonly List<TrackEntry> tracks = new List<TrackEntry>();
 
-    public AnimationState(AnimationStateData data)
-    {
-        if (data == null)
-            throw new ArgumentNullException("data", "data cannot be null.");
-        Data = data;
-        TimeScale = 1;
-    }
+    public AnimationState(AnimationStateData data) => Data = data ?? throw new ArgumentNullException("data", "data cannot be null.");
 
     public AnimationStateData Data { get; private set; }
-    public float TimeScale { get; set; }
 
     public void Update(float delta)
     {
-        delta *= TimeScale;
         foreach (TrackEntry entry in tracks)
         {
             if (entry != null)
-                entry.TrackTime += delta * entry.TimeScale;
+                entry.TrackTime += delta;
         }
     }
 
@@ -41,19 +33,14 @@ public class AnimationState
     {
         if (animation == null)
             throw new ArgumentNullException("animation", "animation cannot be null.");
-        TrackEntry entry = new TrackEntry(trackIndex, animation, loop);
+        TrackEntry entry = new TrackEntry(animation, loop);
         while (tracks.Count <= trackIndex)
             tracks.Add(null);
         tracks[trackIndex] = entry;
         return entry;
     }
 
-    public TrackEntry GetCurrent(int trackIndex)
-    {
-        if (trackIndex < 0 || trackIndex >= tracks.Count)
-            return null;
-        return tracks[trackIndex];
-    }
+    public TrackEntry GetCurrent(int trackIndex) => trackIndex < 0 || trackIndex >= tracks.Count ? null : tracks[trackIndex];
 
     public void ClearTrack(int trackIndex)
     {
@@ -61,8 +48,12 @@ public class AnimationState
             tracks[trackIndex] = null;
     }
 
-    public void ClearTracks()
-    {
-        tracks.Clear();
-    }
+    public void ClearTracks() => tracks.Clear();
+}
+
+public class AnimationStateData
+{
+    public AnimationStateData(SkeletonData skeletonData) => SkeletonData = skeletonData ?? throw new ArgumentNullException("skeletonData", "skeletonData cannot be null.");
+
+    public SkeletonData SkeletonData { get; private set; }
 }

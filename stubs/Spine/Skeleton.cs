@@ -1,56 +1,46 @@
-// Stand-in for the Spine runtime's Spine.Skeleton (runtime not available here): skin, colour and time, no bones drawn.
+// Stand-in for the Spine runtime's Spine.Skeleton (skin, colour and time, no bones drawn) and SkeletonData (the animations and skins of a skeleton).
 using System;
+using System.Collections.Generic;
 
 namespace Spine;
 
 public class Skeleton
 {
-    private float r = 1, g = 1, b = 1, a = 1;
-
-    public Skeleton(SkeletonData data)
-    {
-        if (data == null)
-            throw new ArgumentNullException("data", "data cannot be null.");
-        Data = data;
-    }
+    public Skeleton(SkeletonData data) => Data = data ?? throw new ArgumentNullException("data", "data cannot be null.");
 
     public SkeletonData Data { get; private set; }
     public Skin Skin { get; set; }
     public float Time { get; set; }
-    public float R { get { return r; } set { r = value; } }
-    public float G { get { return g; } set { g = value; } }
-    public float B { get { return b; } set { b = value; } }
-    public float A { get { return a; } set { a = value; } }
+    public float R { get; set; } = 1;
+    public float G { get; set; } = 1;
+    public float B { get; set; } = 1;
+    public float A { get; set; } = 1;
 
-    public void SetSkin(string skinName)
+    public void SetSkin(string skinName) => Skin = Data.FindSkin(skinName) ?? throw new ArgumentException("Skin not found: " + skinName, "skinName");
+    public void SetSkin(Skin newSkin) => Skin = newSkin;
+    public void SetToSetupPose() { }
+    public void Update(float delta) => Time += delta;
+}
+
+public class SkeletonData
+{
+    public string Name { get; set; }
+    public List<Animation> Animations { get; } = new List<Animation>();
+    public List<Skin> Skins { get; } = new List<Skin>();
+
+    public Animation FindAnimation(string animationName)
     {
-        Skin foundSkin = Data.FindSkin(skinName);
-        if (foundSkin == null)
-            throw new ArgumentException("Skin not found: " + skinName, "skinName");
-        SetSkin(foundSkin);
+        if (animationName == null)
+            throw new ArgumentNullException("animationName", "animationName cannot be null.");
+        return Animations.Find(animation => animation.Name == animationName);
     }
 
-    public void SetSkin(Skin newSkin)
+    public Skin FindSkin(string skinName)
     {
-        Skin = newSkin;
+        if (skinName == null)
+            throw new ArgumentNullException("skinName", "skinName cannot be null.");
+        return Skins.Find(skin => skin.Name == skinName);
     }
 
-    public void SetToSetupPose()
-    {
-        SetBonesToSetupPose();
-        SetSlotsToSetupPose();
-    }
-
-    public void SetBonesToSetupPose()
-    {
-    }
-
-    public void SetSlotsToSetupPose()
-    {
-    }
-
-    public void Update(float delta)
-    {
-        Time += delta;
-    }
+    public override string ToString() => Name ?? base.ToString();
 }

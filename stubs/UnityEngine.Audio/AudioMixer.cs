@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Audio.AudioMixer: keeps the values set on it (engine not available here).
+// Stand-in for Unity's UnityEngine.Audio.AudioMixer, which keeps the values set on it, and AudioMixerGroup.
 using System.Collections.Generic;
 
 namespace UnityEngine.Audio;
@@ -14,6 +14,13 @@ public class AudioMixer : Object
     }
 
     public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
+}
 
-    public bool ClearFloat(string name) => values.Remove(name);
+public class AudioMixerGroup : Object
+{
+    [SerializeField] private AudioMixer m_AudioMixer;
+
+    public AudioMixerGroup(AudioMixer audioMixer) => m_AudioMixer = audioMixer;
+
+    public AudioMixer audioMixer => m_AudioMixer;
 }

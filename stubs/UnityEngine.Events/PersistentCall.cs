@@ -1,4 +1,4 @@
-// Stand-in for Unity's serialized UnityEvent listener entry (UnityEngine.Events.PersistentCall; engine not available here).
+// Stand-in for Unity's serialized UnityEvent listener entry (UnityEngine.Events.PersistentCall).
 using System;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -25,15 +25,12 @@ public class PersistentCall
     {
         if (target == null || string.IsNullOrEmpty(methodName))
             return;
-
         MethodInfo method = FindMethod(target.GetType(), methodName, stringArgument != null);
         if (method == null)
             throw new MissingMethodException(target.GetType().Name, methodName);
-
-        object[] arguments = method.GetParameters().Length == 0 ? null : new object[] { stringArgument };
         try
         {
-            method.Invoke(target, arguments);
+            method.Invoke(target, method.GetParameters().Length == 0 ? null : new object[] { stringArgument });
         }
         catch (TargetInvocationException e) when (e.InnerException != null)
         {
@@ -43,12 +40,10 @@ public class PersistentCall
 
     private static MethodInfo FindMethod(Type type, string name, bool preferString)
     {
-        MethodInfo noArgs = null;
-        MethodInfo stringArg = null;
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        MethodInfo noArgs = null, stringArg = null;
         for (Type t = type; t != null; t = t.BaseType)
         {
-            foreach (MethodInfo m in t.GetMethods(flags))
+            foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
                 if (m.Name != name || m.IsGenericMethodDefinition)
                     continue;
@@ -59,8 +54,6 @@ public class PersistentCall
                     stringArg = m;
             }
         }
-        if (preferString)
-            return stringArg ?? noArgs;
-        return noArgs ?? stringArg;
+        return preferString ? stringArg ?? noArgs : noArgs ?? stringArg;
     }
 }

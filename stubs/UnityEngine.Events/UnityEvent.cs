@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events.UnityEvent (engine not available here).
+// Stand-in for Unity's UnityEngine.Events.UnityEvent, UnityEventBase and the UnityAction delegates.
 using System;
 using System.Collections.Generic;
 
@@ -9,24 +9,9 @@ public class UnityEvent : UnityEventBase
 {
     [NonSerialized] private List<UnityAction> m_Calls;
 
-    public void AddListener(UnityAction call)
-    {
-        if (m_Calls == null)
-            m_Calls = new List<UnityAction>();
-        m_Calls.Add(call);
-    }
+    public void AddListener(UnityAction call) => (m_Calls ??= new List<UnityAction>()).Add(call);
 
-    public void RemoveListener(UnityAction call)
-    {
-        if (m_Calls != null)
-            m_Calls.Remove(call);
-    }
-
-    public void RemoveAllListeners()
-    {
-        if (m_Calls != null)
-            m_Calls.Clear();
-    }
+    public void RemoveAllListeners() => m_Calls?.Clear();
 
     public void Invoke()
     {
@@ -37,3 +22,25 @@ public class UnityEvent : UnityEventBase
             call();
     }
 }
+
+[Serializable]
+public abstract class UnityEventBase
+{
+    [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
+
+    public void AddPersistentListener(UnityEngine.Object target, string methodName, string stringArgument = null) => (m_PersistentCalls ??= new List<PersistentCall>()).Add(new PersistentCall(target, methodName, stringArgument));
+
+    protected void InvokePersistentCalls()
+    {
+        if (m_PersistentCalls == null)
+            return;
+        foreach (PersistentCall call in m_PersistentCalls.ToArray())
+            call.Invoke();
+    }
+}
+
+public delegate void UnityAction();
+
+public delegate void UnityAction<T0>(T0 arg0);
+
+public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);

@@ -1,4 +1,4 @@
-// Stand-in for Unity IAP's UnityEngine.Purchasing.Product (the store is an outside service).
+// Stand-in for Unity IAP's Product, ProductCollection, ProductDefinition, ProductMetadata and PurchaseEventArgs (the store is an outside service).
 namespace UnityEngine.Purchasing;
 
 public class Product
@@ -7,17 +7,46 @@ public class Product
     {
         this.definition = definition;
         this.metadata = metadata;
-        availableToPurchase = true;
     }
 
-    public ProductDefinition definition { get; private set; }
-    public ProductMetadata metadata { get; internal set; }
-    public bool availableToPurchase { get; internal set; }
-    public string transactionID { get; internal set; }
-    public string receipt { get; internal set; }
+    public ProductDefinition definition { get; }
+    public ProductMetadata metadata { get; }
+    public bool availableToPurchase => true;
+}
 
-    public bool hasReceipt
+public class ProductCollection
+{
+    internal ProductCollection(Product[] products) => all = products;
+
+    public Product[] all { get; }
+
+    public Product WithID(string id) => System.Array.Find(all, product => product.definition.id == id);
+}
+
+public class ProductDefinition
+{
+    public ProductDefinition(string id, ProductType type)
     {
-        get { return !string.IsNullOrEmpty(receipt); }
+        this.id = id;
+        this.type = type;
     }
+
+    public string id { get; }
+    public string storeSpecificId => id;
+    public ProductType type { get; }
+
+    public override bool Equals(object obj) => obj is ProductDefinition other && id == other.id;
+    public override int GetHashCode() => id == null ? 0 : id.GetHashCode();
+}
+
+public class ProductMetadata
+{
+    public string localizedPriceString => string.Empty;
+}
+
+public class PurchaseEventArgs
+{
+    internal PurchaseEventArgs(Product purchasedProduct) => this.purchasedProduct = purchasedProduct;
+
+    public Product purchasedProduct { get; }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.SceneManagement.SceneManager: scenes are build actions registered by name (engine not available here).
+// Stand-in for Unity's UnityEngine.SceneManagement.SceneManager (scenes are build actions registered by name), Scene and LoadSceneMode.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -17,16 +17,10 @@ public class SceneManager
 
     public static Scene GetActiveScene() => new Scene(s_ActiveScene);
 
-    public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-
     // Takes effect at the end of the current frame (or at the start of the next one when called between frames).
-    public static void LoadScene(string sceneName, LoadSceneMode mode) => Enqueue(sceneName, mode);
+    public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
 
-    public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-
-    public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Enqueue(sceneName, mode);
-
-    private static AsyncOperation Enqueue(string sceneName, LoadSceneMode mode)
+    public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
     {
         if (sceneName == null || !s_Scenes.ContainsKey(sceneName))
         {
@@ -47,7 +41,7 @@ public class SceneManager
             var (name, mode, operation) = s_Queue[0];
             if (!operation.allowSceneActivation)
             {
-                operation.m_Progress = 0.9f;
+                operation.progress = 0.9f;
                 return;
             }
             s_Queue.RemoveAt(0);
@@ -64,24 +58,13 @@ public class SceneManager
             s_ActiveScene = name;
         }
         else if (s_ActiveScene.Length == 0)
-        {
             s_ActiveScene = name;
-        }
         Host.Build(s_Scenes[name]);
 
-        UnityAction<Scene, LoadSceneMode> handlers = sceneLoaded;
-        if (handlers == null)
-            return;
-        foreach (UnityAction<Scene, LoadSceneMode> handler in handlers.GetInvocationList())
+        foreach (UnityAction<Scene, LoadSceneMode> handler in sceneLoaded?.GetInvocationList() ?? new Delegate[0])
         {
-            try
-            {
-                handler(new Scene(name), mode);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
+            try { handler(new Scene(name), mode); }
+            catch (Exception e) { Debug.LogException(e); }
         }
     }
 
@@ -92,4 +75,21 @@ public class SceneManager
         s_Queue.Clear();
         s_ActiveScene = "";
     }
+}
+
+public struct Scene
+{
+    private readonly string m_Name;
+
+    internal Scene(string name) => m_Name = name;
+
+    public string name => m_Name ?? "";
+
+    public override string ToString() => name;
+}
+
+public enum LoadSceneMode
+{
+    Single = 0,
+    Additive = 1
 }

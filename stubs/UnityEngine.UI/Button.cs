@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Button (engine not available here).
+// Stand-in for Unity's UnityEngine.UI.Button and Selectable.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -8,30 +8,26 @@ namespace UnityEngine.UI;
 public class Button : Selectable, IPointerClickHandler
 {
     [Serializable]
-    public class ButtonClickedEvent : UnityEvent
-    {
-    }
+    public class ButtonClickedEvent : UnityEvent { }
 
     [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
-    public ButtonClickedEvent onClick
-    {
-        get { return m_OnClick; }
-        set { m_OnClick = value; }
-    }
+    public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
 
     public bool Press()
     {
-        if (!IsActive() || !IsInteractable())
+        if (!IsActive() || !interactable)
             return false;
         m_OnClick.Invoke();
         return true;
     }
 
-    public virtual void OnPointerClick(PointerEventData eventData)
-    {
-        if (eventData != null && eventData.button != PointerEventData.InputButton.Left)
-            return;
-        Press();
-    }
+    public virtual void OnPointerClick(PointerEventData eventData) => Press();
+}
+
+public class Selectable : UIBehaviour
+{
+    [SerializeField] private bool m_Interactable = true;
+
+    public bool interactable { get => m_Interactable; set => m_Interactable = value; }
 }

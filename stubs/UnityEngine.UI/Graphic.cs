@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Graphic (engine not available here).
+// Stand-in for Unity's UnityEngine.UI.Graphic, MaskableGraphic, Image, RawImage and Text.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI;
@@ -9,35 +9,42 @@ public abstract class Graphic : UIBehaviour
     [SerializeField] private Material m_Material;
     [SerializeField] private bool m_RaycastTarget = true;
 
-    public virtual Color color
-    {
-        get { return m_Color; }
-        set { m_Color = value; }
-    }
+    public virtual Color color { get => m_Color; set => m_Color = value; }
+    public virtual Material material { get => m_Material; set => m_Material = value; }
+    public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
+    public RectTransform rectTransform => GetComponent<RectTransform>();
+}
 
-    public virtual Material material
-    {
-        get { return m_Material; }
-        set { m_Material = value; }
-    }
+public abstract class MaskableGraphic : Graphic
+{
+}
 
-    public virtual bool raycastTarget
-    {
-        get { return m_RaycastTarget; }
-        set { m_RaycastTarget = value; }
-    }
+public class Image : MaskableGraphic
+{
+    [SerializeField] private Sprite m_Sprite;
 
-    public RectTransform rectTransform
-    {
-        get { return GetComponent<RectTransform>(); }
-    }
+    public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
 
-    public Canvas canvas
+    public void SetNativeSize()
     {
-        get { return GetComponentInParent<Canvas>(); }
+        RectTransform rt = rectTransform;
+        if (m_Sprite == null || rt == null)
+            return;
+        rt.anchorMax = rt.anchorMin;
+        rt.sizeDelta = new Vector2(m_Sprite.rect.width, m_Sprite.rect.height);
     }
+}
 
-    public virtual void SetAllDirty()
-    {
-    }
+public class RawImage : MaskableGraphic
+{
+    [SerializeField] private Texture m_Texture;
+
+    public Texture texture { get => m_Texture; set => m_Texture = value; }
+}
+
+public class Text : MaskableGraphic
+{
+    [SerializeField] private string m_Text = string.Empty;
+
+    public virtual string text { get => m_Text; set => m_Text = value ?? string.Empty; }
 }

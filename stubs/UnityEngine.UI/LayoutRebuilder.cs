@@ -1,9 +1,7 @@
-// Stand-in for Unity's UnityEngine.UI.LayoutRebuilder (engine not available here; there is no layout pass).
+// Stand-in for Unity's UnityEngine.UI.LayoutRebuilder: there is no layout pass.
 namespace UnityEngine.UI;
 
 public static class LayoutRebuilder
 {
-    public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot)
-    {
-    }
+    public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.ScrollRect (engine not available here): a drag moves the content by the pointer's travel, with no inertia or elastic bounds.
+// Stand-in for Unity's UnityEngine.UI.ScrollRect: a drag moves the content by the pointer's travel, with no inertia or elastic bounds.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI;
@@ -9,79 +9,37 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     [SerializeField] private RectTransform m_Viewport;
     [SerializeField] private bool m_Horizontal = true;
     [SerializeField] private bool m_Vertical = true;
-    [SerializeField] private float m_HorizontalNormalizedPosition;
-    [SerializeField] private float m_VerticalNormalizedPosition;
 
     private Vector2 m_PointerStartPosition;
     private Vector2 m_ContentStartPosition;
-    private Vector2 m_Velocity;
     private bool m_Dragging;
 
-    public RectTransform content
-    {
-        get { return m_Content; }
-        set { m_Content = value; }
-    }
-
-    public RectTransform viewport
-    {
-        get { return m_Viewport; }
-        set { m_Viewport = value; }
-    }
-
-    public bool horizontal
-    {
-        get { return m_Horizontal; }
-        set { m_Horizontal = value; }
-    }
-
-    public bool vertical
-    {
-        get { return m_Vertical; }
-        set { m_Vertical = value; }
-    }
-
-    public float horizontalNormalizedPosition
-    {
-        get { return m_HorizontalNormalizedPosition; }
-        set { m_HorizontalNormalizedPosition = value; }
-    }
-
-    public float verticalNormalizedPosition
-    {
-        get { return m_VerticalNormalizedPosition; }
-        set { m_VerticalNormalizedPosition = value; }
-    }
-
-    public Vector2 velocity
-    {
-        get { return m_Velocity; }
-        set { m_Velocity = value; }
-    }
+    public RectTransform content { get => m_Content; set => m_Content = value; }
+    public RectTransform viewport { get => m_Viewport; set => m_Viewport = value; }
+    public bool vertical { get => m_Vertical; set => m_Vertical = value; }
+    [field: SerializeField] public float horizontalNormalizedPosition { get; set; }
+    [field: SerializeField] public float verticalNormalizedPosition { get; set; }
 
     protected override void OnDisable()
     {
         m_Dragging = false;
-        m_Velocity = Vector2.zero;
         base.OnDisable();
     }
 
     public virtual void OnBeginDrag(PointerEventData eventData)
     {
-        if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || m_Content == null)
+        if (!IsActive() || m_Content == null)
             return;
         m_PointerStartPosition = eventData.position;
         m_ContentStartPosition = m_Content.anchoredPosition;
-        m_Velocity = Vector2.zero;
         m_Dragging = true;
     }
 
     public virtual void OnDrag(PointerEventData eventData)
     {
-        if (!m_Dragging || eventData.button != PointerEventData.InputButton.Left || !IsActive() || m_Content == null)
+        if (!m_Dragging || !IsActive() || m_Content == null)
             return;
-        Vector2 travel = eventData.position - m_PointerStartPosition;
-        Vector2 position = m_ContentStartPosition + travel;
+        Vector2 position = m_ContentStartPosition + (eventData.position - m_PointerStartPosition);
         Vector2 current = m_Content.anchoredPosition;
         if (!m_Horizontal)
             position.x = current.x;
@@ -90,10 +48,5 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         m_Content.anchoredPosition = position;
     }
 
-    public virtual void OnEndDrag(PointerEventData eventData)
-    {
-        if (eventData.button != PointerEventData.InputButton.Left)
-            return;
-        m_Dragging = false;
-    }
+    public virtual void OnEndDrag(PointerEventData eventData) => m_Dragging = false;
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AnimationCurve (engine not available here).
+// Stand-in for Unity's UnityEngine.AnimationCurve, Keyframe and WrapMode.
 using System;
 using System.Linq;
 
@@ -73,4 +73,38 @@ public class AnimationCurve
             return new AnimationCurve(new Keyframe(timeStart, valueStart));
         return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
     }
+}
+
+[Serializable]
+public struct Keyframe
+{
+    [SerializeField] private float m_Time, m_Value, m_InTangent, m_OutTangent;
+    [SerializeField] private int m_TangentMode;
+
+    public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
+
+    public Keyframe(float time, float value, float inTangent, float outTangent)
+    {
+        m_Time = time;
+        m_Value = value;
+        m_InTangent = inTangent;
+        m_OutTangent = outTangent;
+        m_TangentMode = 0;
+    }
+
+    public float time { get => m_Time; set => m_Time = value; }
+    public float value { get => m_Value; set => m_Value = value; }
+    public float inTangent { get => m_InTangent; set => m_InTangent = value; }
+    public float outTangent { get => m_OutTangent; set => m_OutTangent = value; }
+    public int tangentMode { get => m_TangentMode; set => m_TangentMode = value; }
+}
+
+public enum WrapMode
+{
+    Once = 1,
+    Loop = 2,
+    PingPong = 4,
+    Default = 0,
+    ClampForever = 8,
+    Clamp = 1,
 }

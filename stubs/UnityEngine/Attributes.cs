@@ -1,81 +1,28 @@
-// Stand-in for Unity's script attributes: SerializeField, HideInInspector, Header, Range, ExecuteInEditMode, CreateAssetMenu, RequireComponent (engine not available here).
+// Stand-in for Unity's script attributes: SerializeField, HideInInspector, Header, Range, ExecuteInEditMode, CreateAssetMenu.
 using System;
 
 namespace UnityEngine;
 
 [AttributeUsage(AttributeTargets.Field)]
-public sealed class SerializeField : Attribute
+public sealed class SerializeField : Attribute { }
+
+[AttributeUsage(AttributeTargets.Field)]
+public sealed class HideInInspector : Attribute { }
+
+[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+public class HeaderAttribute : Attribute
 {
+    public HeaderAttribute(string header) { }
 }
 
 [AttributeUsage(AttributeTargets.Field)]
-public sealed class HideInInspector : Attribute
+public sealed class RangeAttribute : Attribute
 {
-}
-
-[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-public abstract class PropertyAttribute : Attribute
-{
-}
-
-[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-public class HeaderAttribute : PropertyAttribute
-{
-    public readonly string header;
-
-    public HeaderAttribute(string header)
-    {
-        this.header = header;
-    }
-}
-
-[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-public sealed class RangeAttribute : PropertyAttribute
-{
-    public readonly float min;
-    public readonly float max;
-
-    public RangeAttribute(float min, float max)
-    {
-        this.min = min;
-        this.max = max;
-    }
+    public RangeAttribute(float min, float max) { }
 }
 
 [AttributeUsage(AttributeTargets.Class)]
-public sealed class ExecuteInEditMode : Attribute
-{
-}
+public sealed class ExecuteInEditMode : Attribute { }
 
 [AttributeUsage(AttributeTargets.Class)]
-public sealed class CreateAssetMenuAttribute : Attribute
-{
-    public string menuName { get; set; }
-
-    public string fileName { get; set; }
-
-    public int order { get; set; }
-}
-
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-public sealed class RequireComponent : Attribute
-{
-    public Type m_Type0;
-    public Type m_Type1;
-    public Type m_Type2;
-
-    public RequireComponent(Type requiredComponent)
-    {
-        m_Type0 = requiredComponent;
-    }
-
-    public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent)
-    {
-        m_Type1 = requiredComponent2;
-    }
-
-    public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) : this(requiredComponent, requiredComponent2)
-    {
-        m_Type2 = requiredComponent3;
-    }
-}
+public sealed class CreateAssetMenuAttribute : Attribute { }

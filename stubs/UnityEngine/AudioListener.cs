@@ -1,8 +1,6 @@
-// Stand-in for Unity's UnityEngine.AudioListener (engine not available here).
+// Stand-in for Unity's UnityEngine.AudioListener.
 namespace UnityEngine;
 
 public class AudioListener : Behaviour
 {
-    public static float volume = 1f;
-    public static bool pause;
 }

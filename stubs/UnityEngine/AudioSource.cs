@@ -1,7 +1,6 @@
-// Stand-in for Unity's UnityEngine.AudioSource: plays are recorded, nothing is heard (engine not available here).
+// Stand-in for Unity's UnityEngine.AudioSource (plays are recorded, nothing is heard) and AudioClip (a name and a length, no samples).
 using System;
 using System.Collections.Generic;
-using UnityEngine.Audio;
 
 namespace UnityEngine;
 
@@ -11,25 +10,17 @@ public class AudioSource : Behaviour
 
     [SerializeField] private AudioClip m_Clip;
     [SerializeField] private float m_Volume = 1f;
-    [SerializeField] private float m_Pitch = 1f;
     [SerializeField] private bool m_Loop;
-    [SerializeField] private bool m_Mute;
-    [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
 
     private bool playing;
-    private bool paused;
     private float startTime;
-    private float pauseTime;
     private float oneShotEndTime;
 
     public string lastPlayed { get; private set; }
 
     public AudioClip clip { get => m_Clip; set => m_Clip = value; }
     public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-    public float pitch { get => m_Pitch; set => m_Pitch = value; }
     public bool loop { get => m_Loop; set => m_Loop = value; }
-    public bool mute { get => m_Mute; set => m_Mute = value; }
-    public AudioMixerGroup outputAudioMixerGroup { get => m_OutputAudioMixerGroup; set => m_OutputAudioMixerGroup = value; }
 
     public bool isPlaying
     {
@@ -40,25 +31,16 @@ public class AudioSource : Behaviour
             float now = Time.time;
             if (now < oneShotEndTime)
                 return true;
-            if (!playing || paused || m_Clip == null)
+            if (!playing || m_Clip == null)
                 return false;
-            return m_Loop || now < startTime + Duration(m_Clip);
+            return m_Loop || now < startTime + m_Clip.length;
         }
     }
 
-    public void Play()
-    {
-        PlayAt(Time.time);
-    }
+    public void Play() => PlayAt(Time.time);
+    public void PlayDelayed(float delay) => PlayAt(Time.time + Math.Max(0f, delay));
 
-    public void PlayDelayed(float delay)
-    {
-        PlayAt(Time.time + Math.Max(0f, delay));
-    }
-
-    public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
-
-    public void PlayOneShot(AudioClip clip, float volumeScale)
+    public void PlayOneShot(AudioClip clip)
     {
         if (clip == null)
         {
@@ -68,32 +50,13 @@ public class AudioSource : Behaviour
         if (!CanPlay())
             return;
         Record(clip);
-        oneShotEndTime = Math.Max(oneShotEndTime, Time.time + Duration(clip));
+        oneShotEndTime = Math.Max(oneShotEndTime, Time.time + clip.length);
     }
 
     public void Stop()
     {
         playing = false;
-        paused = false;
         oneShotEndTime = 0f;
-    }
-
-    public void Pause()
-    {
-        if (playing && !paused)
-        {
-            paused = true;
-            pauseTime = Time.time;
-        }
-    }
-
-    public void UnPause()
-    {
-        if (paused)
-        {
-            paused = false;
-            startTime += Time.time - pauseTime;
-        }
     }
 
     private void PlayAt(float time)
@@ -103,15 +66,10 @@ public class AudioSource : Behaviour
             Debug.LogWarning("Can not play a disabled audio source");
             return;
         }
-        paused = false;
-        if (m_Clip == null)
-        {
-            playing = false;
-            return;
-        }
-        playing = true;
+        playing = m_Clip != null;
         startTime = time;
-        Record(m_Clip);
+        if (playing)
+            Record(m_Clip);
     }
 
     private void Record(AudioClip playedClip)
@@ -121,11 +79,17 @@ public class AudioSource : Behaviour
     }
 
     private bool CanPlay() => enabled && gameObject.activeInHierarchy;
+}
 
-    private float Duration(AudioClip audioClip)
-    {
-        if (m_Pitch == 0f)
-            return float.PositiveInfinity;
-        return audioClip.length / Math.Abs(m_Pitch);
-    }
+public class AudioClip : Object
+{
+    [SerializeField] private float m_Length;
+
+    private AudioClip() { }
+
+    public static AudioClip Create(string name, float length) => new AudioClip { name = name, m_Length = length };
+
+    public float length => m_Length;
+
+    public bool LoadAudioData() => true;
 }

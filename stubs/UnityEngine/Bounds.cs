@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Bounds (engine not available here).
+// Stand-in for Unity's UnityEngine.Bounds.
 using System;
 using Newtonsoft.Json;
 

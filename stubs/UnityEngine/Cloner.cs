@@ -1,4 +1,4 @@
-// Stand-in for the copy that Unity's Object.Instantiate makes: new components, serialized fields copied, references into the copy remapped (engine not available here).
+// Stand-in for the copy that Unity's Object.Instantiate makes: new components, serialized fields copied, references into the copy remapped.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,9 +46,7 @@ internal static class Cloner
             root.name = original.name + "(Clone)";
             Transform t = root.transform;
             if (parent != null)
-            {
                 t.SetParent(parent, false);
-            }
             else if (original.transform.m_Parent != null)
             {
                 t.position = original.transform.position;
@@ -68,12 +66,10 @@ internal static class Cloner
         go.layer = source.layer;
         go.tag = source.tag;
         go.hideFlags = source.hideFlags;
-
         Transform sourceTransform = source.transform;
         Transform transform = sourceTransform is RectTransform ? go.AddComponent<RectTransform>() : go.transform;
         transform.CopyValuesFrom(sourceTransform);
         map[sourceTransform] = transform;
-
         foreach (Component component in source.m_Components)
         {
             if (component is Transform || !component.alive)
@@ -102,15 +98,11 @@ internal static class Cloner
         {
             foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (field.IsInitOnly || field.IsLiteral || field.IsNotSerialized)
-                    continue;
-                if (field.IsPublic || field.IsDefined(typeof(SerializeField), false))
+                if (!field.IsInitOnly && !field.IsLiteral && !field.IsNotSerialized && (field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
                     fields.Add(field);
             }
         }
-        cached = fields.ToArray();
-        s_Fields[type] = cached;
-        return cached;
+        return s_Fields[type] = fields.ToArray();
     }
 
     private static void CopyFields(object source, object target, Dictionary<object, object> map, int depth)
@@ -195,26 +187,12 @@ internal static class Cloner
         return IsSerializableClass(type);
     }
 
-    private static bool IsSerializableClass(Type type)
-    {
-        return type.IsClass
-            && !type.IsAbstract
-            && !typeof(Delegate).IsAssignableFrom(type)
-            && !typeof(Object).IsAssignableFrom(type)
-            && type.IsDefined(typeof(SerializableAttribute), false)
-            && type.Assembly != typeof(object).Assembly
-            && !(type.Namespace ?? "").StartsWith("System", StringComparison.Ordinal);
-    }
+    private static bool IsSerializableClass(Type type) => type.IsClass && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type) && !typeof(Object).IsAssignableFrom(type)
+        && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly && !(type.Namespace ?? "").StartsWith("System", StringComparison.Ordinal);
 
     private static object CreateInstance(Type type)
     {
-        try
-        {
-            return Activator.CreateInstance(type, true);
-        }
-        catch (MissingMethodException)
-        {
-            return RuntimeHelpers.GetUninitializedObject(type);
-        }
+        try { return Activator.CreateInstance(type, true); }
+        catch (MissingMethodException) { return RuntimeHelpers.GetUninitializedObject(type); }
     }
 }

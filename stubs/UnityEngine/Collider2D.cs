@@ -1,4 +1,6 @@
-// Stand-in for Unity's UnityEngine.Collider2D (engine not available here).
+// Stand-in for Unity's UnityEngine.Collider2D and its BoxCollider2D, CircleCollider2D and PolygonCollider2D.
+using System;
+
 namespace UnityEngine;
 
 public abstract class Collider2D : Behaviour
@@ -11,9 +13,6 @@ public abstract class Collider2D : Behaviour
 
     public Bounds bounds => GetWorldBounds();
     public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
-
-    public bool OverlapPoint(Vector2 point) => ContainsPoint(point);
-
     internal bool isActiveForQueries => enabled && gameObject != null && gameObject.activeInHierarchy;
 
     internal abstract Bounds GetWorldBounds();
@@ -27,8 +26,7 @@ public abstract class Collider2D : Behaviour
     {
         if (points.Length == 0)
             return new Bounds(new Vector3(0f, 0f, z), Vector3.zero);
-        Vector2 min = points[0];
-        Vector2 max = points[0];
+        Vector2 min = points[0], max = points[0];
         for (int i = 1; i < points.Length; i++)
         {
             min = Vector2.Min(min, points[i]);
@@ -48,5 +46,192 @@ public abstract class Collider2D : Behaviour
         if (Vector2.Dot(n, direction) > 0f)
             n = -n;
         return new Vector2(n.x + 0f, n.y + 0f);
+    }
+}
+
+public class BoxCollider2D : Collider2D
+{
+    [SerializeField] private Vector2 m_Size = new Vector2(1f, 1f);
+    [SerializeField] private float m_EdgeRadius;
+
+    public Vector2 size { get => m_Size; set => m_Size = value; }
+    public float edgeRadius { get => m_EdgeRadius; set => m_EdgeRadius = value; }
+
+    private Vector2 localHalfSize => new Vector2(Math.Abs(m_Size.x) * 0.5f + m_EdgeRadius, Math.Abs(m_Size.y) * 0.5f + m_EdgeRadius);
+
+    internal Vector2[] GetWorldCorners()
+    {
+        Vector2 h = localHalfSize;
+        Vector2 c = offset;
+        return new Vector2[]
+        {
+            transform.TransformPoint(new Vector3(c.x - h.x, c.y - h.y, 0f)),
+            transform.TransformPoint(new Vector3(c.x + h.x, c.y - h.y, 0f)),
+            transform.TransformPoint(new Vector3(c.x + h.x, c.y + h.y, 0f)),
+            transform.TransformPoint(new Vector3(c.x - h.x, c.y + h.y, 0f)),
+        };
+    }
+
+    internal override Bounds GetWorldBounds() => BoundsOfPoints(GetWorldCorners(), transform.position.z);
+
+    internal override bool ContainsPoint(Vector2 point)
+    {
+        Vector2 local = (Vector2)transform.InverseTransformPoint(point) - offset;
+        Vector2 h = localHalfSize;
+        return Math.Abs(local.x) <= h.x && Math.Abs(local.y) <= h.y;
+    }
+
+    internal override bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal)
+    {
+        distance = 0f;
+        normal = Vector2.zero;
+        Vector2 o = (Vector2)transform.InverseTransformPoint(origin) - offset;
+        Vector2 d = (Vector2)transform.InverseTransformPoint(origin + direction) - offset - o;
+        Vector2 h = localHalfSize;
+
+        if (Math.Abs(o.x) <= h.x && Math.Abs(o.y) <= h.y)
+        {
+            normal = -direction;
+            return true;
+        }
+        float tMin = float.NegativeInfinity, tMax = float.PositiveInfinity;
+        float[] ov = { o.x, o.y }, dv = { d.x, d.y }, hv = { h.x, h.y }, nv = new float[2];
+        for (int axis = 0; axis < 2; axis++)
+        {
+            if (Math.Abs(dv[axis]) < 1e-9f)
+            {
+                if (Math.Abs(ov[axis]) > hv[axis])
+                    return false;
+                continue;
+            }
+            float t1 = (-hv[axis] - ov[axis]) / dv[axis], t2 = (hv[axis] - ov[axis]) / dv[axis];
+            if (t1 > t2)
+                (t1, t2) = (t2, t1);
+            if (t1 > tMin)
+            {
+                tMin = t1;
+                nv = new float[2];
+                nv[axis] = dv[axis] > 0f ? -1f : 1f;
+            }
+            if (t2 < tMax)
+                tMax = t2;
+        }
+        if (tMin > tMax || tMax < 0f || tMin < 0f)
+            return false;
+        Vector2 localEdge = new Vector2(-nv[1], nv[0]);
+        Vector2 worldEdge = (Vector2)transform.TransformPoint(localEdge) - (Vector2)transform.TransformPoint(Vector3.zero);
+        distance = tMin;
+        normal = EdgeNormalFacing(worldEdge, direction);
+        return true;
+    }
+}
+
+public class CircleCollider2D : Collider2D
+{
+    [SerializeField] private float m_Radius = 0.5f;
+
+    public float radius { get => m_Radius; set => m_Radius = value; }
+
+    internal Vector2 worldCenter => transform.TransformPoint(offset);
+
+    internal float worldRadius => m_Radius * Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
+
+    internal override Bounds GetWorldBounds() => new Bounds(new Vector3(worldCenter.x, worldCenter.y, transform.position.z), new Vector3(worldRadius * 2f, worldRadius * 2f, 0f));
+
+    internal override bool ContainsPoint(Vector2 point) => (point - worldCenter).sqrMagnitude <= worldRadius * worldRadius;
+
+    internal override bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal)
+    {
+        distance = 0f;
+        normal = Vector2.zero;
+        Vector2 c = worldCenter;
+        float r = worldRadius;
+        Vector2 m = origin - c;
+        float cTerm = m.sqrMagnitude - r * r;
+        if (cTerm <= 0f)
+        {
+            normal = -direction;
+            return true;
+        }
+        float b = Vector2.Dot(m, direction);
+        if (b > 0f)
+            return false;
+        float discriminant = b * b - cTerm;
+        if (discriminant < 0f)
+            return false;
+        distance = -b - (float)Math.Sqrt(discriminant);
+        normal = (origin + direction * distance - c).normalized;
+        return true;
+    }
+}
+
+public class PolygonCollider2D : Collider2D
+{
+    [SerializeField] private Vector2[] m_Points = new Vector2[0];
+
+    public Vector2[] points
+    {
+        get => (Vector2[])m_Points.Clone();
+        set => m_Points = value != null ? (Vector2[])value.Clone() : new Vector2[0];
+    }
+
+    internal Vector2[] GetWorldPoints()
+    {
+        var result = new Vector2[m_Points.Length];
+        for (int i = 0; i < m_Points.Length; i++)
+            result[i] = transform.TransformPoint(m_Points[i] + offset);
+        return result;
+    }
+
+    internal override Bounds GetWorldBounds() => m_Points.Length == 0 ? new Bounds(transform.position, Vector3.zero) : BoundsOfPoints(GetWorldPoints(), transform.position.z);
+
+    internal override bool ContainsPoint(Vector2 point) => Contains(GetWorldPoints(), point);
+
+    private static bool Contains(Vector2[] polygon, Vector2 point)
+    {
+        bool inside = false;
+        for (int i = 0, j = polygon.Length - 1; i < polygon.Length; j = i++)
+        {
+            Vector2 a = polygon[i], b = polygon[j];
+            if ((a.y > point.y) != (b.y > point.y) && point.x < (b.x - a.x) * (point.y - a.y) / (b.y - a.y) + a.x)
+                inside = !inside;
+        }
+        return inside;
+    }
+
+    internal override bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal)
+    {
+        distance = 0f;
+        normal = Vector2.zero;
+        Vector2[] polygon = GetWorldPoints();
+        if (polygon.Length < 3)
+            return false;
+        if (Contains(polygon, origin))
+        {
+            normal = -direction;
+            return true;
+        }
+        bool found = false;
+        float best = float.PositiveInfinity;
+        for (int i = 0; i < polygon.Length; i++)
+        {
+            Vector2 a = polygon[i];
+            Vector2 edge = polygon[(i + 1) % polygon.Length] - a;
+            float denominator = Cross(direction, edge);
+            if (denominator > -1e-9f && denominator < 1e-9f)
+                continue;
+            Vector2 toA = a - origin;
+            float t = Cross(toA, edge) / denominator;
+            float u = Cross(toA, direction) / denominator;
+            if (t >= 0f && u >= 0f && u <= 1f && t < best)
+            {
+                best = t;
+                normal = EdgeNormalFacing(edge, direction);
+                found = true;
+            }
+        }
+        if (found)
+            distance = best;
+        return found;
     }
 }

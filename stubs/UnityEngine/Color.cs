@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Color (engine not available here).
+// Stand-in for Unity's UnityEngine.Color.
 using System;
 using Newtonsoft.Json;
 

@@ -1,12 +1,10 @@
-// Stand-in for Unity's coroutine yield types: YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, AsyncOperation (engine not available here).
+// Stand-in for Unity's coroutine yield types: YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame, WaitForFixedUpdate, AsyncOperation.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine;
 
-public class YieldInstruction
-{
-}
+public class YieldInstruction { }
 
 public sealed class Coroutine : YieldInstruction
 {
@@ -18,45 +16,29 @@ public sealed class Coroutine : YieldInstruction
     internal double m_ResumeTime;
     internal bool m_Done;
 
-    internal Coroutine()
-    {
-    }
+    internal Coroutine() { }
 }
 
 public sealed class WaitForSeconds : YieldInstruction
 {
     internal float m_Seconds;
 
-    public WaitForSeconds(float seconds)
-    {
-        m_Seconds = seconds;
-    }
+    public WaitForSeconds(float seconds) => m_Seconds = seconds;
 }
 
-public sealed class WaitForEndOfFrame : YieldInstruction
-{
-}
+public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-public sealed class WaitForFixedUpdate : YieldInstruction
-{
-}
+public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 public class AsyncOperation : YieldInstruction
 {
-    internal bool m_IsDone;
-    internal float m_Progress;
-
-    public bool isDone => m_IsDone;
-
-    public float progress => m_Progress;
-
-    public int priority { get; set; }
-
+    public bool isDone { get; private set; }
+    public float progress { get; internal set; }
     public bool allowSceneActivation { get; set; } = true;
 
     internal void Complete()
     {
-        m_Progress = 1f;
-        m_IsDone = true;
+        progress = 1f;
+        isDone = true;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Debug: plain lines on the console (engine not available here).
+// Stand-in for Unity's UnityEngine.Debug: plain lines on the console.
 using System;
 
 namespace UnityEngine;
@@ -6,30 +6,14 @@ namespace UnityEngine;
 public class Debug
 {
     public static void Log(object message) => Write(LogType.Log, Text(message), "");
-
-    public static void Log(object message, Object context) => Log(message);
-
-    public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-
     public static void LogWarning(object message) => Write(LogType.Warning, Text(message), "");
-
-    public static void LogWarning(object message, Object context) => LogWarning(message);
-
-    public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-
     public static void LogError(object message) => Write(LogType.Error, Text(message), Environment.StackTrace);
-
-    public static void LogError(object message, Object context) => LogError(message);
-
-    public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
     public static void LogException(Exception exception)
     {
         Console.Error.WriteLine("Error: " + exception);
         Application.RaiseLogMessage(exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "", LogType.Exception);
     }
-
-    public static void LogException(Exception exception, Object context) => LogException(exception);
 
     private static string Text(object message) => message == null ? "Null" : message.ToString();
 

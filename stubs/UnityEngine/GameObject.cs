@@ -1,6 +1,7 @@
-// Stand-in for Unity's UnityEngine.GameObject (engine not available here).
+// Stand-in for Unity's UnityEngine.GameObject.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine;
 
@@ -70,14 +71,6 @@ public sealed class GameObject : Object
             transform.MoveTo(replacement);
             return replacement;
         }
-        foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-        {
-            foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-            {
-                if (required != null && GetComponent(required) == null)
-                    AddComponent(required);
-            }
-        }
         var component = (Component)Activator.CreateInstance(componentType, true);
         Attach(component);
         Host.Refresh(component);
@@ -90,28 +83,9 @@ public sealed class GameObject : Object
         m_Components.Add(component);
     }
 
-    public Component GetComponent(Type type)
-    {
-        foreach (Component component in m_Components)
-        {
-            if (component.alive && type.IsInstanceOfType(component))
-                return component;
-        }
-        return null;
-    }
-
+    public Component GetComponent(Type type) => m_Components.Find(component => component.alive && type.IsInstanceOfType(component));
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-
-    public T[] GetComponents<T>()
-    {
-        var result = new List<T>();
-        foreach (Component component in m_Components)
-        {
-            if (component.alive && component is T match)
-                result.Add(match);
-        }
-        return result.ToArray();
-    }
+    public T[] GetComponents<T>() => m_Components.Where(component => component.alive).OfType<T>().ToArray();
 
     public Component GetComponentInChildren(Type type, bool includeInactive)
     {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.HideFlags (engine not available here).
+// Stand-in for Unity's UnityEngine.HideFlags, the flags used here.
 using System;
 
 namespace UnityEngine;
@@ -8,11 +8,4 @@ public enum HideFlags
 {
     None = 0,
     HideInHierarchy = 1,
-    HideInInspector = 2,
-    DontSaveInEditor = 4,
-    NotEditable = 8,
-    DontSaveInBuild = 16,
-    DontUnloadUnusedAsset = 32,
-    DontSave = 52,
-    HideAndDontSave = 61
 }

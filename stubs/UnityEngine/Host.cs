@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop and object lifecycle; the public members drive it for the example and tests (engine not available here).
+// Stand-in for Unity's player loop and object lifecycle; the public members drive it for the example and tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,7 +83,7 @@ public static class Host
         SceneManager.ProcessLoads();
     }
 
-    // Runs frames for that many seconds of unscaled time (so a paused game, timeScale 0, still advances).
+    // Runs frames for that many seconds.
     public static void Run(float seconds)
     {
         int frames = (int)Math.Ceiling(seconds / Time.k_FrameTime - 1e-3);
@@ -281,24 +281,12 @@ public static class Host
                 component.m_Dying = true;
         }
         foreach (GameObject go in all)
-        {
             foreach (Component component in go.m_Components.ToArray())
-            {
-                if (component.m_EnabledState)
-                {
-                    component.m_EnabledState = false;
-                    Call(component, "OnDisable");
-                }
-            }
-        }
+                Disable(component);
         foreach (GameObject go in all)
-        {
             foreach (Component component in go.m_Components.ToArray())
-            {
                 if (component.m_Awoken)
                     Call(component, "OnDestroy");
-            }
-        }
         foreach (GameObject go in all)
         {
             foreach (Component component in go.m_Components)
@@ -324,17 +312,21 @@ public static class Host
         if (!component.alive || component.m_Dying)
             return;
         component.m_Dying = true;
-        if (component.m_EnabledState)
-        {
-            component.m_EnabledState = false;
-            Call(component, "OnDisable");
-        }
+        Disable(component);
         if (component.m_Awoken)
             Call(component, "OnDestroy");
         component.m_Destroyed = true;
         component.m_GameObject.m_Components.Remove(component);
         if (component is MonoBehaviour owner)
             StopCoroutines(owner, co => true);
+    }
+
+    private static void Disable(Component component)
+    {
+        if (!component.m_EnabledState)
+            return;
+        component.m_EnabledState = false;
+        Call(component, "OnDisable");
     }
 
     internal static void DestroySceneObjects()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Mathf (engine not available here).
+// Stand-in for Unity's UnityEngine.Mathf.
 using System;
 
 namespace UnityEngine;

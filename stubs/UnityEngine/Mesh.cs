@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Mesh (engine not available here).
+// Stand-in for Unity's UnityEngine.Mesh, MeshFilter and MeshRenderer.
 namespace UnityEngine;
 
 public class Mesh : Object
@@ -19,4 +19,47 @@ public class Mesh : Object
     internal Mesh Copy(string copyName) => new Mesh { name = copyName, m_Vertices = vertices, m_Normals = normals, m_UV = uv, m_Triangles = triangles };
 
     private static T[] CopyOrEmpty<T>(T[] source) => source != null ? (T[])source.Clone() : new T[0];
+}
+
+public class MeshFilter : Component
+{
+    [SerializeField] private Mesh m_Mesh;
+    private bool ownsMesh;
+
+    public Mesh sharedMesh
+    {
+        get => m_Mesh;
+        set
+        {
+            m_Mesh = value;
+            ownsMesh = false;
+        }
+    }
+
+    public Mesh mesh
+    {
+        get
+        {
+            if (m_Mesh == null)
+            {
+                m_Mesh = new Mesh();
+                ownsMesh = true;
+            }
+            else if (!ownsMesh)
+            {
+                m_Mesh = m_Mesh.Copy(m_Mesh.name + " Instance");
+                ownsMesh = true;
+            }
+            return m_Mesh;
+        }
+        set
+        {
+            m_Mesh = value;
+            ownsMesh = true;
+        }
+    }
+}
+
+public class MeshRenderer : Renderer
+{
 }

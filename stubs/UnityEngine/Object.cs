@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Object (engine not available here).
+// Stand-in for Unity's UnityEngine.Object.
 using System;
 using System.Collections.Generic;
 
@@ -66,27 +66,16 @@ public class Object
 
     private static bool CompareBaseObjects(Object lhs, Object rhs)
     {
-        bool lhsNull = (object)lhs == null;
-        bool rhsNull = (object)rhs == null;
-        if (lhsNull && rhsNull)
-            return true;
-        if (rhsNull)
-            return !lhs.alive;
-        if (lhsNull)
-            return !rhs.alive;
-        return ReferenceEquals(lhs, rhs);
+        if ((object)lhs == null)
+            return (object)rhs == null || !rhs.alive;
+        return (object)rhs == null ? !lhs.alive : ReferenceEquals(lhs, rhs);
     }
 
     public static bool operator ==(Object x, Object y) => CompareBaseObjects(x, y);
     public static bool operator !=(Object x, Object y) => !CompareBaseObjects(x, y);
     public static implicit operator bool(Object exists) => !CompareBaseObjects(exists, null);
 
-    public override bool Equals(object other)
-    {
-        if (other != null && !(other is Object))
-            return false;
-        return CompareBaseObjects(this, other as Object);
-    }
+    public override bool Equals(object other) => (other == null || other is Object) && CompareBaseObjects(this, other as Object);
 
     public override int GetHashCode() => m_InstanceID;
 

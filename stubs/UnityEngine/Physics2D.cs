@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Physics2D: queries and trigger messages (engine not available here).
+// Stand-in for Unity's UnityEngine.Physics2D (queries and trigger messages), RaycastHit2D and Rigidbody2D (marks a body that moves, so its colliders get trigger messages).
 using System;
 using System.Collections.Generic;
 
@@ -109,4 +109,28 @@ public static class Physics2D
         float reach = circle.worldRadius + k_Tolerance;
         return (closest - c).sqrMagnitude <= reach * reach;
     }
+}
+
+public struct RaycastHit2D
+{
+    internal RaycastHit2D(Collider2D collider, Vector2 point, Vector2 normal, float distance)
+    {
+        this.collider = collider;
+        this.point = point;
+        this.normal = normal;
+        this.distance = distance;
+    }
+
+    public Vector2 point { get; set; }
+    public Vector2 normal { get; set; }
+    public float distance { get; set; }
+    public Collider2D collider { get; }
+    public Transform transform => collider != null ? collider.transform : null;
+
+    public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+}
+
+public class Rigidbody2D : Component
+{
+    [field: SerializeField] public bool isKinematic { get; set; } = true;
 }

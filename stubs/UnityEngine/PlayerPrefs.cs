@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs: in memory, mirrored to the JSON file named by filePath (engine not available here).
+// Stand-in for Unity's UnityEngine.PlayerPrefs: in memory, mirrored to the JSON file named by filePath.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -39,31 +39,11 @@ public class PlayerPrefs
         }
     }
 
-    public static int GetInt(string key) => GetInt(key, 0);
-
     public static int GetInt(string key, int defaultValue) => s_Values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
-
-    public static float GetFloat(string key) => GetFloat(key, 0f);
-
-    public static float GetFloat(string key, float defaultValue) => s_Values.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
-
-    public static string GetString(string key) => GetString(key, "");
-
     public static string GetString(string key, string defaultValue) => s_Values.TryGetValue(key, out object value) && value is string s ? s : defaultValue;
 
     public static void SetInt(string key, int value) => Set(key, value);
-
-    public static void SetFloat(string key, float value) => Set(key, value);
-
     public static void SetString(string key, string value) => Set(key, value ?? "");
-
-    public static bool HasKey(string key) => s_Values.ContainsKey(key);
-
-    public static void DeleteKey(string key)
-    {
-        if (s_Values.Remove(key))
-            Save();
-    }
 
     public static void DeleteAll()
     {
@@ -71,12 +51,11 @@ public class PlayerPrefs
         Save();
     }
 
-    public static void Save()
+    private static void Save()
     {
         if (string.IsNullOrEmpty(s_FilePath))
             return;
-        string folder = Path.GetDirectoryName(Path.GetFullPath(s_FilePath));
-        Directory.CreateDirectory(folder);
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(s_FilePath)));
         File.WriteAllText(s_FilePath, JsonConvert.SerializeObject(s_Values, Formatting.Indented));
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.QualitySettings (engine not available here).
+// Stand-in for Unity's UnityEngine.QualitySettings.
 namespace UnityEngine;
 
 public sealed class QualitySettings : Object

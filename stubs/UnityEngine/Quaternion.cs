@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Quaternion (engine not available here).
+// Stand-in for Unity's UnityEngine.Quaternion.
 using System;
 using Newtonsoft.Json;
 

@@ -1,23 +1,15 @@
-// Stand-in for Unity's UnityEngine.Random (engine not available here).
+// Stand-in for Unity's UnityEngine.Random.
 using System;
 
 namespace UnityEngine;
 
 public static class Random
 {
-    private static System.Random generator = new System.Random();
-
-    public static void InitState(int seed)
-    {
-        generator = new System.Random(seed);
-    }
+    private static readonly System.Random generator = new System.Random();
 
     public static float value => (float)generator.NextDouble();
 
-    public static float Range(float minInclusive, float maxInclusive)
-    {
-        return minInclusive + (maxInclusive - minInclusive) * value;
-    }
+    public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
 
     public static int Range(int minInclusive, int maxExclusive)
     {

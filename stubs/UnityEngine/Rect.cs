@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Rect (engine not available here).
+// Stand-in for Unity's UnityEngine.Rect.
 using System;
 using Newtonsoft.Json;
 

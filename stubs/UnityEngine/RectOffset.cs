@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.RectOffset (engine not available here).
+// Stand-in for Unity's UnityEngine.RectOffset.
 using System;
 
 namespace UnityEngine;
@@ -6,29 +6,10 @@ namespace UnityEngine;
 [Serializable]
 public class RectOffset
 {
-    [SerializeField] private int m_Left;
-    [SerializeField] private int m_Right;
-    [SerializeField] private int m_Top;
-    [SerializeField] private int m_Bottom;
-
-    public RectOffset()
-    {
-    }
-
-    public RectOffset(int left, int right, int top, int bottom)
-    {
-        m_Left = left;
-        m_Right = right;
-        m_Top = top;
-        m_Bottom = bottom;
-    }
+    [SerializeField] private int m_Left, m_Right, m_Top, m_Bottom;
 
     public int left { get => m_Left; set => m_Left = value; }
     public int right { get => m_Right; set => m_Right = value; }
     public int top { get => m_Top; set => m_Top = value; }
     public int bottom { get => m_Bottom; set => m_Bottom = value; }
-    public int horizontal => m_Left + m_Right;
-    public int vertical => m_Top + m_Bottom;
-
-    public override string ToString() => "RectOffset (l:" + m_Left + " r:" + m_Right + " t:" + m_Top + " b:" + m_Bottom + ")";
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Resources: assets registered by path, else files under Resources/ in the build output (engine not available here).
+// Stand-in for Unity's UnityEngine.Resources: assets registered by path, else files under Resources/ in the build output.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,9 +51,7 @@ public sealed class Resources
         var found = new List<Object>();
         foreach (var (assetPath, asset) in s_Registered.OrderBy(entry => entry.path, StringComparer.Ordinal))
         {
-            if (path.Length > 0 && assetPath != path && !assetPath.StartsWith(path + "/", StringComparison.Ordinal))
-                continue;
-            Object match = Match(asset, systemTypeInstance);
+            Object match = path.Length > 0 && assetPath != path && !assetPath.StartsWith(path + "/", StringComparison.Ordinal) ? null : Match(asset, systemTypeInstance);
             if (match != null)
                 found.Add(match);
         }
@@ -94,9 +92,7 @@ public sealed class Resources
             return null;
         if (type.IsInstanceOfType(asset))
             return asset;
-        if (asset is GameObject go && typeof(Component).IsAssignableFrom(type))
-            return go.GetComponent(type);
-        return null;
+        return asset is GameObject go && typeof(Component).IsAssignableFrom(type) ? go.GetComponent(type) : null;
     }
 
     private static string FindFile(string path)
@@ -123,16 +119,12 @@ public sealed class Resources
             return null;
         if (s_Loaded.TryGetValue((file, kind), out Object cached) && cached != null)
             return cached;
-
         Object asset;
         string name = Path.GetFileNameWithoutExtension(file);
         if (scriptable)
         {
             ScriptableObject instance = ScriptableObject.CreateUninitialized(type);
-            try
-            {
-                JsonConvert.PopulateObject(File.ReadAllText(file), instance, s_JsonSettings);
-            }
+            try { JsonConvert.PopulateObject(File.ReadAllText(file), instance, s_JsonSettings); }
             catch (JsonException e)
             {
                 Debug.LogError("Resources: could not read '" + file + "' as " + type.Name + ": " + e.Message);
@@ -144,9 +136,7 @@ public sealed class Resources
             asset = instance;
         }
         else
-        {
             asset = new TextAsset(name, File.ReadAllBytes(file)) { m_IsAsset = true };
-        }
         s_Loaded[(file, kind)] = asset;
         return asset;
     }

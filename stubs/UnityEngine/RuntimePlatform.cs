@@ -1,14 +1,9 @@
-// Stand-in for Unity's UnityEngine.RuntimePlatform (engine not available here).
+// Stand-in for Unity's UnityEngine.RuntimePlatform, the platforms named here with Unity's values.
 namespace UnityEngine;
 
 public enum RuntimePlatform
 {
-    OSXEditor = 0,
     OSXPlayer = 1,
-    WindowsPlayer = 2,
-    WindowsEditor = 7,
     IPhonePlayer = 8,
-    Android = 11,
     LinuxPlayer = 13,
-    LinuxEditor = 16
 }

@@ -1,17 +1,15 @@
-// Stand-in for Unity's UnityEngine.ScriptableObject (engine not available here).
+// Stand-in for Unity's UnityEngine.ScriptableObject.
 using System;
 
 namespace UnityEngine;
 
 public class ScriptableObject : Object
 {
-    public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
-
-    public static ScriptableObject CreateInstance(Type type)
+    public static T CreateInstance<T>() where T : ScriptableObject
     {
-        ScriptableObject instance = CreateUninitialized(type);
+        ScriptableObject instance = CreateUninitialized(typeof(T));
         instance.Wake();
-        return instance;
+        return (T)instance;
     }
 
     internal static ScriptableObject CreateUninitialized(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Shader: named shaders and the global values set on them, read back as Unity's GetGlobal* does (engine not available here).
+// Stand-in for Unity's UnityEngine.Shader: named shaders and the global values set on them, read back as Unity's GetGlobal* does.
 using System.Collections.Generic;
 
 namespace UnityEngine;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.TextAsset (engine not available here).
+// Stand-in for Unity's UnityEngine.TextAsset.
 using System.Text;
 
 namespace UnityEngine;
@@ -7,22 +7,11 @@ public class TextAsset : Object
 {
     private readonly byte[] m_Bytes;
 
-    public TextAsset() : this("")
-    {
-    }
-
-    public TextAsset(string text)
-    {
-        m_Bytes = Encoding.UTF8.GetBytes(text ?? "");
-    }
-
     internal TextAsset(string name, byte[] bytes)
     {
         this.name = name;
         m_Bytes = bytes;
     }
-
-    public byte[] bytes => m_Bytes;
 
     public string text
     {

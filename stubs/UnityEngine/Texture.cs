@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Texture (engine not available here).
+// Stand-in for Unity's UnityEngine.Texture, Texture2D and RenderTexture.
 namespace UnityEngine;
 
 public class Texture : Object
@@ -6,10 +6,23 @@ public class Texture : Object
     [SerializeField] private int m_Width;
     [SerializeField] private int m_Height;
 
-    protected Texture()
+    protected Texture() { }
+
+    public int width { get => m_Width; protected set => m_Width = value; }
+    public int height { get => m_Height; protected set => m_Height = value; }
+}
+
+public class Texture2D : Texture
+{
+}
+
+public class RenderTexture : Texture
+{
+    public RenderTexture(int width, int height, int depth)
     {
+        this.width = width;
+        this.height = height;
     }
 
-    public virtual int width { get => m_Width; set => m_Width = value; }
-    public virtual int height { get => m_Height; set => m_Height = value; }
+    public bool Create() => true;
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Transform (engine not available here).
+// Stand-in for Unity's UnityEngine.Transform.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -78,11 +78,9 @@ public class Transform : Component, IEnumerable
         Vector3 worldPosition = position;
         Quaternion worldRotation = rotation;
         Vector3 worldScale = lossyScale;
-
         m_Parent?.m_Children.Remove(this);
         m_Parent = parent;
         parent?.m_Children.Add(this);
-
         if (worldPositionStays)
         {
             position = worldPosition;
@@ -112,18 +110,9 @@ public class Transform : Component, IEnumerable
         Transform current = this;
         foreach (string part in n.Split('/'))
         {
-            Transform next = null;
-            foreach (Transform child in current.m_Children)
-            {
-                if (child.name == part)
-                {
-                    next = child;
-                    break;
-                }
-            }
-            if (next == null)
+            current = current.m_Children.Find(child => child.name == part);
+            if (current == null)
                 return null;
-            current = next;
         }
         return current;
     }
@@ -159,9 +148,7 @@ public class Transform : Component, IEnumerable
     {
         GameObject go = m_GameObject;
         replacement.m_GameObject = go;
-        replacement.m_LocalPosition = m_LocalPosition;
-        replacement.m_LocalRotation = m_LocalRotation;
-        replacement.m_LocalScale = m_LocalScale;
+        replacement.CopyValuesFrom(this);
         replacement.m_Parent = m_Parent;
         if (m_Parent != null)
             m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = replacement;

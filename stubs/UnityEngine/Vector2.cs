@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Vector2 (engine not available here).
+// Stand-in for Unity's UnityEngine.Vector2.
 using System;
 using Newtonsoft.Json;
 

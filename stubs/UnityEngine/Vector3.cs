@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Vector3 (engine not available here).
+// Stand-in for Unity's UnityEngine.Vector3.
 using System;
 using Newtonsoft.Json;
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Vector4 (engine not available here).
+// Stand-in for Unity's UnityEngine.Vector4.
 using System;
 using Newtonsoft.Json;
 

@@ -18,13 +18,5 @@ public class AlertDialog
 
     internal NPUI owner;
 
-    public bool HasButton(string button)
-    {
-        return System.Array.IndexOf(buttons, button) >= 0;
-    }
-
-    public override string ToString()
-    {
-        return title + " — " + message + " [" + string.Join(", ", buttons) + "]";
-    }
+    public override string ToString() => title + " — " + message + " [" + string.Join(", ", buttons) + "]";
 }

@@ -25,21 +25,8 @@ public class NPBinding : MonoBehaviour
         }
     }
 
-    public static NPUI UI
-    {
-        get { return Instance.Get<NPUI>(); }
-    }
+    public static NPUI UI => Instance.Get<NPUI>();
+    public static Utility Utility => Instance.Get<Utility>();
 
-    public static Utility Utility
-    {
-        get { return Instance.Get<Utility>(); }
-    }
-
-    private T Get<T>() where T : Component
-    {
-        T component = GetComponent<T>();
-        if (component == null)
-            component = gameObject.AddComponent<T>();
-        return component;
-    }
+    private T Get<T>() where T : Component => GetComponent<T>() ?? gameObject.AddComponent<T>();
 }

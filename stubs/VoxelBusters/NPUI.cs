@@ -22,8 +22,7 @@ public class NPUI : MonoBehaviour
 
     public void ShowAlertDialogWithMultipleButtons(string title, string message, string[] buttons, AlertDialogCompletion onCompletion)
     {
-        AlertDialog dialog = new AlertDialog(title, message, buttons, onCompletion);
-        dialog.owner = this;
+        AlertDialog dialog = new AlertDialog(title, message, buttons, onCompletion) { owner = this };
         s_OpenDialogs.Add(dialog);
         Debug.Log("Dialog: " + dialog);
     }
@@ -34,18 +33,14 @@ public class NPUI : MonoBehaviour
         for (int i = s_OpenDialogs.Count - 1; i >= 0; i--)
         {
             AlertDialog dialog = s_OpenDialogs[i];
-            if (!dialog.HasButton(button))
+            if (System.Array.IndexOf(dialog.buttons, button) < 0)
                 continue;
             s_OpenDialogs.RemoveAt(i);
-            if (dialog.completion != null)
-                dialog.completion(button);
+            dialog.completion?.Invoke(button);
             return true;
         }
         return false;
     }
 
-    private void OnDestroy()
-    {
-        s_OpenDialogs.RemoveAll(dialog => dialog.owner == this || dialog.owner == null);
-    }
+    private void OnDestroy() => s_OpenDialogs.RemoveAll(dialog => dialog.owner == this || dialog.owner == null);
 }

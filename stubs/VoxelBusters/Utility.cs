@@ -1,18 +1,20 @@
-// Stand-in for VoxelBusters Native Plugins' Utility component, reached as NPBinding.Utility (an outside service).
+// Stand-in for VoxelBusters Native Plugins' Utility component, reached as NPBinding.Utility, and its RateMyApp (the store review prompt is an outside service).
 using UnityEngine;
 
 namespace VoxelBusters.NativePlugins;
 
 public class Utility : MonoBehaviour
 {
-    public RateMyApp RateMyApp
+    public RateMyApp RateMyApp => GetComponent<RateMyApp>() ?? gameObject.AddComponent<RateMyApp>();
+}
+
+public class RateMyApp : MonoBehaviour
+{
+    public int reviewRequests;
+
+    public void AskForReview()
     {
-        get
-        {
-            RateMyApp rateMyApp = GetComponent<RateMyApp>();
-            if (rateMyApp == null)
-                rateMyApp = gameObject.AddComponent<RateMyApp>();
-            return rateMyApp;
-        }
+        reviewRequests++;
+        Debug.Log("RateMyApp: ask for review");
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's Spine.Unity.SkeletonDataAsset (runtime not available here): the skeleton's animations (name, duration) and skin names, listed instead of read from exported files.
+// Stand-in for spine-unity's Spine.Unity.SkeletonDataAsset: the skeleton's animations (name, duration) and skin names, listed instead of read from exported files.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,9 +13,7 @@ public class SkeletonDataAsset : ScriptableObject
         public string name;
         public float duration;
 
-        public AnimationEntry()
-        {
-        }
+        public AnimationEntry() { }
 
         public AnimationEntry(string name, float duration)
         {
@@ -28,7 +26,6 @@ public class SkeletonDataAsset : ScriptableObject
 
     public List<AnimationEntry> animations = new List<AnimationEntry>();
     public List<string> skins = new List<string>();
-    public float defaultMix;
 
     [NonSerialized] private SkeletonData skeletonData;
     [NonSerialized] private AnimationStateData stateData;
@@ -37,11 +34,8 @@ public class SkeletonDataAsset : ScriptableObject
     {
         if (skeletonData != null)
             return skeletonData;
-
-        SkeletonData data = new SkeletonData();
-        data.Name = name;
-        data.DefaultSkin = new Skin(DefaultSkinName);
-        data.Skins.Add(data.DefaultSkin);
+        SkeletonData data = new SkeletonData { Name = name };
+        data.Skins.Add(new Skin(DefaultSkinName));
         if (skins != null)
         {
             foreach (string skinName in skins)
@@ -58,10 +52,8 @@ public class SkeletonDataAsset : ScriptableObject
                     data.Animations.Add(new Animation(entry.name, entry.duration));
             }
         }
-
         skeletonData = data;
         stateData = new AnimationStateData(data);
-        stateData.DefaultMix = defaultMix;
         return skeletonData;
     }
 
@@ -70,11 +62,5 @@ public class SkeletonDataAsset : ScriptableObject
         if (stateData == null)
             GetSkeletonData(false);
         return stateData;
-    }
-
-    public void Clear()
-    {
-        skeletonData = null;
-        stateData = null;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for spine-unity's Spine.Unity.SkeletonGraphic (runtime not available here): keeps the animation state of a UI skeleton, draws nothing.
+// Stand-in for spine-unity's Spine.Unity.SkeletonGraphic: keeps the animation state of a UI skeleton, draws nothing.
 using System;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,17 +10,13 @@ public class SkeletonGraphic : MaskableGraphic
     public SkeletonDataAsset skeletonDataAsset;
     public string initialSkinName = SkeletonDataAsset.DefaultSkinName;
     public string startingAnimation;
-    public bool startingLoop;
     public float timeScale = 1f;
     public bool freeze;
 
     [NonSerialized] protected Skeleton skeleton;
     [NonSerialized] protected Spine.AnimationState state;
 
-    public SkeletonDataAsset SkeletonDataAsset
-    {
-        get { return skeletonDataAsset; }
-    }
+    public SkeletonDataAsset SkeletonDataAsset => skeletonDataAsset;
 
     public Skeleton Skeleton
     {
@@ -40,10 +36,7 @@ public class SkeletonGraphic : MaskableGraphic
         }
     }
 
-    public bool IsValid
-    {
-        get { return skeleton != null; }
-    }
+    public bool IsValid => skeleton != null;
 
     protected override void Awake()
     {
@@ -68,38 +61,25 @@ public class SkeletonGraphic : MaskableGraphic
         state.Update(deltaTime);
     }
 
-    public void LateUpdate()
-    {
-    }
-
-    public void Clear()
-    {
-        skeleton = null;
-        state = null;
-    }
+    public void LateUpdate() { }
 
     public void Initialize(bool overwrite)
     {
         if (IsValid && !overwrite)
             return;
-        if (skeletonDataAsset == null)
-            return;
-        SkeletonData skeletonData = skeletonDataAsset.GetSkeletonData(false);
+        SkeletonData skeletonData = skeletonDataAsset?.GetSkeletonData(false);
         if (skeletonData == null)
             return;
-
         state = new Spine.AnimationState(skeletonDataAsset.GetAnimationStateData());
         skeleton = new Skeleton(skeletonData);
-
         if (!string.IsNullOrEmpty(initialSkinName))
             skeleton.SetSkin(initialSkinName);
-
         if (!string.IsNullOrEmpty(startingAnimation))
         {
             Spine.Animation animation = skeletonData.FindAnimation(startingAnimation);
             if (animation != null)
             {
-                state.SetAnimation(0, animation, startingLoop);
+                state.SetAnimation(0, animation, false);
                 Update(0);
             }
         }

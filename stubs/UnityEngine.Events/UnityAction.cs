@@ -1,8 +1,0 @@
-// Stand-in for Unity's UnityEngine.Events.UnityAction delegates (engine not available here).
-namespace UnityEngine.Events;
-
-public delegate void UnityAction();
-
-public delegate void UnityAction<T0>(T0 arg0);
-
-public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);

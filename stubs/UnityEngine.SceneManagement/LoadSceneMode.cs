@@ -1,8 +1,0 @@
-// Stand-in for Unity's UnityEngine.SceneManagement.LoadSceneMode (engine not available here).
-namespace UnityEngine.SceneManagement;
-
-public enum LoadSceneMode
-{
-    Single = 0,
-    Additive = 1
-}

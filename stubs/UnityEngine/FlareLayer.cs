@@ -1,6 +1,0 @@
-// Stand-in for Unity's UnityEngine.FlareLayer (engine not available here).
-namespace UnityEngine;
-
-public class FlareLayer : Behaviour
-{
-}
