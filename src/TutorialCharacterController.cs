@@ -368,7 +368,7 @@ public class TutorialCharacterController : MonoBehaviour, ICharacterControler {
         this.StartMovement();
     }
 
-    bool canMove = true;
+    protected bool canMove = true;
 
     private float stepInterval = 0.175f;
     private RaycastHit2D hitRight;
