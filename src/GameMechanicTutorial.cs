@@ -62,7 +62,6 @@ public class GameMechanicTutorial : MonoBehaviour {
         this.DisposeCurrentScene();
         BrinonexSerializer.recrationCount = 0;
         this.currentSceneInstance = this.CreateSceneInstance();
-        this.currentSceneInstance.tilesManager.freezeWorldPosition = false;
         this.currentSceneInstance.Initialize();
         this.currentSceneInstance.transform.position = new Vector3(1000, 1000, 0);
         this.currentSceneInstance.cameraControler.enabled = false;
