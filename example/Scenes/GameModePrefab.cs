@@ -85,6 +85,7 @@ public static partial class Game
         GameObject node = UINode("WorldProgress", parent);
         UIWorldProgressBar bar = node.AddComponent<UIWorldProgressBar>();
         bar.fill = Picture("Fill", node.transform).rectTransform;
+        bar.changeValueTime = 1f;
         bar.currentWorldText = Label("CurrentWorld", node.transform, "1");
         bar.nextWorldText = Label("NextWorld", node.transform, "2");
         return bar;
@@ -121,11 +122,8 @@ public static partial class Game
 
         GameObject notEnough = UINode("StateNotEnoughBolts", node.transform);
         win.stateNotEnoughBoltsObject = notEnough;
-        GameObject needMore = UINode("NeedMoreBolts", notEnough.transform);
-        UILabelFormat needMoreLabel = needMore.AddComponent<UILabelFormat>();
-        needMoreLabel.format = "YOU NEED {0} MORE BOLTS";
-        needMoreLabel.targetText = needMore.AddComponent<Text>();
-        win.needMoreBoltsInfo = needMore.AddComponent<MultiTextLabel>();
+        UILabelFormat needMoreLabel = FormatLabel("NeedMoreBolts", notEnough.transform, "YOU NEED {0} MORE BOLTS");
+        win.needMoreBoltsInfo = needMoreLabel.gameObject.AddComponent<MultiTextLabel>();
         win.needMoreBoltsInfo.labels = new UILabel[] { needMoreLabel };
         Button notEnoughRestart = ButtonNode("RestartButton", notEnough.transform, null, null, "RESTART");
         Button notEnoughMap = ButtonNode("MapButton", notEnough.transform, null, null, "MAP");
@@ -178,6 +176,15 @@ public static partial class Game
         return lose;
     }
 
+    static UILabelFormat FormatLabel(string name, Transform parent, string format)
+    {
+        GameObject node = UINode(name, parent);
+        UILabelFormat label = node.AddComponent<UILabelFormat>();
+        label.format = format;
+        label.targetText = node.AddComponent<Text>();
+        return label;
+    }
+
     static UIPanelContinue BuildContinuePanel(Transform parent)
     {
         GameObject node = Inactive(UINode("ContinuePanel", parent));
@@ -185,11 +192,7 @@ public static partial class Game
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
         Label("Title", node.transform, "CONTINUE?");
 
-        GameObject cost = UINode("Cost", node.transform);
-        UILabelFormat costLabel = cost.AddComponent<UILabelFormat>();
-        costLabel.format = "PAY {0} VIALS";
-        costLabel.targetText = cost.AddComponent<Text>();
-        panel.costLabel = costLabel;
+        panel.costLabel = FormatLabel("Cost", node.transform, "PAY {0} VIALS");
 
         panel.payButton = ButtonNode("PayButton", node.transform, panel, "OnPayButtonClicked", "PAY");
         panel.videoButton = ButtonNode("VideoButton", node.transform, panel, "OnVideoButtonClicked", "WATCH A VIDEO").gameObject;
@@ -204,11 +207,7 @@ public static partial class Game
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
         Label("Title", node.transform, "COLLECT THE BOLTS YOU MISSED?");
 
-        GameObject level = UINode("LevelNumber", node.transform);
-        UILabelFormat levelLabel = level.AddComponent<UILabelFormat>();
-        levelLabel.format = "LVL {0}";
-        levelLabel.targetText = level.AddComponent<Text>();
-        panel.levelNumberLabel = levelLabel;
+        panel.levelNumberLabel = FormatLabel("LevelNumber", node.transform, "LVL {0}");
 
         ButtonNode("VideoButton", node.transform, panel, "OnVideoButtonClicked", "WATCH A VIDEO");
         ButtonNode("CloseButton", node.transform, panel, "OnCloseButtonClicked", "NO THANKS");
