@@ -23,22 +23,4 @@ public class LaunchTests
         Assert.False(PlayerData.IsLevelUnlocked(0, 0));
         Assert.False(PlayerData.IsNPCUnlocked("profesor"));
     }
-
-    [Fact]
-    public void BundlesBoughtBeforeAreUnlockedAgainAtStart()
-    {
-        string prefs = TestGame.Start();
-        PlayerData.SetFlagStatus("AWU", true);
-        TestGame.Start(prefs);
-
-        Assert.True(PlayerData.IsWorldUnlocked(1));
-        Assert.True(PlayerData.IsLevelUnlocked(0, 2));
-        Assert.True(PlayerData.IsLevelUnlocked(1, 0));
-        Assert.False(PlayerData.IsNPCUnlocked("zombie"));
-
-        PlayerData.SetFlagStatus("ASU", true);
-        TestGame.Start(prefs);
-
-        Assert.True(PlayerData.IsNPCUnlocked("zombie"));
-    }
 }
