@@ -4,7 +4,6 @@ using UnityEngine;
 public static class AdsManager
 {
     public static bool videoAvailable;
-    public static bool interstitialAvailable;
 
     public static bool HasRewardedVideo()
     {
@@ -29,7 +28,7 @@ public static class AdsManager
     {
         if (!PlayerData.GetFlagStatus("NAU"))
         {
-            Debug.Log("AdsManager.ShowInterstitial: " + (interstitialAvailable ? "shown" : "not available"));
+            Debug.Log("AdsManager.ShowInterstitial");
         }
 
         onClosed();

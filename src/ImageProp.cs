@@ -6,7 +6,6 @@ public class ImageProp : MonoBehaviour
 {
     [Header("Options")]
     public float moveDuration = 0.5f;
-    public AnimationCurve moveEasing = AnimationCurve.EaseInOut(0, 0, 1, 1);
 
     public RectTransform rectTransform
     {
@@ -23,7 +22,7 @@ public class ImageProp : MonoBehaviour
         while (time < moveDuration)
         {
             time = Mathf.MoveTowards(time, moveDuration, Time.deltaTime);
-            rectTransform.anchoredPosition = Vector3.Lerp(startPosition, targetPosition, moveEasing.Evaluate(time / moveDuration));
+            rectTransform.anchoredPosition = Vector3.Lerp(startPosition, targetPosition, time / moveDuration);
 
             yield return null;
         }

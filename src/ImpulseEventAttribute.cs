@@ -1,6 +1,5 @@
 using System;
 
-[AttributeUsage(AttributeTargets.Field)]
 public class ImpulseEventAttribute : Attribute
 {
     public string description = string.Empty;

@@ -4,7 +4,6 @@ using Spine.Unity;
 public class PlayerModel : MonoBehaviour {
     [Header("Settings")]
     public string characterID;
-    public string deathAnimationName = "death";
 
     [Header("References")]
     public SpineAnimator animator;
@@ -25,6 +24,6 @@ public class PlayerModel : MonoBehaviour {
 
     public void PlayDeathAnimation() {
         this.StopMovementEffect();
-        this.animator.PlayAnimation(this.deathAnimationName, false);
+        this.animator.PlayAnimation("death", false);
     }
 }

@@ -8,11 +8,11 @@ public class SoundGroup
 
     public AudioClip GetDefaultAudioClip()
     {
-        return clips.Length > 0 ? clips[0] : null;
+        return clips[0];
     }
 
     public AudioClip GetRandomAudioClip()
     {
-        return clips.Length > 0 ? clips[Random.Range(0, clips.Length)] : null;
+        return clips[Random.Range(0, clips.Length)];
     }
 }

@@ -28,14 +28,9 @@ public class UIPanelContinue : UIPanel
 
     public void OnPayButtonClicked()
     {
-        int totalVials = PlayerData.GetTotalVialsCount();
-
-        if (totalVials >= vialsCost)
-        {
-            PlayerData.SetTotalVialsCount(totalVials - vialsCost);
-            Close();
-            onContinueSuccessful("vials");
-        }
+        PlayerData.SetTotalVialsCount(PlayerData.GetTotalVialsCount() - vialsCost);
+        Close();
+        onContinueSuccessful("vials");
     }
 
     public void OnVideoButtonClicked()
