@@ -199,7 +199,7 @@ public static class Commands
 
     static void Show(Transform current, int depth)
     {
-        if (!current.gameObject.activeInHierarchy)
+        if (!current.gameObject.activeInHierarchy || current.gameObject.hideFlags != HideFlags.None)
             return;
         string line = new string(' ', depth * 2) + current.name;
         Text text = current.GetComponent<Text>();
