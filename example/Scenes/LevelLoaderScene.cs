@@ -14,26 +14,31 @@ public static partial class Game
 
     static void BuildPlayer()
     {
-        GameObject node = Node("Player", null);
+        GameObject node = CharacterBody<PlayerControler>("Player").gameObject;
         node.tag = "Player";
         node.layer = LayerMask.NameToLayer("Player");
-        PlayerControler player = node.AddComponent<PlayerControler>();
+    }
+
+    static T CharacterBody<T>(string name) where T : TutorialCharacterController
+    {
+        GameObject node = Node(name, null);
+        T character = node.AddComponent<T>();
         node.AddComponent<Rigidbody2D>().isKinematic = true;
 
         BoxCollider2D collider = node.AddComponent<BoxCollider2D>();
         collider.size = new Vector2(0.5f, 0.8f);
         collider.offset = new Vector2(0f, 0.4f);
-        player.myCollider = collider;
+        character.myCollider = collider;
 
-        player.modelContainer = Node("ModelContainer", node.transform).transform;
-        player.lineShooterContainer = Node("LineShooterContainer", node.transform).transform;
-        player.lineShooterContainer.localPosition = new Vector3(0f, 0.5f, 0f);
-        player.raycastOrigin = Node("RaycastOrigin", node.transform).transform;
-        player.raycastOrigin.localPosition = new Vector3(0f, 0.25f, 0f);
+        character.modelContainer = Node("ModelContainer", node.transform).transform;
+        character.lineShooterContainer = Node("LineShooterContainer", node.transform).transform;
+        character.lineShooterContainer.localPosition = new Vector3(0f, 0.5f, 0f);
+        character.raycastOrigin = Node("RaycastOrigin", node.transform).transform;
+        character.raycastOrigin.localPosition = new Vector3(0f, 0.25f, 0f);
 
-        player.movementMask = LayerMask.GetMask("Tiles");
-        player.lineShootMask = LayerMask.GetMask("Tiles");
-        player.movementIndicatorPrefab = movementIndicatorPrefab;
+        character.movementMask = character.lineShootMask = LayerMask.GetMask("Tiles");
+        character.movementIndicatorPrefab = movementIndicatorPrefab;
+        return character;
     }
 
     static T DialogHint<T>(string name, Transform parent, params string[] pages) where T : GameplayDialogHint

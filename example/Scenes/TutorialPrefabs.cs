@@ -7,19 +7,7 @@ public static partial class Game
     {
         return Host.Asset(() =>
         {
-            GameObject node = Node("TutorialCharacter", null);
-            node.AddComponent<Rigidbody2D>().isKinematic = true;
-            TutorialCharacterController character = node.AddComponent<TutorialCharacterController>();
-            BoxCollider2D collider = node.AddComponent<BoxCollider2D>();
-            collider.size = new Vector2(0.5f, 0.8f);
-            collider.offset = new Vector2(0f, 0.4f);
-            character.myCollider = collider;
-            character.modelContainer = Node("ModelContainer", node.transform).transform;
-            character.lineShooterContainer = Node("LineShooterContainer", node.transform).transform;
-            character.raycastOrigin = Node("RaycastOrigin", node.transform).transform;
-            character.raycastOrigin.localPosition = new Vector3(0f, 0.25f, 0f);
-            character.movementMask = character.lineShootMask = LayerMask.GetMask("Tiles");
-            character.movementIndicatorPrefab = movementIndicatorPrefab;
+            TutorialCharacterController character = CharacterBody<TutorialCharacterController>("TutorialCharacter");
             character.defaultModelPrefab = HeroModel("profesor");
             return character;
         });
