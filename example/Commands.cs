@@ -31,6 +31,9 @@ public static class Commands
                 Click(rest);
                 Host.Frame();
                 break;
+            case "swipe":
+                Swipe(new Vector2(Parse(words[1]), Parse(words[2])), new Vector2(Parse(words[3]), Parse(words[4])));
+                break;
             case "drag":
                 Drag(string.Join(" ", words, 1, words.Length - 3), Parse(words[words.Length - 2]), Parse(words[words.Length - 1]));
                 Host.Frame();
@@ -126,6 +129,16 @@ public static class Commands
             if (current.GetComponents<T>().Length > 0)
                 return current.GetComponents<T>();
         return new T[0];
+    }
+
+    // A finger pressed at one screen point, moved over a few frames and lifted at the other.
+    static void Swipe(Vector2 from, Vector2 to)
+    {
+        const int steps = 10;
+        for (int i = 0; i <= steps; ++i)
+            Input.Hold(Vector2.Lerp(from, to, i / (float)steps), i == 0);
+        for (int i = 0; i <= steps + 1; ++i)
+            Host.Frame();
     }
 
     public static void Drag(string name, float x, float y)

@@ -67,7 +67,7 @@ public class HintTests
     [Fact]
     public void TheCollectBoltsHintShowsWhereBoltsAreOnceAndPagesOnATapAfterItsDelay()
     {
-        Launch("Map04", 0);
+        Launch("Map03", 0);
         while (Find("Hint_CollectBolts") == null)
             Host.Frame();
         Assert.True(PlayerData.HintSeen(HintID.CollectBolts));
@@ -79,13 +79,13 @@ public class HintTests
         Assert.Null(Find("Hint_CollectBolts"));
         Assert.Null(Object.FindObjectOfType<GameMechanicTutorial>());
         Assert.True(HeroRuns());
-        RestartShowsNoHint("Map04", "Hint_CollectBolts");
+        RestartShowsNoHint("Map03", "Hint_CollectBolts");
     }
 
     [Fact]
     public void AMechanicTutorialOpensOnlyOnAMapWithItsMechanismReplaysItAndClosesOnceTheRobotIsDone()
     {
-        Launch("Map05");
+        Launch("Map04");
         GameMechanicTutorial tutorial = Object.FindObjectOfType<GameMechanicTutorial>();
         Assert.Equal("LeverTutorial", tutorial.name);
         Scene recorded = Object.FindObjectsOfType<Scene>().Single(x => x.transform.position.x == 1000);
@@ -109,7 +109,7 @@ public class HintTests
         Assert.True(PlayerData.GetFlagStatus("LeverTutorial"));
         Assert.Equal("GatekeyTutorial", Object.FindObjectOfType<GameMechanicTutorial>().name);
 
-        GameManager.self.LoadLevel("Map05", typeof(GameModeBaseStory));
+        GameManager.self.LoadLevel("Map04", typeof(GameModeBaseStory));
         Host.Run(4);
         Assert.Null(Find("LeverTutorial"));
     }

@@ -97,9 +97,9 @@ public class LevelTests
         Assert.Single(level.GetComponentsInChildren<CollectableBolt>());
         Assert.Single(level.GetComponentsInChildren<TriggerEnterTrap>());
 
-        Assert.Equal(new[] { 3, 3, 3, 3 }, Enumerable.Range(0, 3).Select(x => GameModeBaseStoryWorldSettings.GetMapVialsCount(0, x)).Append(GameModeBaseStoryWorldSettings.GetMapVialsCount(1, 0)));
-        Assert.Equal(new[] { 0, 1, 1 }, Enumerable.Range(0, 3).Select(x => GameModeBaseStoryWorldSettings.GetBoltsCount(0, x)));
+        Assert.Equal(new[] { 3, 3, 3 }, Enumerable.Range(0, 2).Select(x => GameModeBaseStoryWorldSettings.GetMapVialsCount(0, x)).Append(GameModeBaseStoryWorldSettings.GetMapVialsCount(1, 0)));
+        Assert.Equal(new[] { 0, 1, 1 }, Enumerable.Range(0, 2).Select(x => GameModeBaseStoryWorldSettings.GetBoltsCount(0, x)).Append(GameModeBaseStoryWorldSettings.GetBoltsCount(1, 0)));
         Assert.Null(GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 1));
-        Assert.Equal("hela", GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 2).ID);
+        Assert.Equal("hela", GameModeBaseStoryWorldSettings.GetRescuableCharacter(1, 0).ID);
     }
 }

@@ -22,7 +22,7 @@ public class LoseTests : IDisposable
     public void Dispose() => AdsManager.videoAvailable = false;
 
     // Map02: the hero runs round the room, picks the corner vial and meets the spikes on the floor.
-    static void StartAtTheTrapMap(int vials, bool video = false)
+    internal static void StartAtTheTrapMap(int vials, bool video = false)
     {
         TestGame.Start();
         Host.Run(8);
@@ -84,23 +84,28 @@ public class LoseTests : IDisposable
         }
         Commands.Execute("click SkipLevelButton");
         Assert.True(PlayerData.IsLevelFinished(0, 1));
-        Assert.True(PlayerData.IsLevelUnlocked(0, 2));
+        Assert.True(PlayerData.IsLevelUnlocked(1, 0));
         Assert.Equal("Map03", Scene.self.name);
     }
 
-    // A tap on the left wall flies the hero through the top right vial, one on the floor through the middle one.
     static void TapAt(float x, float y)
     {
         RunUntil(() => PlayerControler.self.isGrounded && Vector2.Distance(hero.position, new Vector2(x, y)) < 0.1f);
         Commands.Execute("tap");
     }
 
+    // A tap on the left wall flies the hero through the top right vial, one on the floor through the middle one; the bolt is left.
+    internal static void CollectTheVials()
+    {
+        TapAt(-0.5f, 2f);
+        TapAt(1f, -0.5f);
+    }
+
     [Fact]
     public void AWinWithBoltsLeftAndAVideoOffersThemAndTheVideoCollectsThem()
     {
         StartAtTheTrapMap(0, true);
-        TapAt(-0.5f, 2f);
-        TapAt(1f, -0.5f);
+        CollectTheVials();
         RunUntil(() => Active("CollectBoltsPanel"));
         Assert.Equal("LVL 2", Text("CollectBoltsPanel/LevelNumber"));
         Commands.Execute("click VideoButton");

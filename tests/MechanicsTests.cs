@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// World02/Map05 from the left: lever, balk trap, shattering block, key, gate, portal up to the pipe, the pipe back to the vial.
+// World02/Map04 from the left: lever, balk trap, shattering block, key, gate, portal up to the pipe, the pipe back to the vial.
 public class MechanicsTests
 {
     static Transform hero => PlayerControler.self.transform;
@@ -13,7 +13,7 @@ public class MechanicsTests
         foreach (string tutorial in new[] { "LeverTutorial", "GatekeyTutorial", "ShatteringBlocksTutorial" })
             PlayerData.SetFlagStatus(tutorial, true);
         Commands.Execute("scene LevelList");
-        GameManager.self.LoadLevel("Map05", typeof(GameModeBaseStory));
+        GameManager.self.LoadLevel("Map04", typeof(GameModeBaseStory));
         Host.Run(seconds);
     }
 

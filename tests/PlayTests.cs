@@ -58,31 +58,29 @@ public class PlayTests
         Assert.Equal("Map02", Singleton<Scene>.self.name);
     }
 
-    static void StartAtTheWorldsLastMap(int bolts)
+    static void WinTheWorldsLastMap(int bolts)
     {
-        TestGame.Start();
-        Host.Run(8);
-        Commands.Execute("click OK");
-        PlayerData.SetLevelFinished(0, 0);
-        PlayerData.SetLevelFinished(0, 1);
+        LoseTests.StartAtTheTrapMap(0);
         PlayerData.SetTotalBoltsCount(bolts);
-        Play("Map03");
+        LoseTests.CollectTheVials();
+        RunUntil(() => Find("WinSummary") != null);
     }
 
     [Fact]
-    public void TheWorldsLastMapRescuesItsHeroAndOffersTheWarpOnlyWithEnoughBolts()
+    public void TheWorldsLastMapOffersTheWarpOnlyWithEnoughBoltsAndTheNextWorldRescuesItsHero()
     {
-        StartAtTheWorldsLastMap(0);
-        Assert.True(PlayerData.IsNPCUnlocked("hela"));
-        Assert.Equal(1, PlayerData.GetBoltsCount(0, 2));
+        WinTheWorldsLastMap(0);
         Assert.NotNull(Find("StateNotEnoughBolts"));
         Assert.Equal("YOU NEED 1 MORE BOLTS", Text("NeedMoreBolts"));
 
-        StartAtTheWorldsLastMap(1);
+        WinTheWorldsLastMap(1);
         Assert.NotNull(Find("StateWarpToNextWorld"));
         Commands.Execute("click WarpButton");
         Host.Run(2);
         Assert.True(PlayerData.IsWorldUnlocked(1));
-        Assert.Equal("Map04", Singleton<Scene>.self.name);
+        Assert.Equal("Map03", Singleton<Scene>.self.name);
+        Play("Map03");
+        Assert.True(PlayerData.IsNPCUnlocked("hela"));
+        Assert.Equal(1, PlayerData.GetBoltsCount(1, 0));
     }
 }

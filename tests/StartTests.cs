@@ -63,13 +63,13 @@ public class StartTests
         UILoadingBar bar = UnityEngine.Object.FindObjectOfType<Preloader>().loadingBar;
         Assert.Equal(bar.maxWidth, bar.fillTransform.sizeDelta.x);
 
-        int[,] expected = { { 0, 0, 3, 0 }, { 0, 1, 3, 1 }, { 0, 2, 3, 1 }, { 1, 0, 3, 1 }, { 1, 1, 1, 0 } };
+        int[,] expected = { { 0, 0, 3, 0 }, { 0, 1, 3, 1 }, { 1, 0, 3, 1 }, { 1, 1, 1, 0 } };
         for (int i = 0; i < expected.GetLength(0); i++)
         {
             Assert.Equal(expected[i, 2], GameModeBaseStoryWorldSettings.GetMapVialsCount(expected[i, 0], expected[i, 1]));
             Assert.Equal(expected[i, 3], GameModeBaseStoryWorldSettings.GetBoltsCount(expected[i, 0], expected[i, 1]));
         }
         Assert.Null(GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 1));
-        Assert.Equal("hela", GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 2).ID);
+        Assert.Equal("hela", GameModeBaseStoryWorldSettings.GetRescuableCharacter(1, 0).ID);
     }
 }

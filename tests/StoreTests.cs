@@ -8,7 +8,7 @@ public class StoreTests
 {
     static bool AllHeroesUnlocked() => GameManager.self.avialablePlayerModels.TrueForAll(model => PlayerData.IsNPCUnlocked(model.characterID));
 
-    static bool AllWorldsOpen() => PlayerData.IsWorldUnlocked(1) && PlayerData.IsLevelUnlocked(1, 0) && PlayerData.IsLevelUnlocked(0, 2);
+    static bool AllWorldsOpen() => PlayerData.IsWorldUnlocked(1) && PlayerData.IsLevelUnlocked(1, 1);
 
     static void Buy(string button, bool paid = true)
     {

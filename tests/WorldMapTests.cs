@@ -40,16 +40,16 @@ public class WorldMapTests
         Assert.Equal(line, map.connectionLine.activeSelf);
     }
 
-    static void FinishWorld1(int bolts, int finished = 3)
+    static void FinishWorld1(int bolts, int finished = 2)
     {
-        for (int map = 0; map < 3; map++)
+        for (int map = 0; map < 2; map++)
         {
             PlayerData.SetLevelUnlocked(0, map);
             if (map < finished)
                 PlayerData.SetLevelFinished(0, map);
         }
         PlayerData.SetTotalBoltsCount(bolts);
-        PlayerData.SetCurrentMap(0, 2);
+        PlayerData.SetCurrentMap(0, 1);
     }
 
     static UIWorldWarpLocked AssertMachine(bool ready, bool needMore, bool notFinished)
@@ -77,42 +77,42 @@ public class WorldMapTests
         AssertMap(Map(0, 0), true, 3, 1, line: true);
         Assert.Equal("1", Map(0, 0).levelNumberText.text);
         AssertMap(Map(0, 1), true, 3, 0, BoltIconState.NotCollected);
-        AssertMap(Map(0, 2), false);
-        Assert.False(Map(0, 2).characterToRescue.gameObject.activeSelf);
         Assert.Equal(Map(0, 1), Object.FindObjectOfType<UICurrentMapMarker>().myMap);
         Host.Frame();
         Assert.Equal(Map(0, 1).mapSelectedPinpoint.position, Object.FindObjectOfType<UICurrentMapMarker>().transform.position);
 
-        string hero = GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 2).ID;
+        string hero = GameModeBaseStoryWorldSettings.GetRescuableCharacter(1, 0).ID;
         OpenMap(() =>
         {
             PlayerData.SetLevelFinished(0, 1);
             PlayerData.SetVialsCount(0, 1, 3);
             PlayerData.SetBoltsCount(0, 1, 1);
-            PlayerData.SetLevelUnlocked(0, 2);
-            PlayerData.SetCurrentMap(0, 2);
+            PlayerData.SetWorldUnlocked(1);
+            PlayerData.SetLevelUnlocked(1, 0);
+            PlayerData.SetCurrentMap(1, 0);
         });
-        AssertMap(Map(0, 1), true, 3, 3, BoltIconState.Collected, true);
-        AssertMap(Map(0, 2), true, 3, 0, BoltIconState.NotCollected);
-        Assert.True(Map(0, 2).characterToRescue.gameObject.activeSelf);
-        Assert.Equal(hero, Map(0, 2).characterToRescue.Skeleton.Skin.Name);
+        AssertMap(Map(0, 1), true, 3, 3, BoltIconState.Collected);
+        AssertMap(Map(1, 0), true, 3, 0, BoltIconState.NotCollected);
+        Assert.Equal("3", Map(1, 0).levelNumberText.text);
+        AssertMap(Map(1, 1), false);
+        Assert.True(Map(1, 0).characterToRescue.gameObject.activeSelf);
+        Assert.Equal(hero, Map(1, 0).characterToRescue.Skeleton.Skin.Name);
 
-        OpenMap(() => PlayerData.SetLevelFinished(0, 2));
-        Assert.False(Map(0, 2).connectionLine.activeSelf);
         OpenMap(() => PlayerData.SetNPCUnlocked(hero));
-        Assert.False(Map(0, 2).characterToRescue.gameObject.activeSelf);
+        Assert.False(Map(1, 0).characterToRescue.gameObject.activeSelf);
     }
 
     [Fact]
     public void PressingAMapStartsItsLevelOrOffersAllWorlds()
     {
         StartGame();
-        OpenMap(() => PlayerData.SetLevelUnlocked(0, 1));
+        OpenMap();
 
-        Commands.Execute("click World01/Map03");
+        Commands.Execute("click World01/Map02");
         Assert.True(GlobalCanvas.self.isPanelOpened(UIPanelID.AllWorlds));
         GlobalCanvas.ClosePanel(UIPanelID.AllWorlds);
 
+        OpenMap(() => PlayerData.SetLevelUnlocked(0, 1));
         Commands.Execute("click World01/Map02");
         Host.Run(3);
         Assert.Equal("Map02", Singleton<Scene>.self.name);
@@ -122,23 +122,25 @@ public class WorldMapTests
     public void TheWarpMachineWantsBoltsAndFinishedLevelsThenUnlocksTheNextWorld()
     {
         StartGame();
-        OpenMap(() => FinishWorld1(1, 2));
+        OpenMap(() => FinishWorld1(0, 1));
         Assert.Equal("YOU NEED 1X", AssertMachine(false, true, false).boltsNeededText.text);
-        OpenMap(() => FinishWorld1(2, 2));
+        OpenMap(() => FinishWorld1(1, 1));
         AssertMachine(false, false, true);
         Commands.Execute("click WarpMachine01");
-        OpenMap(() => FinishWorld1(1));
+        OpenMap(() => FinishWorld1(0));
         AssertMachine(false, true, false);
         Commands.Execute("click WarpMachine01");
         Host.Run(1);
         Assert.False(PlayerData.IsWorldUnlocked(1));
         Assert.False(World(1).gameObject.activeSelf);
 
-        OpenMap(() => FinishWorld1(2));
+        OpenMap(() => FinishWorld1(1));
         UIWorldWarpLocked machine = AssertMachine(true, false, false);
         Commands.Execute("click WarpMachine01");
-        Assert.True(GlobalCanvas.GetWidget<UIWidget>(UIWidgetID.WorldTransfer).gameObject.activeSelf);
-        Host.Run(1);
+        GameObject transfer = GlobalCanvas.GetWidget<UIWidget>(UIWidgetID.WorldTransfer).gameObject;
+        Assert.True(transfer.activeSelf);
+        Host.Run(3);
+        Assert.False(transfer.activeSelf);
         Assert.True(World(1).gameObject.activeSelf);
         Assert.False(machine.gameObject.activeSelf);
         AssertMap(Map(1, 0), true, 3, 0, BoltIconState.NotCollected);
@@ -150,7 +152,25 @@ public class WorldMapTests
         Assert.Equal(Map(1, 0).transform.position.y, Camera.main.transform.position.y, 3);
         Commands.Execute("click World02/Map01");
         Host.Run(3);
-        Assert.Equal("Map04", Singleton<Scene>.self.name);
+        Assert.Equal("Map03", Singleton<Scene>.self.name);
+    }
+
+    [Fact]
+    public void ASwipePansTheMapWithinTheUnlockedWorlds()
+    {
+        StartGame();
+        OpenMap(() =>
+        {
+            PlayerData.SetHintSeen(HintID.WorldMap);
+            PlayerData.SetWorldUnlocked(1);
+        });
+        Transform camera = Camera.main.transform;
+        Assert.Equal(0f, camera.position.y, 3);
+        Commands.Execute("swipe 540 1200 540 700");
+        Assert.Equal(5f, camera.position.y, 3);
+        Commands.Execute("swipe 0 1900 1080 0");
+        Assert.Equal(0f, camera.position.x, 3);
+        Assert.Equal(World(1).transform.position.y, camera.position.y, 3);
     }
 
     [Fact]

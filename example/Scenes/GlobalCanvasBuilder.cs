@@ -46,10 +46,11 @@ public static partial class Game
         mapButton.gameObject.SetActive(false);
         AddWidget(global, UIWidgetID.ReturnToMapButton, mapButton);
 
-        GameObject transfer = Inactive(UINode("WorldTransfer", root));
+        UIWorldTransfer transfer = Inactive(UINode("WorldTransfer", root, typeof(CanvasGroup))).AddComponent<UIWorldTransfer>();
+        transfer.canvasGroup = transfer.GetComponent<CanvasGroup>();
         Overlay("Overlay", transfer.transform, Color.white);
         Label("Text", transfer.transform, "WARPING TO THE NEXT WORLD");
-        AddWidget(global, UIWidgetID.WorldTransfer, transfer.AddComponent<UIWidget>());
+        AddWidget(global, UIWidgetID.WorldTransfer, transfer);
 
         AddPanel(global, UIPanelID.Pause, pause);
         AddPanel(global, UIPanelID.Settings, settings);

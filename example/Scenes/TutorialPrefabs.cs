@@ -19,7 +19,7 @@ public static partial class Game
         {
             Canvas canvas = CanvasNode(name, null);
             T tutorial = canvas.gameObject.AddComponent<T>();
-            tutorial.sceneAsset = Resources.Load<TextAsset>("Levels/MainStory/World02/Map05");
+            tutorial.sceneAsset = Resources.Load<TextAsset>("Levels/MainStory/World02/Map04");
             tutorial.characterControllerPrefab = character;
             Overlay("Background", canvas.transform, new Color(0, 0, 0, 0.7f));
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Input: key and mouse state of the current frame, scripted by Tap/PressKey.
+// Stand-in for Unity's UnityEngine.Input: key and mouse state of the current frame, scripted by Tap/PressKey/Hold.
 using System;
 using System.Collections.Generic;
 
@@ -10,7 +10,7 @@ public class Input
     private static readonly Queue<Action> s_Script = new Queue<Action>();
     private static bool s_MouseDown, s_MouseHeld;
 
-    public static Vector3 mousePosition => Vector3.zero;
+    public static Vector3 mousePosition { get; private set; }
 
     public static bool GetKeyDown(KeyCode key) => s_KeysDown.Contains(key);
     public static bool GetMouseButton(int button) => button == 0 && s_MouseHeld;
@@ -22,6 +22,9 @@ public class Input
         s_Script.Enqueue(() => s_MouseDown = s_MouseHeld = true);
         s_Script.Enqueue(() => { });
     }
+
+    // Mouse button 0 is held at the screen position during the next frame, and goes down in it when down is true.
+    public static void Hold(Vector3 position, bool down) => s_Script.Enqueue(() => { mousePosition = position; s_MouseHeld = true; s_MouseDown = down; });
 
     // GetKeyDown is true for the key during the next frame.
     public static void PressKey(KeyCode key) => s_Script.Enqueue(() => s_KeysDown.Add(key));
@@ -43,5 +46,6 @@ public class Input
     {
         Clear();
         s_Script.Clear();
+        mousePosition = Vector3.zero;
     }
 }
