@@ -104,12 +104,8 @@ public static class Commands
         if (target == null)
             return;
         Button button = target.GetComponent<Button>();
-        if (button != null)
-        {
-            if (!button.Press())
-                Console.WriteLine(name + " is not interactable");
-            return;
-        }
+        if (button != null && !button.interactable)
+            Console.WriteLine(name + " is not interactable");
         Vector2 at = target.transform.position;
         var eventData = new PointerEventData(null) { position = at, pressPosition = at, pointerCurrentRaycast = new RaycastResult { gameObject = target, screenPosition = at } };
         foreach (IPointerDownHandler handler in Handlers<IPointerDownHandler>(target))

@@ -12,7 +12,7 @@ public static class AdsManager
 
     public static void ShowRewardedVideo(Action onFinished, Action onFailed)
     {
-        Debug.Log("AdsManager.ShowRewardedVideo: " + (videoAvailable ? "finished" : "not available"));
+        Debug.Log("AdsManager.ShowRewardedVideo: " + (videoAvailable ? "finished" : "not available") + (PlayerData.GetAdsTrackingState() ? " (personalised)" : " (not personalised)"));
 
         if (videoAvailable)
         {
@@ -28,7 +28,7 @@ public static class AdsManager
     {
         if (!PlayerData.GetFlagStatus("NAU"))
         {
-            Debug.Log("AdsManager.ShowInterstitial");
+            Debug.Log("AdsManager.ShowInterstitial" + (PlayerData.GetAdsTrackingState() ? " (personalised)" : " (not personalised)"));
         }
 
         onClosed();

@@ -96,7 +96,7 @@ internal class CacheWorldMapMetadata : LoadingAction
         {
             if (itemsToParse == 0)
             {
-                return 0f;
+                return thread != null ? 1f : 0f;
             }
 
             return (float)itemsParsed / (float)itemsToParse;

@@ -49,6 +49,7 @@ public class LoseTests : IDisposable
         Die(false);
         Assert.Equal("PAY 10 VIALS", Text("Cost"));
         Commands.Execute("click PayButton");
+        Assert.Contains(AudioSource.played, x => x.StartsWith("ButtonClickNormal"));
         Assert.Equal(0, PlayerData.GetTotalVialsCount());
         Assert.False(Active("ContinuePanel"));
         Assert.Equal(Scene.self.startPosition.position, (Vector2)hero.position);
@@ -58,7 +59,8 @@ public class LoseTests : IDisposable
 
         StartAtTheTrapMap(9);
         Die(false);
-        Assert.False(Commands.Find("PayButton").GetComponent<Button>().interactable);
+        Commands.Execute("click PayButton");
+        Assert.StartsWith("ButtonClickError", Sound.self.sfxSource.lastPlayed);
         Commands.Execute("click CloseButton");
         Assert.Equal(9, PlayerData.GetTotalVialsCount());
         Assert.Equal("2", Text("VialsBar/LevelNumber"));
@@ -86,6 +88,24 @@ public class LoseTests : IDisposable
         Assert.True(PlayerData.IsLevelFinished(0, 1));
         Assert.True(PlayerData.IsLevelUnlocked(0, 2));
         Assert.Equal("Map03", Scene.self.name);
+    }
+
+    [Fact]
+    public void TheAdsTrackingSettingReachesTheInterstitial()
+    {
+        StartAtTheTrapMap(0);
+        string log = "";
+        Application.LogCallback collect = (message, trace, type) => log += message + "\n";
+        Application.logMessageReceived += collect;
+        Die();
+        GlobalCanvas.OpenPanel(UIPanelID.Settings);
+        Commands.Execute("click AdsTrackingButton");
+        Commands.Execute("click CloseSettingsButton");
+        Commands.Execute("click RestartButton");
+        Die();
+        Application.logMessageReceived -= collect;
+        Assert.Contains("AdsManager.ShowInterstitial (personalised)\n", log);
+        Assert.Contains("AdsManager.ShowInterstitial (not personalised)\n", log);
     }
 
     // A tap on the left wall flies the hero through the top right vial, one on the floor through the middle one.

@@ -71,9 +71,8 @@ public class SettingsTests
         OpenSettingsOnMap();
         Commands.Execute("click MusicButton");
         Commands.Execute("click AdsTrackingButton");
-        Commands.Execute("click UnlockAllLevelsButton");
-        Commands.Execute("click UnlockAllHeroesButton");
-        Assert.True(PlayerData.IsWorldUnlocked(1) && PlayerData.IsNPCUnlocked("hela"));
+        PlayerData.SetWorldUnlocked(1);
+        PlayerData.SetNPCUnlocked("hela");
 
         Commands.Execute("click ResetProgressButton");
         Host.Frame();

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -71,5 +72,19 @@ public class StartTests
         }
         Assert.Null(GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 1));
         Assert.Equal("hela", GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 2).ID);
+    }
+
+    [Fact]
+    public void ThePreloaderFinishesWithMoreParsersThanMaps()
+    {
+        var start = new ProcessStartInfo("dotnet", $"{typeof(Game).Assembly.Location} --prefs {Path.GetTempPath()}{Guid.NewGuid()}.prefs.json")
+            { RedirectStandardInput = true, RedirectStandardOutput = true, Environment = { ["DOTNET_PROCESSOR_COUNT"] = "8" } };
+        using Process example = Process.Start(start);
+        example.StandardInput.Write("wait 6\nclick OK\nwait 2\nshow Player\n");
+        example.StandardInput.Close();
+        string output = example.StandardOutput.ReadToEnd();
+        Assert.Contains("[Starting new data cacher with 0 items to parse.]", output);
+        Assert.Contains("Dialog: Important", output);
+        Assert.Contains("PlayerModel_profesor", output);
     }
 }

@@ -194,7 +194,7 @@ public static partial class Game
 
         panel.costLabel = FormatLabel("Cost", node.transform, "PAY {0} VIALS");
 
-        panel.payButton = ButtonNode("PayButton", node.transform, panel, "OnPayButtonClicked", "PAY");
+        panel.payButton = UIButtonNode<UIButton>("PayButton", node.transform, panel, "OnPayButtonClicked", "PAY").button;
         panel.videoButton = ButtonNode("VideoButton", node.transform, panel, "OnVideoButtonClicked", "WATCH A VIDEO").gameObject;
         ButtonNode("CloseButton", node.transform, panel, "OnCloseButtonClicked", "NO THANKS");
         return panel;

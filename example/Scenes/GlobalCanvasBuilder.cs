@@ -108,8 +108,6 @@ public static partial class Game
         ButtonNode("NoAdsButton", node.transform, global, "OnNoAdsButtonClicked", "NO ADS");
         ButtonNode("RestorePurchasesButton", node.transform, global, "OnRestorePurchasesButtonClicked", "RESTORE PURCHASES");
         ButtonNode("ResetProgressButton", node.transform, global, "OnResetProgressButtonClicked", "RESET PROGRESS");
-        ButtonNode("UnlockAllHeroesButton", node.transform, global, "OnUnlockAllHeroesButtonClicked", "UNLOCK ALL HEROES");
-        ButtonNode("UnlockAllLevelsButton", node.transform, global, "OnUnlockAllLevelsButtonClicked", "UNLOCK ALL LEVELS");
         ButtonNode("CloseSettingsButton", node.transform, global, "CloseSettings", "CLOSE");
         BuildLanguageButtons(node.transform);
 

@@ -1,15 +1,6 @@
 using System.Reflection;
 using UnityEngine;
 
-// The language buttons of the settings panel: SetCurrentLanguage takes a Language, which a button can't pass.
-public class LanguageChooser : MonoBehaviour
-{
-    public void Choose(string languageID)
-    {
-        LocalizationManager.SetCurrentLanguage(LocalizationManager.self.GetAllLanguages().Find(x => x.ID == languageID));
-    }
-}
-
 public static partial class Game
 {
     static readonly FieldInfo localizedTextID = typeof(UILocalizedText).GetField("textID", BindingFlags.NonPublic | BindingFlags.Instance);
@@ -26,8 +17,8 @@ public static partial class Game
     {
         GameObject node = UINode("Languages", settingsPanel);
         LanguageChooser chooser = node.AddComponent<LanguageChooser>();
-        ButtonNode("EnglishButton", node.transform, null, null, "ENGLISH").onClick.AddPersistentListener(chooser, "Choose", "ENG");
-        ButtonNode("PolishButton", node.transform, null, null, "POLSKI").onClick.AddPersistentListener(chooser, "Choose", "POL");
+        ButtonNode("EnglishButton", node.transform, null, null, "ENGLISH").onClick.AddPersistentListener(chooser, "OnLanguageButtonClicked", "ENG");
+        ButtonNode("PolishButton", node.transform, null, null, "POLSKI").onClick.AddPersistentListener(chooser, "OnLanguageButtonClicked", "POL");
 
         GameObject flag = UINode("Flag", node.transform, typeof(LocalizedChildren));
         Picture("ENG", flag.transform);
