@@ -43,6 +43,10 @@ public static class Commands
                 SceneManager.LoadScene(rest);
                 Host.Frame();
                 break;
+            case "play":
+                Game.Play();
+                Host.Frame();
+                break;
             case "call":
                 Call(words[1], words[2], words.Skip(3).ToArray());
                 Host.Frame();
@@ -100,7 +104,8 @@ public static class Commands
     {
         if (NPUI.Press(name))
             return;
-        GameObject target = Find(name);
+        Transform byText = ActiveObjects().FirstOrDefault(x => x.GetComponent<Button>() != null && x.GetComponentInChildren<Text>()?.text == name);
+        GameObject target = byText == null || ActiveObjects().Any(x => Matches(x, name)) ? Find(name) : byText.gameObject;
         if (target == null)
             return;
         Button button = target.GetComponent<Button>();

@@ -369,9 +369,9 @@ public class ConeLightCaster : MonoBehaviour {
 
 			}
 
-		}
+			UpdatePositionsCache ();
 
-		UpdatePositionsCache ();
+		}
 
 	}
 

@@ -26,6 +26,8 @@ public class EditorTests
         return root.GetComponentsInChildren<Transform>(true).Select(x => x.name).ToArray();
     }
 
+    static readonly string map02 = Path.Combine(AppContext.BaseDirectory, "Resources", "Levels", "MainStory", "World01", "Map02.json");
+
     static string StartEditor()
     {
         TestGame.Start();
@@ -67,6 +69,36 @@ public class EditorTests
         Commands.Execute("call SceneEditor QuickSaveCurrentLevel");
 
         Assert.Equal(file, Level(saved));
+    }
+
+    [Fact]
+    public void AConeLightSavedInALevelHasItsRaysCutByTheFloor()
+    {
+        string saved = StartEditor();
+        Commands.Execute("call SceneEditor LoadLevel " + map02);
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BrinonexDatabase/ConeLight"), SceneEditor.self.scene.transform).transform.position = new Vector3(1f, 1.5f, 0f);
+        Commands.Execute("call SceneEditor SaveCurrentLevelAs " + saved);
+        Commands.Execute("call SceneEditor LoadLevel " + saved);
+        Host.Run(0.1f);
+
+        ConeLightCaster light = SceneEditor.self.scene.GetComponentInChildren<ConeLightCaster>();
+        Vector3[] vertices = light.meshFilter.mesh.vertices;
+        Assert.Equal(new Vector3(1f, 1.5f, 0f), light.transform.position);
+        Assert.Equal(2f, vertices[5].magnitude, 2);
+        Assert.Equal(2f / Mathf.Cos(15f * Mathf.Deg2Rad), vertices[1].magnitude, 2);
+    }
+
+    [Fact]
+    public void PlayStartsTheEditorsLevel()
+    {
+        StartEditor();
+        Commands.Execute("call SceneEditor LoadLevel " + map02);
+        Commands.Execute("play");
+        Host.Run(2f);
+
+        Assert.Equal("Map02", UnityEngine.Object.FindObjectOfType<Scene>().name);
+        Assert.Equal("LVL 2", Commands.Find("LevelName").GetComponent<Text>().text);
+        Assert.NotNull(PlayerControler.self);
     }
 
     [Fact]

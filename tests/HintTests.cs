@@ -113,4 +113,28 @@ public class HintTests
         Host.Run(4);
         Assert.Null(Find("LeverTutorial"));
     }
+
+    [Fact]
+    public void TheShatteringBlocksTutorialsReplayShattersTheBlockAndThePlayersLevelGoesOnAfter()
+    {
+        Launch();
+        PlayerData.SetFlagStatus("LeverTutorial", true);
+        PlayerData.SetFlagStatus("GatekeyTutorial", true);
+        TextAsset replayed = ((GameModeBaseStory)GameMode.current).tutorialManager.mechanicTutorials.OfType<GameMechanicTutorialShatteringBlocks>().Single().sceneAsset;
+        GameManager.self.LoadLevel(replayed.name, typeof(GameModeBaseStory));
+        Host.Run(4);
+        Assert.NotNull(Find("ShatteringBlocksTutorial"));
+        ObstacleShatteringBlock block = Object.FindObjectsOfType<Scene>().Single(x => x.transform.position.x == 1000).GetComponentInChildren<ObstacleShatteringBlock>();
+        for (int i = 0; i < 500 && block.collisionBox.enabled; i++)
+            Host.Frame();
+        Assert.True(block.modelShattering.gameObject.activeSelf);
+
+        Host.Run(8);
+        Assert.Null(Object.FindObjectOfType<UISummaryScreenLooseStory>());
+        Tap(1);
+        Commands.Execute("click ShatteringBlocksTutorial/CloseButton");
+        Host.Run(7);
+        Assert.Null(Find("ShatteringBlocksTutorial"));
+        Assert.True(HeroRuns());
+    }
 }

@@ -39,6 +39,14 @@ public static partial class Game
         Node("SceneEditor", null).AddComponent<SceneEditor>().settings = sceneEditorSettings;
     }
 
+    // Unity's play button in the level editor: the systems kept across scenes and the statics go, and the scene's own start runs again.
+    public static void Play()
+    {
+        Object.DestroyImmediate(GameSystems.self.gameObject);
+        SceneManager.sceneLoaded = null;
+        Host.Build(BuildLevelEditor);
+    }
+
     static void BuildLevelList()
     {
         CameraNode("Main Camera", null, "MainCamera");

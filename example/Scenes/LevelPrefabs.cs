@@ -71,6 +71,8 @@ public static partial class Game
             BorderScreenOverlay overlay = canvas.gameObject.AddComponent<BorderScreenOverlay>();
             overlay.canvas = canvas;
             overlay.images = new Image[] { Picture("Left", canvas.transform), Picture("Right", canvas.transform) };
+            foreach (Image image in overlay.images)
+                image.sprite = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
             return canvas.gameObject;
         });
 

@@ -13,6 +13,7 @@ public static partial class Game
     public const long ObstacleGateID = 46;
     public const long SceneRoomID = 47;
     public const long CircleLightID = 48;
+    public const long ConeLightID = 49;
 
     static SkeletonAnimation SkeletonNode(Transform parent, SkeletonDataAsset data)
     {
@@ -141,14 +142,20 @@ public static partial class Game
             return node;
         }).GetComponent<BrinonexSerializerPrefab>().serializeUnityComponents = true;
 
-        LevelPrefab(CircleLightID, "CircleLight", () =>
+        LightPrefab<CircleLightCaster>(CircleLightID, "CircleLight");
+        LightPrefab<ConeLightCaster>(ConeLightID, "ConeLight");
+    }
+
+    static void LightPrefab<T>(long id, string name) where T : MonoBehaviour
+    {
+        LevelPrefab(id, name, () =>
         {
-            GameObject node = Node("CircleLight", null);
-            CircleLightCaster caster = node.AddComponent<CircleLightCaster>();
+            GameObject node = Node(name, null);
+            dynamic caster = node.AddComponent<T>();
             GameObject mesh = Node("Mesh", node.transform, typeof(MeshFilter), typeof(MeshRenderer));
             caster.meshFilter = mesh.GetComponent<MeshFilter>();
             caster.meshRenderer = mesh.GetComponent<MeshRenderer>();
-            caster.raycastMask = LayerMask.GetMask("Tiles");
+            caster.raycastMask = (LayerMask)LayerMask.GetMask("Tiles");
             return node;
         });
     }

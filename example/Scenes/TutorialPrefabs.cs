@@ -9,6 +9,7 @@ public static partial class Game
         {
             TutorialCharacterController character = CharacterBody<TutorialCharacterController>("TutorialCharacter");
             character.defaultModelPrefab = HeroModel("profesor");
+            character.gameObject.tag = "Player";
             return character;
         });
     }

@@ -8,4 +8,6 @@ public class Sprite : Object
     private Sprite() { }
 
     public Rect rect => m_Rect;
+
+    public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { m_Rect = rect };
 }

@@ -14,6 +14,11 @@ public class Texture : Object
 
 public class Texture2D : Texture
 {
+    public Texture2D(int width, int height)
+    {
+        this.width = width;
+        this.height = height;
+    }
 }
 
 public class RenderTexture : Texture
