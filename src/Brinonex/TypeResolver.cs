@@ -38,50 +38,7 @@ namespace Brinonex
 
         public static Type FindType(string assemblyQualifiedName)
         {
-            Type type = Type.GetType(assemblyQualifiedName);
-
-            if (type != null)
-            {
-                return type;
-            }
-
-            string fullName = GetFullName(assemblyQualifiedName);
-
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                type = assembly.GetType(fullName);
-
-                if (type != null)
-                {
-                    return type;
-                }
-            }
-
-            return null;
-        }
-        private static string GetFullName(string assemblyQualifiedName)
-        {
-            int depth = 0;
-
-            for (int i = 0; i < assemblyQualifiedName.Length; i++)
-            {
-                char c = assemblyQualifiedName[i];
-
-                if (c == '[')
-                {
-                    depth++;
-                }
-                else if (c == ']')
-                {
-                    depth--;
-                }
-                else if (c == ',' && depth == 0)
-                {
-                    return assemblyQualifiedName.Substring(0, i);
-                }
-            }
-
-            return assemblyQualifiedName;
+            return Type.GetType(assemblyQualifiedName);
         }
 
         public static MemberValueType GetMemberValueType(Type type)

@@ -7,7 +7,6 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 {
     [SerializeField] private RectTransform m_Content;
     [SerializeField] private RectTransform m_Viewport;
-    [SerializeField] private bool m_Horizontal = true;
     [SerializeField] private bool m_Vertical = true;
 
     private Vector2 m_PointerStartPosition;
@@ -19,12 +18,6 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     public bool vertical { get => m_Vertical; set => m_Vertical = value; }
     [field: SerializeField] public float horizontalNormalizedPosition { get; set; }
     [field: SerializeField] public float verticalNormalizedPosition { get; set; }
-
-    protected override void OnDisable()
-    {
-        m_Dragging = false;
-        base.OnDisable();
-    }
 
     public virtual void OnBeginDrag(PointerEventData eventData)
     {
@@ -40,11 +33,8 @@ public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         if (!m_Dragging || !IsActive() || m_Content == null)
             return;
         Vector2 position = m_ContentStartPosition + (eventData.position - m_PointerStartPosition);
-        Vector2 current = m_Content.anchoredPosition;
-        if (!m_Horizontal)
-            position.x = current.x;
         if (!m_Vertical)
-            position.y = current.y;
+            position.y = m_Content.anchoredPosition.y;
         m_Content.anchoredPosition = position;
     }
 

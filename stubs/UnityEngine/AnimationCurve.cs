@@ -31,11 +31,6 @@ public class AnimationCurve
         Keyframe first = m_Keys[0], last = m_Keys[m_Keys.Length - 1];
         if (m_Keys.Length == 1)
             return first.value;
-        float span = last.time - first.time;
-        if (time < first.time)
-            time = Wrap(time, first.time, span, m_PreWrapMode);
-        else if (time > last.time)
-            time = Wrap(time, first.time, span, m_PostWrapMode);
         if (time <= first.time)
             return first.value;
         if (time >= last.time)
@@ -44,17 +39,6 @@ public class AnimationCurve
         while (i < m_Keys.Length - 2 && time >= m_Keys[i + 1].time)
             i++;
         return Hermite(m_Keys[i], m_Keys[i + 1], time);
-    }
-
-    private static float Wrap(float time, float start, float span, WrapMode mode)
-    {
-        if (span <= 0f)
-            return start;
-        if (mode == WrapMode.Loop)
-            return start + Mathf.Repeat(time - start, span);
-        if (mode == WrapMode.PingPong)
-            return start + Mathf.PingPong(time - start, span);
-        return time;
     }
 
     private static float Hermite(Keyframe k0, Keyframe k1, float time)
@@ -102,8 +86,6 @@ public struct Keyframe
 public enum WrapMode
 {
     Once = 1,
-    Loop = 2,
-    PingPong = 4,
     Default = 0,
     ClampForever = 8,
     Clamp = 1,

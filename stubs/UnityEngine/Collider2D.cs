@@ -15,12 +15,17 @@ public abstract class Collider2D : Behaviour
     public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     internal bool isActiveForQueries => enabled && gameObject != null && gameObject.activeInHierarchy;
 
-    internal abstract Bounds GetWorldBounds();
+    internal virtual Bounds GetWorldBounds() => new Bounds(transform.position, Vector3.zero);
 
-    internal abstract bool ContainsPoint(Vector2 point);
+    internal virtual bool ContainsPoint(Vector2 point) => false;
 
     // direction is normalized; distance is measured along it from origin.
-    internal abstract bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal);
+    internal virtual bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal)
+    {
+        distance = 0f;
+        normal = Vector2.zero;
+        return false;
+    }
 
     internal static Bounds BoundsOfPoints(Vector2[] points, float z)
     {
@@ -36,8 +41,6 @@ public abstract class Collider2D : Behaviour
         result.SetMinMax(new Vector3(min.x, min.y, z), new Vector3(max.x, max.y, z));
         return result;
     }
-
-    internal static float Cross(Vector2 a, Vector2 b) => a.x * b.y - a.y * b.x;
 
     // Outward normal of a world edge, facing against the ray.
     internal static Vector2 EdgeNormalFacing(Vector2 edge, Vector2 direction)
@@ -139,99 +142,9 @@ public class CircleCollider2D : Collider2D
     internal override Bounds GetWorldBounds() => new Bounds(new Vector3(worldCenter.x, worldCenter.y, transform.position.z), new Vector3(worldRadius * 2f, worldRadius * 2f, 0f));
 
     internal override bool ContainsPoint(Vector2 point) => (point - worldCenter).sqrMagnitude <= worldRadius * worldRadius;
-
-    internal override bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal)
-    {
-        distance = 0f;
-        normal = Vector2.zero;
-        Vector2 c = worldCenter;
-        float r = worldRadius;
-        Vector2 m = origin - c;
-        float cTerm = m.sqrMagnitude - r * r;
-        if (cTerm <= 0f)
-        {
-            normal = -direction;
-            return true;
-        }
-        float b = Vector2.Dot(m, direction);
-        if (b > 0f)
-            return false;
-        float discriminant = b * b - cTerm;
-        if (discriminant < 0f)
-            return false;
-        distance = -b - (float)Math.Sqrt(discriminant);
-        normal = (origin + direction * distance - c).normalized;
-        return true;
-    }
 }
 
 public class PolygonCollider2D : Collider2D
 {
-    [SerializeField] private Vector2[] m_Points = new Vector2[0];
-
-    public Vector2[] points
-    {
-        get => (Vector2[])m_Points.Clone();
-        set => m_Points = value != null ? (Vector2[])value.Clone() : new Vector2[0];
-    }
-
-    internal Vector2[] GetWorldPoints()
-    {
-        var result = new Vector2[m_Points.Length];
-        for (int i = 0; i < m_Points.Length; i++)
-            result[i] = transform.TransformPoint(m_Points[i] + offset);
-        return result;
-    }
-
-    internal override Bounds GetWorldBounds() => m_Points.Length == 0 ? new Bounds(transform.position, Vector3.zero) : BoundsOfPoints(GetWorldPoints(), transform.position.z);
-
-    internal override bool ContainsPoint(Vector2 point) => Contains(GetWorldPoints(), point);
-
-    private static bool Contains(Vector2[] polygon, Vector2 point)
-    {
-        bool inside = false;
-        for (int i = 0, j = polygon.Length - 1; i < polygon.Length; j = i++)
-        {
-            Vector2 a = polygon[i], b = polygon[j];
-            if ((a.y > point.y) != (b.y > point.y) && point.x < (b.x - a.x) * (point.y - a.y) / (b.y - a.y) + a.x)
-                inside = !inside;
-        }
-        return inside;
-    }
-
-    internal override bool RaycastShape(Vector2 origin, Vector2 direction, out float distance, out Vector2 normal)
-    {
-        distance = 0f;
-        normal = Vector2.zero;
-        Vector2[] polygon = GetWorldPoints();
-        if (polygon.Length < 3)
-            return false;
-        if (Contains(polygon, origin))
-        {
-            normal = -direction;
-            return true;
-        }
-        bool found = false;
-        float best = float.PositiveInfinity;
-        for (int i = 0; i < polygon.Length; i++)
-        {
-            Vector2 a = polygon[i];
-            Vector2 edge = polygon[(i + 1) % polygon.Length] - a;
-            float denominator = Cross(direction, edge);
-            if (denominator > -1e-9f && denominator < 1e-9f)
-                continue;
-            Vector2 toA = a - origin;
-            float t = Cross(toA, edge) / denominator;
-            float u = Cross(toA, direction) / denominator;
-            if (t >= 0f && u >= 0f && u <= 1f && t < best)
-            {
-                best = t;
-                normal = EdgeNormalFacing(edge, direction);
-                found = true;
-            }
-        }
-        if (found)
-            distance = best;
-        return found;
-    }
+    public Vector2[] points { get; set; }
 }

@@ -41,5 +41,4 @@ public struct Color : IEquatable<Color>
     public override bool Equals(object other) => other is Color c && Equals(c);
     public bool Equals(Color other) => r == other.r && g == other.g && b == other.b && a == other.a;
     public override int GetHashCode() => r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
-    public override string ToString() => "RGBA(" + Mathf.Format(r, "F3") + ", " + Mathf.Format(g, "F3") + ", " + Mathf.Format(b, "F3") + ", " + Mathf.Format(a, "F3") + ")";
 }

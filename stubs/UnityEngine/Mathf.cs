@@ -25,18 +25,4 @@ public struct Mathf
     public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float MoveTowards(float current, float target, float maxDelta) => Math.Abs(target - current) <= maxDelta ? target : current + (target - current >= 0f ? 1f : -1f) * maxDelta;
-    public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);
-
-    public static float PingPong(float t, float length)
-    {
-        t = Repeat(t, length * 2f);
-        return length - Math.Abs(t - length);
-    }
-
-    // Formats like Unity's Mono runtime: a value that rounds to zero prints without a minus sign.
-    internal static string Format(float value, string format)
-    {
-        string text = value.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
-        return text.StartsWith("-") && text.TrimStart('-').Trim('0', '.') == string.Empty ? text.Substring(1) : text;
-    }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine;
 
 [Serializable]
 [JsonObject(MemberSerialization.Fields)]
-public struct Quaternion : IEquatable<Quaternion>
+public struct Quaternion
 {
     public const float kEpsilon = 0.000001f;
 
@@ -101,11 +101,4 @@ public struct Quaternion : IEquatable<Quaternion>
             (xy + wz) * p.x + (1f - (xx + zz)) * p.y + (yz - wx) * p.z,
             (xz - wy) * p.x + (yz + wx) * p.y + (1f - (xx + yy)) * p.z);
     }
-
-    public static bool operator ==(Quaternion lhs, Quaternion rhs) => Dot(lhs, rhs) > 1f - kEpsilon;
-    public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
-    public override bool Equals(object other) => other is Quaternion q && Equals(q);
-    public bool Equals(Quaternion o) => x == o.x && y == o.y && z == o.z && w == o.w;
-    public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
-    public override string ToString() => "(" + Mathf.Format(x, "F5") + ", " + Mathf.Format(y, "F5") + ", " + Mathf.Format(z, "F5") + ", " + Mathf.Format(w, "F5") + ")";
 }

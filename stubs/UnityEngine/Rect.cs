@@ -39,6 +39,4 @@ public struct Rect
     private float yMax => Math.Max(m_YMin, m_YMin + m_Height);
 
     public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-
-    public override string ToString() => "(x:" + Mathf.Format(m_XMin, "F2") + ", y:" + Mathf.Format(m_YMin, "F2") + ", width:" + Mathf.Format(m_Width, "F2") + ", height:" + Mathf.Format(m_Height, "F2") + ")";
 }

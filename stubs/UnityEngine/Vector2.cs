@@ -64,5 +64,4 @@ public struct Vector2 : IEquatable<Vector2>
     public override bool Equals(object other) => other is Vector2 v && Equals(v);
     public bool Equals(Vector2 other) => x == other.x && y == other.y;
     public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2);
-    public override string ToString() => "(" + Mathf.Format(x, "F2") + ", " + Mathf.Format(y, "F2") + ")";
 }

@@ -33,15 +33,6 @@ public struct Vector3 : IEquatable<Vector3>
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
     public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 
-    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-    {
-        Vector3 toVector = target - current;
-        float sqDist = toVector.sqrMagnitude;
-        if (sqDist == 0f || (maxDistanceDelta >= 0f && sqDist <= maxDistanceDelta * maxDistanceDelta))
-            return target;
-        return current + toVector / (float)Math.Sqrt(sqDist) * maxDistanceDelta;
-    }
-
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
     public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -54,5 +45,4 @@ public struct Vector3 : IEquatable<Vector3>
     public override bool Equals(object other) => other is Vector3 v && Equals(v);
     public bool Equals(Vector3 other) => x == other.x && y == other.y && z == other.z;
     public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
-    public override string ToString() => "(" + Mathf.Format(x, "F2") + ", " + Mathf.Format(y, "F2") + ", " + Mathf.Format(z, "F2") + ")";
 }

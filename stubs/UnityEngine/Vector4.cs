@@ -11,6 +11,4 @@ public struct Vector4
     public float x, y, z, w;
 
     public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-
-    public override string ToString() => "(" + Mathf.Format(x, "F2") + ", " + Mathf.Format(y, "F2") + ", " + Mathf.Format(z, "F2") + ", " + Mathf.Format(w, "F2") + ")";
 }
