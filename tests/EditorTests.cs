@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class EditorTests
+public class EditorTests : TestGame
 {
     // A level file without what differs on every save: scene ids, references (instance ids) and Unity's own components.
     static string Level(string file)

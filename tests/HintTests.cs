@@ -2,11 +2,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class HintTests
+public class HintTests : TestGame
 {
     static Vector3 hero => PlayerControler.self.transform.position;
-
-    static GameObject Find(string name) => Commands.Find(name);
 
     static void Launch(string map = null, float seconds = 4)
     {
@@ -99,7 +97,7 @@ public class HintTests
         Tap(1);
         Assert.NotNull(Find("Message2"));
         Tap(1);
-        Assert.Null(Find("LeverTutorial/Robot"));
+        Assert.Null(Commands.Find("LeverTutorial/Robot"));
         int beeps = AudioSource.played.Count(x => x.StartsWith("RobotSpeak"));
         Host.Run(1);
         Assert.Equal(beeps, AudioSource.played.Count(x => x.StartsWith("RobotSpeak")));

@@ -1,8 +1,7 @@
-using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-public class LaboratoryTests
+public class LaboratoryTests : TestGame
 {
     static readonly string Left = " " + Game.LeftVesselPosition.x + " " + Game.LeftVesselPosition.y;
     static readonly string Right = " " + Game.RightVesselPosition.x + " " + Game.RightVesselPosition.y;
@@ -31,8 +30,6 @@ public class LaboratoryTests
 
     static bool Active(string name) => Commands.Find(name) != null;
 
-    static string TextOf(string name) => Commands.Find(name).GetComponent<Text>().text;
-
     [Fact]
     public void AKnownPairUnlocksItsOutcomeAndPaysAndTheRateAskComesOnce()
     {
@@ -41,7 +38,7 @@ public class LaboratoryTests
         Run("drag profesor" + Left, "drag hela" + Right, "click ConfirmButton");
         Assert.True(PlayerData.IsNPCUnlocked("cowboy"));
         Assert.Equal(15, PlayerData.GetTotalVialsCount());
-        Assert.Equal("COWBOY", TextOf("HeroName"));
+        Assert.Equal("COWBOY", Text("HeroName"));
         Run("click CloseNewHeroButton");
         Assert.Equal(1, NPBinding.Utility.RateMyApp.reviewRequests);
 
@@ -60,7 +57,7 @@ public class LaboratoryTests
         Assert.Null(Machine().GetRightCharacterID());
         Run("drag cowboy" + Right, "drag hela" + Right, "click ConfirmButton");
 
-        Assert.Equal("YOU LOST 10", TextOf("LostInfo"));
+        Assert.Equal("YOU LOST 10", Text("LostInfo"));
         Assert.Equal(15, PlayerData.GetTotalVialsCount());
         Assert.False(PlayerData.IsNPCUnlocked("zombie"));
         Assert.False(Active("CharacterUnlockedPanel"));
@@ -74,7 +71,7 @@ public class LaboratoryTests
 
         Run("drag cowboy" + Left);
         Assert.Null(machine.GetLeftCharacterID());
-        Assert.Equal("???", TextOf("cowboy/Name"));
+        Assert.Equal("???", Text("cowboy/Name"));
 
         Run("drag hela" + Left, "click LeftVessel");
         Assert.Null(machine.GetLeftCharacterID());
@@ -92,7 +89,7 @@ public class LaboratoryTests
         OpenLaboratory(0, true, "hela", "cowboy");
         Run("click NotebookButton");
 
-        Assert.Equal("1/2", TextOf("Page1/PageNumber"));
+        Assert.Equal("1/2", Text("Page1/PageNumber"));
         Assert.False(Active("Page1/Row1/LeftUnknown") || Active("Page1/Row1/RightUnknown") || Active("Page1/Row1/OutcomeUnknown"));
         Assert.True(Active("Page1/Row2/OutcomeUnknown"));
         Assert.True(Active("Page2/Row1/OutcomeUnknown"));
@@ -112,7 +109,7 @@ public class LaboratoryTests
         Assert.True(PlayerData.IsNPCUnlocked("cowboy"));
         Assert.Equal(0, PlayerData.GetTotalVialsCount());
         Assert.False(Active("LaboratoryTutorial"));
-        Assert.Equal("10", TextOf("ConfirmButton/Cost"));
+        Assert.Equal("10", Text("ConfirmButton/Cost"));
     }
 
     [Fact]

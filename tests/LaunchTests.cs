@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class LaunchTests
+public class LaunchTests : TestGame
 {
     [Fact]
     public void FirstLaunchUnlocksTheStartAndALaterLaunchOnlyCounts()

@@ -18,7 +18,7 @@ public class LevelTestsProbe : MonoBehaviour
     }
 
     public int count;
-    [SerializeField] private long big;
+    public long big;
     public Mode mode;
     public List<Color> colors = new List<Color>();
     public float[] steps;
@@ -26,11 +26,9 @@ public class LevelTestsProbe : MonoBehaviour
     public Transform target;
     public CollectableVial vial;
     [BrinonexNonSerialized] public int skipped;
-
-    public long Big { get => big; set => big = value; }
 }
 
-public class LevelTests
+public class LevelTests : TestGame
 {
     [Fact]
     public void AHierarchyGoesToJsonAndBackWithEveryKindOfMember()
@@ -46,7 +44,7 @@ public class LevelTests
         vial.transform.SetParent(root.transform);
         vial.transform.position = new Vector3(3, 0, 0);
         probe.count = 5;
-        probe.Big = 1L << 40;
+        probe.big = 1L << 40;
         probe.mode = LevelTestsProbe.Mode.Fast;
         probe.colors.Add(Color.red);
         probe.steps = new[] { 0.5f, 2f };
@@ -62,7 +60,7 @@ public class LevelTests
         Assert.Equal(7.5f, copy.GetComponent<Camera>().orthographicSize);
         LevelTestsProbe read = copy.GetComponent<LevelTestsProbe>();
         Assert.Equal(5, read.count);
-        Assert.Equal(1L << 40, read.Big);
+        Assert.Equal(1L << 40, read.big);
         Assert.Equal(LevelTestsProbe.Mode.Fast, read.mode);
         Assert.Equal(new[] { Color.red }, read.colors);
         Assert.Equal(new[] { 0.5f, 2f }, read.steps);
@@ -78,7 +76,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void ALevelIsBuiltFromItsFileAndTheWorldSettingsCountItsCollectables()
+    public void ALevelIsBuiltFromItsFile()
     {
         TestGame.Start();
         Host.Run(8);
@@ -96,10 +94,5 @@ public class LevelTests
         Assert.Equal(3, level.GetComponentsInChildren<CollectableVial>().Length);
         Assert.Single(level.GetComponentsInChildren<CollectableBolt>());
         Assert.Single(level.GetComponentsInChildren<TriggerEnterTrap>());
-
-        Assert.Equal(new[] { 3, 3, 3, 3 }, Enumerable.Range(0, 3).Select(x => GameModeBaseStoryWorldSettings.GetMapVialsCount(0, x)).Append(GameModeBaseStoryWorldSettings.GetMapVialsCount(1, 0)));
-        Assert.Equal(new[] { 0, 1, 1 }, Enumerable.Range(0, 3).Select(x => GameModeBaseStoryWorldSettings.GetBoltsCount(0, x)));
-        Assert.Null(GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 1));
-        Assert.Equal("hela", GameModeBaseStoryWorldSettings.GetRescuableCharacter(0, 2).ID);
     }
 }

@@ -1,25 +1,18 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LoseTests : IDisposable
+public class LoseTests : TestGame
 {
     static Transform hero => PlayerControler.self.transform;
 
-    static bool Active(string name) => Commands.ActiveObjects().Any(x => x.name == name);
+    static bool Active(string name) => Find(name) != null;
 
-    static string Text(string path) => Commands.Find(path).GetComponent<Text>().text;
-
-    static void RunUntil(Func<bool> condition, float seconds = 20)
+    public override void Dispose()
     {
-        for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
-            Host.Frame();
-        Assert.True(condition());
+        AdsManager.videoAvailable = false;
+        base.Dispose();
     }
-
-    public void Dispose() => AdsManager.videoAvailable = false;
 
     // Map02: the hero runs round the room, picks the corner vial and meets the spikes on the floor.
     static void StartAtTheTrapMap(int vials, bool video = false)

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // World02/Map05 from the left: lever, balk trap, shattering block, key, gate, portal up to the pipe, the pipe back to the vial.
-public class MechanicsTests
+public class MechanicsTests : TestGame
 {
     static Transform hero => PlayerControler.self.transform;
 
@@ -20,13 +20,6 @@ public class MechanicsTests
     static T Get<T>() where T : Component
     {
         return Scene.self.GetComponentInChildren<T>(true);
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int i = 0; i < 900 && !done(); i++)
-            Host.Frame();
-        Assert.True(done());
     }
 
     [Fact]

@@ -1,22 +1,9 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class PlayTests
+public class PlayTests : TestGame
 {
     static Transform hero => PlayerControler.self.transform;
-
-    static GameObject Find(string name) => Commands.ActiveObjects().FirstOrDefault(x => x.name == name)?.gameObject;
-
-    static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
-
-    static void RunUntil(Func<bool> condition, float seconds = 20)
-    {
-        for (int frame = 0; frame < seconds * 60 && !condition(); frame++)
-            Host.Frame();
-        Assert.True(condition());
-    }
 
     // The hero runs round the room by itself; a tap on the floor's middle cell flies it through the middle of the room.
     static void TapInTheMiddleAndWin()

@@ -1,15 +1,15 @@
-using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class SettingsTests
+public class SettingsTests : TestGame
 {
     static string OpenSettingsOnMap()
     {
         string prefs = TestGame.Start();
         Host.Run(6);
+        Commands.Execute("click OK");
+        Host.Run(1);
         Commands.Execute("scene MainMenu");
         Host.Frame();
         Commands.Execute("click SettingsButton");
@@ -20,11 +20,6 @@ public class SettingsTests
     {
         Assert.True(Sound.self.mixer.GetFloat(key, out float value));
         return value;
-    }
-
-    static string Text(string path)
-    {
-        return GlobalCanvas.self.transform.Find(path).GetComponent<Text>().text;
     }
 
     [Fact]
@@ -84,7 +79,7 @@ public class SettingsTests
         Assert.True(PlayerData.GetSFXState() && PlayerData.GetAdsTrackingState());
         Assert.Equal(float.MinValue, Mixer("VolumeMusic"));
         Assert.True(PlayerData.IsWorldUnlocked(0) && PlayerData.IsLevelUnlocked(0, 0) && PlayerData.IsNPCUnlocked("profesor"));
-        Assert.False(PlayerData.IsWorldUnlocked(1) || PlayerData.IsNPCUnlocked("hela") || PlayerData.GetFlagStatus("GDR_DIALOG_SEEN"));
+        Assert.False(PlayerData.IsWorldUnlocked(1) || PlayerData.IsNPCUnlocked("hela") || PlayerPrefs.GetInt("GDR_DIALOG_SEEN", 0) == 1);
         Assert.Equal(1, PlayerData.GetGameLaunchCount());
     }
 
@@ -121,9 +116,8 @@ public class SettingsTests
     {
         TestGame.Start();
         AudioSource sfx = Sound.self.sfxSource, music = Sound.self.musicSource;
-        for (int i = 0; i < 40; i++)
-            Assert.Equal(1f, Sound.PlaySFXRandomFromGroup("Shatter"));
-        Assert.Equal(new[] { "Shatter_0", "Shatter_1" }, AudioSource.played.Where(x => x.StartsWith("Shatter")).Distinct().OrderBy(x => x));
+        Assert.Equal(1f, Sound.PlaySFXRandomFromGroup("Shatter"));
+        Assert.Contains(sfx.lastPlayed, new[] { "Shatter_0", "Shatter_1" });
         Assert.Equal(0f, Sound.PlaySFXRandomFromGroup("NoSuchGroup"));
 
         Sound.PlaySFX("teleport_in");

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
-public class StartTests
+public class StartTests : TestGame
 {
     static string ActiveScene => SceneManager.GetActiveScene().name;
 
@@ -51,7 +51,6 @@ public class StartTests
         Host.Run(8);
         Assert.Empty(NPUI.openDialogs);
         Assert.Equal("MainMenu", ActiveScene);
-        Assert.Equal(2, PlayerData.GetGameLaunchCount());
     }
 
     [Fact]

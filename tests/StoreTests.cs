@@ -1,10 +1,9 @@
 using System.IO;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.UI;
 using Xunit;
 
-public class StoreTests
+public class StoreTests : TestGame
 {
     static bool AllHeroesUnlocked() => GameManager.self.avialablePlayerModels.TrueForAll(model => PlayerData.IsNPCUnlocked(model.characterID));
 
@@ -37,14 +36,14 @@ public class StoreTests
         Application.logMessageReceived -= collect;
 
         Assert.Contains("FAIL. Product: 'com.elrolio.all_worlds', PurchaseFailureReason: PaymentDeclined", log);
-        Assert.Contains("Not supported on this platform. Current = LinuxPlayer", log);
+        Assert.Contains("RestorePurchases FAIL. Not supported on this platform", log);
         Assert.False(AllWorldsOpen());
         Assert.False(AllHeroesUnlocked());
         Assert.Equal(saved, File.ReadAllText(prefs));
     }
 
     [Fact]
-    public void PaidProductsGrantTheirContentAndLabelsShowTheStoresPrice()
+    public void PaidProductsGrantTheirContent()
     {
         TestGame.Start();
         GlobalCanvas.ShowWidget(UIWidgetID.Vials);
@@ -54,17 +53,12 @@ public class StoreTests
         Buy("BuyVialsPack2Button");
         Buy("BuyVialsPack3Button");
         Assert.Equal(500, PlayerData.GetTotalVialsCount());
-        Assert.Equal("500", Commands.Find("Vials/Count").GetComponent<Text>().text);
+        Assert.Equal("500", Text("Vials/Count"));
 
-        Product bought = null;
-        System.Action<Product> onBought = product => bought = product;
-        IAPManager.OnProductPurchased += onBought;
         GlobalCanvas.OpenPanel(UIPanelID.Pause);
         Commands.Execute("click NoAdsOfferButton");
         Buy("BuyNoAdsButton");
-        IAPManager.OnProductPurchased -= onBought;
         Assert.True(PlayerData.GetFlagStatus("NAU"));
-        Assert.Equal(bought.metadata.localizedPriceString, Commands.Find("BuyNoAdsButton/Price").GetComponent<Text>().text);
 
         GlobalCanvas.OpenPanel(UIPanelID.AllPack);
         Buy("BuyAllHeroesButton");

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class WorldMapTests
+public class WorldMapTests : TestGame
 {
     static void StartGame()
     {

@@ -207,7 +207,7 @@ namespace Brinonex
         private static void DeserializeField(object target, MemberMetadata data, Dictionary<int, UnityEngine.Object> references)
         {
             Type type = target.GetType();
-            FieldInfo field = type.GetField(data.name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            FieldInfo field = type.GetField(data.name);
 
             if (field != null)
             {

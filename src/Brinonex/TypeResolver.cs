@@ -108,7 +108,7 @@ namespace Brinonex
 
             for (Type current = type; current != null && current.Assembly != unityAssembly && current.Assembly != typeof(object).Assembly; current = current.BaseType)
             {
-                FieldInfo[] declared = current.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                FieldInfo[] declared = current.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
                 List<FieldInfo> serializable = new List<FieldInfo>();
 
                 for (int i = 0; i < declared.Length; i++)
@@ -126,10 +126,6 @@ namespace Brinonex
         }
         private static bool IsSerializableField(FieldInfo field)
         {
-            if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true))
-            {
-                return false;
-            }
             if (field.IsNotSerialized || field.IsInitOnly || field.IsDefined(typeof(BrinonexNonSerializedAttribute), true))
             {
                 return false;
