@@ -38,50 +38,7 @@ namespace Brinonex
 
         public static Type FindType(string assemblyQualifiedName)
         {
-            Type type = Type.GetType(assemblyQualifiedName);
-
-            if (type != null)
-            {
-                return type;
-            }
-
-            string fullName = GetFullName(assemblyQualifiedName);
-
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                type = assembly.GetType(fullName);
-
-                if (type != null)
-                {
-                    return type;
-                }
-            }
-
-            return null;
-        }
-        private static string GetFullName(string assemblyQualifiedName)
-        {
-            int depth = 0;
-
-            for (int i = 0; i < assemblyQualifiedName.Length; i++)
-            {
-                char c = assemblyQualifiedName[i];
-
-                if (c == '[')
-                {
-                    depth++;
-                }
-                else if (c == ']')
-                {
-                    depth--;
-                }
-                else if (c == ',' && depth == 0)
-                {
-                    return assemblyQualifiedName.Substring(0, i);
-                }
-            }
-
-            return assemblyQualifiedName;
+            return Type.GetType(assemblyQualifiedName);
         }
 
         public static MemberValueType GetMemberValueType(Type type)
@@ -151,7 +108,7 @@ namespace Brinonex
 
             for (Type current = type; current != null && current.Assembly != unityAssembly && current.Assembly != typeof(object).Assembly; current = current.BaseType)
             {
-                FieldInfo[] declared = current.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                FieldInfo[] declared = current.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
                 List<FieldInfo> serializable = new List<FieldInfo>();
 
                 for (int i = 0; i < declared.Length; i++)
@@ -169,10 +126,6 @@ namespace Brinonex
         }
         private static bool IsSerializableField(FieldInfo field)
         {
-            if (!field.IsPublic && !field.IsDefined(typeof(SerializeField), true))
-            {
-                return false;
-            }
             if (field.IsNotSerialized || field.IsInitOnly || field.IsDefined(typeof(BrinonexNonSerializedAttribute), true))
             {
                 return false;
