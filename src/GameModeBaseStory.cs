@@ -383,12 +383,14 @@ public class GameModeBaseStory : GameMode
                 if (GameModeBaseStoryWorldSettings.LevelAssetNameToWorldAndMapIndex(currentLevelName, out worldIndex, out mapIndex))
                 {
                     AnalyticsManager.SendBoltCollectedForVideoData(worldIndex, mapIndex);
+                    PlayerData.SetBoltsCount(worldIndex, mapIndex, collectedBolts.Count);
+                    PlayerData.SetTotalBoltsCount(PlayerData.GetTotalBoltsCount() + collectedBolts.Count - summaryOpenData.bolts);
                 }
 
                 yield return new WaitForSeconds(1.0f);
 
                 finished = false;
-                Win();
+                Win(true);
 
                 yield break;
             }
@@ -411,7 +413,7 @@ public class GameModeBaseStory : GameMode
         StartGameAtLevel(targetIndex);
     }
 
-    private void Win()
+    private void Win(bool leftoverBolts = false)
     {
         if (finished)
         {
@@ -422,14 +424,16 @@ public class GameModeBaseStory : GameMode
 
         finished = true;
 
-        ReportLeaderboardScores();
+        if (!leftoverBolts)
+            ReportLeaderboardScores();
 
         // stop all other coroutines
         StopAllCoroutines();
 
         Singleton<PlayerControler>.self.DisableMovement();
 
-        SavePlayerData();
+        if (!leftoverBolts)
+            SavePlayerData();
 
         // summary data initialization
         string currentLevelName = LevelLoader.GetAllAvialableLevelsNames("MainStory")[levelIndex];
@@ -501,6 +505,9 @@ public class GameModeBaseStory : GameMode
 
         StartCoroutine(WinCoordinator(boltsRequired, summaryOpenData));
 
+        if (leftoverBolts)
+            return;
+
         AnalyticsManager.SendLevelFinishedData(worldIndex, mapIndex,
             Singleton<PlayerControler>.self.jumpCount,
             triesOnThisLevel);
@@ -525,6 +532,7 @@ public class GameModeBaseStory : GameMode
         finished = false;
         InitializePlayer();
         InitializeGameUI();
+        gameUI.UpdateVialsStatus(collectedVials.Count, vialsToCollect.Count);
         InitializeTime();
         Singleton<PlayerControler>.self.transform.position = Singleton<Scene>.self.startPosition.position;
         Singleton<PlayerControler>.self.transform.rotation = Singleton<Scene>.self.startPosition.rotation;

@@ -228,7 +228,6 @@ public class GlobalCanvas : Singleton<GlobalCanvas> {
 
 		if( !isPanelOpened( UIPanelID.Pause ) ) {
 			OpenPanel( UIPanelID.Pause );
-			TimeManager.SetPlayerTimeScale( 0f );
 		}
 	}
 

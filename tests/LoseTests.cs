@@ -50,6 +50,7 @@ public class LoseTests : IDisposable
         Assert.Equal("PAY 10 VIALS", Text("Cost"));
         Commands.Execute("click PayButton");
         Assert.Equal(0, PlayerData.GetTotalVialsCount());
+        Assert.Equal("1/3", Text("VialsProgress/VialsCount"));
         Assert.False(Active("ContinuePanel"));
         Assert.Equal(Scene.self.startPosition.position, (Vector2)hero.position);
         RunUntil(() => hero.position.x < 0.5f);
@@ -99,26 +100,37 @@ public class LoseTests : IDisposable
     public void AWinWithBoltsLeftAndAVideoOffersThemAndTheVideoCollectsThem()
     {
         StartAtTheTrapMap(0, true);
+        int finishedSent = 0;
+        Application.LogCallback count = (message, trace, type) => finishedSent += message.Contains("SendLevelFinishedData") ? 1 : 0;
+        Application.logMessageReceived += count;
         TapAt(-0.5f, 2f);
         TapAt(1f, -0.5f);
         RunUntil(() => Active("CollectBoltsPanel"));
         Assert.Equal("LVL 2", Text("CollectBoltsPanel/LevelNumber"));
         Commands.Execute("click VideoButton");
         RunUntil(() => Active("WinSummary"));
+        Application.logMessageReceived -= count;
         Assert.Equal(1, PlayerData.GetBoltsCount(0, 1));
+        Assert.Equal(1, PlayerData.GetTotalBoltsCount());
+        Assert.Equal(3, PlayerData.GetTotalVialsCount());
+        Assert.Equal(1, finishedSent);
     }
 
     [Fact]
-    public void TheBackKeyAndThePauseButtonPauseTheHeroAndThePanelLeadsToTheMap()
+    public void TheBackKeyAndThePauseButtonStopTheGameAndThePanelLeadsToTheMap()
     {
         StartAtTheTrapMap(0);
         Host.Run(1);
         Commands.Execute("key Escape");
         Assert.True(Active("PausePanel"));
+        Assert.Equal(0f, TimeManager.timeScale);
         Vector3 paused = hero.position;
+        Commands.Execute("tap");
         Host.Run(1);
         Assert.Equal(paused, hero.position);
+        Assert.Equal(0, PlayerData.GetEventSum("JMP", string.Empty));
         Commands.Execute("click ResumeButton");
+        Assert.Equal(1f, TimeManager.timeScale);
         Host.Run(0.2f);
         Assert.NotEqual(paused, hero.position);
 

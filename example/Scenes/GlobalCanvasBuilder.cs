@@ -62,12 +62,11 @@ public static partial class Game
     static UIPanel BuildPausePanel(Transform parent, GlobalCanvas global)
     {
         GameObject node = Inactive(UINode("PausePanel", parent));
-        UIPanel panel = node.AddComponent<UIPanel>();
+        UIPanel panel = node.AddComponent<UIPanelPause>();
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
         LocalLabel("Title", node.transform, "PAUSE");
 
-        Button resume = ButtonNode("ResumeButton", node.transform, panel, "Close", "RESUME");
-        resume.onClick.AddPersistentListener(parent.parent.GetComponentInChildren<TimeManager>(), "Reset");
+        ButtonNode("ResumeButton", node.transform, panel, "Close", "RESUME");
 
         Button restart = ButtonNode("PauseRestartButton", node.transform, panel, "Close", "RESTART");
         restart.onClick.AddPersistentListener(global, "OnRestartButtonClicked");

@@ -7,32 +7,32 @@ public static partial class Game
     {
         IAPManager iap = root.parent.GetComponentInChildren<IAPManager>(true);
 
-        AddPanel(global, UIPanelID.AllWorlds, OfferPanel("AllWorldsPanel", root, "UNLOCK ALL WORLDS", iap,
-            "BuyAllWorldsButton", "BuyAllWorlds", iap.allWorldsID));
-        AddPanel(global, UIPanelID.AllPack, OfferPanel("AllPackPanel", root, "ALL WORLDS AND ALL HEROES", iap,
-            "BuyAllPackButton", "BuyAllStuff", iap.allStuffID,
-            "BuyAllHeroesButton", "BuyAllHeroes", iap.allHeroesID));
+        AddPanel(global, UIPanelID.AllWorlds, OfferPanel("AllWorldsPanel", root, "UNLOCK ALL WORLDS", null,
+            "BuyAllWorldsButton", "OnBuyAllWorldsButtonClicked", iap.allWorldsID));
+        AddPanel(global, UIPanelID.AllPack, OfferPanel("AllPackPanel", root, "ALL WORLDS AND ALL HEROES", null,
+            "BuyAllPackButton", "OnBuyAllStuffButtonClicked", iap.allStuffID,
+            "BuyAllHeroesButton", "OnBuyAllHeroesButtonClicked", iap.allHeroesID));
 
-        UIPanel noAds = OfferPanel("NoAdsPanel", root, "NO MORE ADS", iap, "BuyNoAdsButton", "BuyNoAds", iap.noAdsID);
+        UIPanel noAds = OfferPanel("NoAdsPanel", root, "NO MORE ADS", global, "BuyNoAdsButton", "OnNoAdsButtonClicked", iap.noAdsID);
         ButtonNode("NoAdsOfferButton", root.Find("PausePanel"), noAds, "Open", "REMOVE ADS");
 
-        UIPanel vials = OfferPanel("VialsPanel", root, "VIALS", iap,
-            "BuyVialsPack1Button", "BuyVialsPack1", iap.vialsPack1,
-            "BuyVialsPack2Button", "BuyVialsPack2", iap.vialsPack2,
-            "BuyVialsPack3Button", "BuyVialsPack3", iap.vialsPack3);
+        UIPanel vials = OfferPanel("VialsPanel", root, "VIALS", null,
+            "BuyVialsPack1Button", "OnBuyVialsPack1ButtonClicked", iap.vialsPack1,
+            "BuyVialsPack2Button", "OnBuyVialsPack2ButtonClicked", iap.vialsPack2,
+            "BuyVialsPack3Button", "OnBuyVialsPack3ButtonClicked", iap.vialsPack3);
         ButtonNode("BuyVialsButton", root.Find("Vials"), vials, "Open", "+");
     }
 
-    // offers: button name, IAPManager method, product id; repeated
-    static UIPanel OfferPanel(string name, Transform parent, string title, IAPManager iap, params string[] offers)
+    // offers: button name, handler on buyTarget (the panel when null), product id; repeated
+    static UIPanel OfferPanel(string name, Transform parent, string title, Object buyTarget, params string[] offers)
     {
         GameObject node = Inactive(UINode(name, parent));
-        UIPanel panel = node.AddComponent<UIPanel>();
+        UIPanelOffer panel = node.AddComponent<UIPanelOffer>();
         Overlay("Background", node.transform, new Color(0, 0, 0, 0.5f));
         Label("Title", node.transform, title);
         for (int i = 0; i < offers.Length; i += 3)
         {
-            Button buy = ButtonNode(offers[i], node.transform, iap, offers[i + 1], "BUY");
+            Button buy = ButtonNode(offers[i], node.transform, buyTarget ?? panel, offers[i + 1], "BUY");
             Text text = Label("Price", buy.transform, "PRICE");
             UILabelPrice price = text.gameObject.AddComponent<UILabelPrice>();
             price.targetText = text;
