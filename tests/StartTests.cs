@@ -76,12 +76,15 @@ public class StartTests : TestGame
     [Fact]
     public void ThePreloaderFinishesWithMoreParsersThanMaps()
     {
-        var start = new ProcessStartInfo("dotnet", $"{typeof(Game).Assembly.Location} --prefs {Path.GetTempPath()}{Guid.NewGuid()}.prefs.json")
+        string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs.json");
+        var start = new ProcessStartInfo("dotnet", $"{typeof(Game).Assembly.Location} --prefs {prefs}")
             { RedirectStandardInput = true, RedirectStandardOutput = true, Environment = { ["DOTNET_PROCESSOR_COUNT"] = "8" } };
         using Process example = Process.Start(start);
         example.StandardInput.Write("wait 6\nclick OK\nwait 2\nshow Player\n");
         example.StandardInput.Close();
         string output = example.StandardOutput.ReadToEnd();
+        example.WaitForExit();
+        File.Delete(prefs);
         Assert.Contains("[Starting new data cacher with 0 items to parse.]", output);
         Assert.Contains("Dialog: Important", output);
         Assert.Contains("PlayerModel_profesor", output);
