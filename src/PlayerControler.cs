@@ -27,7 +27,7 @@ public class PlayerControler : TutorialCharacterController {
     }
 
     void LateUpdate() {
-        if (Input.GetMouseButtonDown(0) && this.canMove && this.isGrounded && TimeManager.timeScalePlayer > 0f) {
+        if (Input.GetMouseButtonDown(0) && this.canMove && this.isGrounded && Time.timeScale > 0f) {
             this.Jump();
             PlayerData.IncreaseEventSum("JMP", string.Empty, 1);
         }

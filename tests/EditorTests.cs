@@ -89,16 +89,27 @@ public class EditorTests : TestGame
     }
 
     [Fact]
-    public void PlayStartsTheEditorsLevel()
+    public void PlayStartsTheEditorsLevelAsLastSaved()
     {
         StartEditor();
-        Commands.Execute("call SceneEditor LoadLevel " + map02);
-        Commands.Execute("play");
-        Host.Run(2f);
+        string file = File.ReadAllText(map02);
+        try
+        {
+            Commands.Execute("call SceneEditor LoadLevel " + map02);
+            Commands.Execute("call CollectableVial Rotate 0 0 45");
+            Commands.Execute("call SceneEditor QuickSaveCurrentLevel");
+            Commands.Execute("play");
+            Host.Run(2f);
 
-        Assert.Equal("Map02", UnityEngine.Object.FindObjectOfType<Scene>().name);
-        Assert.Equal("LVL 2", Commands.Find("LevelName").GetComponent<Text>().text);
-        Assert.NotNull(PlayerControler.self);
+            Assert.Equal("Map02", UnityEngine.Object.FindObjectOfType<Scene>().name);
+            Assert.Equal("LVL 2", Commands.Find("LevelName").GetComponent<Text>().text);
+            Assert.Equal(45f, Commands.Find("CollectableVial").transform.rotation.eulerAngles.z, 1);
+            Assert.NotNull(PlayerControler.self);
+        }
+        finally
+        {
+            File.WriteAllText(map02, file);
+        }
     }
 
     [Fact]

@@ -133,27 +133,4 @@ public class LoseTests : TestGame
         Assert.Equal(3, PlayerData.GetTotalVialsCount());
         Assert.Equal(1, finishedSent);
     }
-
-    [Fact]
-    public void TheBackKeyAndThePauseButtonStopTheGameAndThePanelLeadsToTheMap()
-    {
-        StartAtTheTrapMap(0);
-        Host.Run(1);
-        Commands.Execute("key Escape");
-        Assert.True(Active("PausePanel"));
-        Assert.Equal(0f, TimeManager.timeScale);
-        Vector3 paused = hero.position;
-        Commands.Execute("tap");
-        Host.Run(1);
-        Assert.Equal(paused, hero.position);
-        Assert.Equal(0, PlayerData.GetEventSum("JMP", string.Empty));
-        Commands.Execute("click ResumeButton");
-        Assert.Equal(1f, TimeManager.timeScale);
-        Host.Run(0.2f);
-        Assert.NotEqual(paused, hero.position);
-
-        Commands.Execute("click PauseButton");
-        Commands.Execute("click PauseMapButton");
-        Assert.True(Active("WorldMapCanvas"));
-    }
 }

@@ -104,6 +104,33 @@ public class MechanicsTests : TestGame
     }
 
     [Fact]
+    public void ThePauseStopsTheGamesClockEvenInThePipeAndItsPanelLeadsToTheMap()
+    {
+        Play(1f);
+        RunUntil(() => PlayerControler.self.isGrounded);
+        Commands.Execute("click PauseButton");
+        Vector3 paused = hero.position;
+        Commands.Execute("tap");
+        Host.Run(1);
+        Assert.Equal(paused, hero.position);
+        Assert.Equal(0, PlayerData.GetEventSum("JMP", string.Empty));
+        Commands.Execute("click ResumeButton");
+
+        RunUntil(() => hero.gameObject.layer == LayerMask.NameToLayer("NonVolatileTriggers") && hero.position.x < 3f);
+        Commands.Execute("key Escape");
+        paused = hero.position;
+        Host.Run(3);
+        Assert.Equal(paused, hero.position);
+        Assert.Equal(0f, TimeManager.timeScale);
+        Commands.Execute("click ResumeButton");
+        RunUntil(() => hero.position.x < 0f);
+
+        Commands.Execute("click PauseButton");
+        Commands.Execute("click PauseMapButton");
+        Assert.NotNull(Find("WorldMapCanvas"));
+    }
+
+    [Fact]
     public void TheLightsRaysStopAtTheWalls()
     {
         Play(0.1f);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -85,29 +86,45 @@ public class SettingsTests : TestGame
     [Fact]
     public void TheLanguageComesFromTheSystemOrTheSaveAndAChangeReachesTextsAndChildren()
     {
-        string prefs = TestGame.Start();
-        Assert.Equal("ENG", PlayerPrefs.GetString("LAN", ""));
-        GlobalCanvas.OpenPanel(UIPanelID.Settings);
-        Host.Frame();
-        Assert.Equal("SETTINGS", Text("SettingsPanel/Title"));
-        Transform flag = GlobalCanvas.self.transform.Find("SettingsPanel/Languages/Flag");
-        Assert.True(flag.Find("ENG").gameObject.activeSelf);
-        Assert.False(flag.Find("POL").gameObject.activeSelf);
+        CultureInfo system = CultureInfo.CurrentUICulture;
+        try
+        {
+            CultureInfo.CurrentUICulture = new CultureInfo("pl-PL");
+            TestGame.Start();
+            GlobalCanvas.OpenPanel(UIPanelID.Settings);
+            Host.Frame();
+            Assert.Equal("USTAWIENIA", Text("SettingsPanel/Title"));
+            Assert.Equal("POL", PlayerPrefs.GetString("LAN", ""));
 
-        Commands.Execute("click PolishButton");
-        Assert.Equal("POL", PlayerPrefs.GetString("LAN", ""));
-        Assert.Equal("USTAWIENIA", Text("SettingsPanel/Title"));
-        Assert.Equal("MUZYKA", Text("SettingsPanel/MusicButton/Text"));
-        Assert.True(flag.Find("POL").gameObject.activeSelf);
-        Assert.False(flag.Find("ENG").gameObject.activeSelf);
-        GlobalCanvas.OpenPanel(UIPanelID.Pause);
-        Assert.Equal("PAUZA", Text("PausePanel/Title"));
+            CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+            string prefs = TestGame.Start();
+            Assert.Equal("ENG", PlayerPrefs.GetString("LAN", ""));
+            GlobalCanvas.OpenPanel(UIPanelID.Settings);
+            Host.Frame();
+            Assert.Equal("SETTINGS", Text("SettingsPanel/Title"));
+            Transform flag = GlobalCanvas.self.transform.Find("SettingsPanel/Languages/Flag");
+            Assert.True(flag.Find("ENG").gameObject.activeSelf);
+            Assert.False(flag.Find("POL").gameObject.activeSelf);
 
-        TestGame.Start(prefs);
-        Assert.Equal("POL", LocalizationManager.self.GetCurrentLanguage().ID);
-        Assert.Equal("DŹWIĘK", LocalizationManager.GetTextForCurrentLanguage("SOUND"));
-        Assert.Equal("#TEXT_NOT_FOUND#", LocalizationManager.GetTextForCurrentLanguage("NO_SUCH_TEXT"));
-        Assert.Equal("#TEXT_NOT_FOUND#", LocalizationManager.self.GetTextByLanguageID("SOUND", "DEU"));
+            Commands.Execute("click PolishButton");
+            Assert.Equal("POL", PlayerPrefs.GetString("LAN", ""));
+            Assert.Equal("USTAWIENIA", Text("SettingsPanel/Title"));
+            Assert.Equal("MUZYKA", Text("SettingsPanel/MusicButton/Text"));
+            Assert.True(flag.Find("POL").gameObject.activeSelf);
+            Assert.False(flag.Find("ENG").gameObject.activeSelf);
+            GlobalCanvas.OpenPanel(UIPanelID.Pause);
+            Assert.Equal("PAUZA", Text("PausePanel/Title"));
+
+            TestGame.Start(prefs);
+            Assert.Equal("POL", LocalizationManager.self.GetCurrentLanguage().ID);
+            Assert.Equal("DŹWIĘK", LocalizationManager.GetTextForCurrentLanguage("SOUND"));
+            Assert.Equal("#TEXT_NOT_FOUND#", LocalizationManager.GetTextForCurrentLanguage("NO_SUCH_TEXT"));
+            Assert.Equal("#TEXT_NOT_FOUND#", LocalizationManager.self.GetTextByLanguageID("SOUND", "DEU"));
+        }
+        finally
+        {
+            CultureInfo.CurrentUICulture = system;
+        }
     }
 
     [Fact]

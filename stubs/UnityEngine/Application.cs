@@ -1,5 +1,6 @@
-// Stand-in for Unity's UnityEngine.Application: a Linux player in English.
+// Stand-in for Unity's UnityEngine.Application: a Linux player in the system's language.
 using System;
+using System.Globalization;
 
 namespace UnityEngine;
 
@@ -14,7 +15,7 @@ public class Application
     public static bool runInBackground { get; set; }
     public static int targetFrameRate { get; set; } = -1;
     public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-    public static SystemLanguage systemLanguage => SystemLanguage.English;
+    public static SystemLanguage systemLanguage => Enum.TryParse((CultureInfo.CurrentUICulture.IsNeutralCulture ? CultureInfo.CurrentUICulture : CultureInfo.CurrentUICulture.Parent).EnglishName, out SystemLanguage language) ? language : SystemLanguage.Unknown;
 
     public static void OpenURL(string url) => Console.Out.WriteLine("OpenURL: " + url);
     public static void Quit() => Console.Out.WriteLine("Application.Quit");

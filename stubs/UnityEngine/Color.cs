@@ -21,6 +21,8 @@ public struct Color : IEquatable<Color>
     public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
     public static Color clear => new Color(0f, 0f, 0f, 0f);
 
+    public override string ToString() => FormattableString.Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
+
     public static Color Lerp(Color a, Color b, float t)
     {
         t = Mathf.Clamp01(t);

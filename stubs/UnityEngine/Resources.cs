@@ -73,6 +73,8 @@ public sealed class Resources
 
     public static AsyncOperation UnloadUnusedAssets()
     {
+        foreach (var key in s_Loaded.Keys.Where(key => key.Item2 == typeof(TextAsset)).ToList())
+            s_Loaded.Remove(key);
         var operation = new AsyncOperation();
         operation.Complete();
         return operation;

@@ -5,4 +5,5 @@ public enum SystemLanguage
 {
     English = 10,
     Polish = 27,
+    Unknown = 42,
 }

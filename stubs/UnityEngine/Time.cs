@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Time, driven by Host.Frame at 60 frames per second, time scale 1.
+// Stand-in for Unity's UnityEngine.Time, driven by Host.Frame at 60 frames per second; timeScale scales the game's clock, not the unscaled one.
 namespace UnityEngine;
 
 public class Time
@@ -13,13 +13,14 @@ public class Time
 
     public static float time => (float)(s_InFixedStep ? s_FixedTime : s_Time);
     public static float deltaTime => s_InFixedStep ? k_FixedDeltaTime : s_DeltaTime;
-    public static float unscaledDeltaTime => s_DeltaTime;
+    public static float unscaledDeltaTime => k_FrameTime;
+    public static float timeScale { get; set; } = 1f;
     public static int frameCount { get; private set; }
 
     internal static void BeginFrame()
     {
         frameCount++;
-        s_DeltaTime = k_FrameTime;
+        s_DeltaTime = k_FrameTime * timeScale;
         s_Time += s_DeltaTime;
     }
 
@@ -39,6 +40,7 @@ public class Time
         s_Time = s_FixedTime = 0;
         s_DeltaTime = 0f;
         s_InFixedStep = false;
+        timeScale = 1f;
         frameCount = 0;
     }
 }
