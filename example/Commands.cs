@@ -107,8 +107,9 @@ public static class Commands
     {
         if (NPUI.Press(name))
             return;
-        Transform byText = ActiveObjects().FirstOrDefault(x => x.GetComponent<Button>() != null && x.GetComponentInChildren<Text>()?.text == name);
-        GameObject target = byText == null || ActiveObjects().Any(x => Matches(x, name)) ? Find(name) : byText.gameObject;
+        Transform found = ActiveObjects().FirstOrDefault(x => Matches(x, name))
+            ?? ActiveObjects().FirstOrDefault(x => x.GetComponent<Button>() != null && x.GetComponentInChildren<Text>()?.text == name);
+        GameObject target = found != null ? found.gameObject : Find(name);
         if (target == null)
             return;
         Button button = target.GetComponent<Button>();

@@ -28,8 +28,6 @@ public class LaboratoryTests : TestGame
 
     static LaboratoryMachine Machine() => GlobalCanvas.GetPanel<UIPanelLaboratory>(UIPanelID.Laboratory).machine;
 
-    static bool Active(string name) => Commands.Find(name) != null;
-
     [Fact]
     public void AKnownPairUnlocksItsOutcomeAndPaysAndTheRateAskComesOnce()
     {

@@ -6,8 +6,6 @@ public class LoseTests : TestGame
 {
     static Transform hero => PlayerControler.self.transform;
 
-    static bool Active(string name) => Find(name) != null;
-
     public override void Dispose()
     {
         AdsManager.videoAvailable = false;

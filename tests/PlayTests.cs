@@ -10,7 +10,7 @@ public class PlayTests : TestGame
     {
         RunUntil(() => PlayerControler.self.isGrounded && Mathf.Abs(hero.position.x - 1f) < 0.1f && hero.position.y < 0f);
         Commands.Execute("tap");
-        RunUntil(() => Find("WinSummary") != null);
+        RunUntil(() => Active("WinSummary"));
     }
 
     static void Play(string map)
@@ -50,7 +50,7 @@ public class PlayTests : TestGame
         LoseTests.StartAtTheTrapMap(0);
         PlayerData.SetTotalBoltsCount(bolts);
         LoseTests.CollectTheVials();
-        RunUntil(() => Find("WinSummary") != null);
+        RunUntil(() => Active("WinSummary"));
     }
 
     [Fact]

@@ -25,6 +25,8 @@ public class TestGame : IDisposable
 
     public static GameObject Find(string name) => Commands.ActiveObjects().FirstOrDefault(x => x.name == name)?.gameObject;
 
+    public static bool Active(string name) => Commands.Find(name) != null;
+
     public static string Text(string path) => Commands.Find(path).GetComponent<Text>().text;
 
     public static void RunUntil(Func<bool> condition, float seconds = 20)
