@@ -36,6 +36,7 @@ public class AnimationGraphicColorPulse : MonoBehaviour
 
 	private void OnEnable()
 	{
+		StopAllCoroutines();
 		StartCoroutine(Animation());
 	}
 }

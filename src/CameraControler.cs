@@ -73,7 +73,7 @@ public class CameraControler : Singleton<CameraControler>, ISceneObject
 	// We need to set the camera size also sometimes directly, without a transition
 	public void SetCameraSizeImmediate(float size) 
 	{
-		targetCamera.orthographicSize = cameraSize * sizeMultiplier + ( IsiPadResolution() ? ipadCameraSizeOffset : 0f);
+		targetCamera.orthographicSize = size * sizeMultiplier + ( IsiPadResolution() ? ipadCameraSizeOffset : 0f);
 	}
 
 	private IEnumerator CameraSizeChange(float targetSize) 

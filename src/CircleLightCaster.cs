@@ -31,7 +31,7 @@ public class CircleLightCaster : MonoBehaviour
 	{
 		UpdatePositionsCache();
 		RecalculateMeshSimple(false);
-		meshRenderer.sortingLayerName = gameObject.name;
+		meshRenderer.sortingLayerName = sortingLayer;
 		meshRenderer.sortingOrder = sortingLayerOrder;
 	}
 
@@ -171,5 +171,10 @@ public class CircleLightCaster : MonoBehaviour
 			RecalculateMeshSimple(true);
 		}
 		UpdatePositionsCache();
+	}
+
+	private void OnDestroy()
+	{
+		DestroyImmediate(meshFilter.sharedMesh);
 	}
 }

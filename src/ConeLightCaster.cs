@@ -72,7 +72,7 @@ public class ConeLightCaster : MonoBehaviour {
 
 		RecalculateMesh (false);
 
-		meshRenderer.sortingLayerName = name;
+		meshRenderer.sortingLayerName = sortingLayer;
 		meshRenderer.sortingOrder = sortingLayerOrder;
 
 	}
@@ -281,7 +281,7 @@ public class ConeLightCaster : MonoBehaviour {
 			// Transforming the start of the cone into world space because we cast the 
 			// ray inside worldspace
 			var positionWorldSpace = transform.TransformPoint (position);
-			var localOffsetWorldSpace = transform.TransformPoint (position + localOffset);
+			var localOffsetWorldSpace = transform.TransformPoint (localOffset);
 			// Calculate the direction of the ray.
 			var hit = Physics2D.Raycast (positionWorldSpace, localOffsetWorldSpace - positionWorldSpace, range, raycastMask);
 

@@ -187,9 +187,9 @@ public class GameModeBaseStoryWorldSettings : ScriptableSingleton<GameModeBaseSt
         int result = 3;
         Vector2INT cacheKey = new Vector2INT(worldIndex, mapIndex);
 
-        if(collectableVialsCountCache.TryGetValue(cacheKey, out result))
+        if(collectableVialsCountCache.TryGetValue(cacheKey, out int cachedResult))
         {
-            return result;
+            return cachedResult;
         }
 
         if (self.worlds.Count > worldIndex)
@@ -218,9 +218,9 @@ public class GameModeBaseStoryWorldSettings : ScriptableSingleton<GameModeBaseSt
 
         Vector2INT cacheKey = new Vector2INT(worldIndex, mapIndex);
 
-        if (collectableBoltsCountCache.TryGetValue(cacheKey, out result))
+        if (collectableBoltsCountCache.TryGetValue(cacheKey, out int cachedResult))
         {
-            return result;
+            return cachedResult;
         }
         else
         {

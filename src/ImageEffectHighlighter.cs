@@ -13,6 +13,7 @@ public class ImageEffectHighlighter : ImageEffect
         public float intensity;
     }
 
+    private const int maxHighlightPositions = 16;
     private float time = 0;
     public List<HighlighterEntry> entries = new List<HighlighterEntry>();
     public float flashingSpeed = 1;
@@ -52,6 +53,8 @@ public class ImageEffectHighlighter : ImageEffect
 
         if(vectors.Count > 0)
         {
+            while(vectors.Count < maxHighlightPositions)
+                vectors.Add(Vector4.zero);
             Shader.SetGlobalVectorArray("highlightPositions", vectors);
         }
     }
@@ -75,7 +78,7 @@ public class ImageEffectHighlighter : ImageEffect
 
         while(time < duration)
         {
-            time = Mathf.MoveTowards(time, duration, Time.deltaTime);
+            time = Mathf.MoveTowards(time, duration, Time.unscaledDeltaTime);
 
             Shader.SetGlobalFloat("alphaMultiplier", time / duration);
 

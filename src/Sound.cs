@@ -58,7 +58,7 @@ public class Sound : Singleton<Sound>
     {
         foreach (var clip in clips)
         {
-            if (!clipCache.ContainsValue(clip))
+            if (!clipCache.ContainsKey(clip.name))
             {
                 clipCache.Add(clip.name, clip);
             }
@@ -68,7 +68,7 @@ public class Sound : Singleton<Sound>
         {
             foreach (var clip in group.clips)
             {
-                if (!clipCache.ContainsValue(clip))
+                if (!clipCache.ContainsKey(clip.name))
                 {
                     clipCache.Add(clip.name, clip);
                 }
@@ -144,7 +144,7 @@ public class Sound : Singleton<Sound>
 
         if (self.groupCache.TryGetValue(groupID, out group))
         {
-            self.musicSource.clip = group.GetDefaultAudioClip();
+            self.musicSource.clip = group.GetRandomAudioClip();
             self.musicSource.volume = volume;
             self.musicSource.Play();
         }

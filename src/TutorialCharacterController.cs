@@ -98,6 +98,9 @@ public class TutorialCharacterController : MonoBehaviour, ICharacterControler {
     }
 
     public void ResetMovement() {
+        if (this.isJumping) {
+            TimeManager.SetTimeScale(1f);
+        }
         this.canMove = true;
         this.makeJump = false;
         this.waitUntilHitGround = true;

@@ -24,7 +24,7 @@ public class UINotebookPagesManager : MonoBehaviour, IPointerDownHandler, IPoint
 
     void UpdateDots()
     {
-        naviagtionDots.SetValue(currentIndex / (float)(pages.Count - 1)); 
+        naviagtionDots.SetValue(currentIndex / (float)Mathf.Max(pages.Count - 1, 1)); 
     }
 
     public void SelectNextPage()

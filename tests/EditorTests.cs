@@ -86,6 +86,12 @@ public class EditorTests : TestGame
         Assert.Equal(new Vector3(1f, 1.5f, 0f), light.transform.position);
         Assert.Equal(2f, vertices[5].magnitude, 2);
         Assert.Equal(2f / Mathf.Cos(15f * Mathf.Deg2Rad), vertices[1].magnitude, 2);
+
+        light.width = 1f;
+        light.constantRecalculate = true;
+        Host.Run(0.1f);
+        vertices = light.meshFilter.mesh.vertices;
+        Assert.Equal(Mathf.Sin(15f * Mathf.Deg2Rad) / Mathf.Cos(15f * Mathf.Deg2Rad), (vertices[1].x - vertices[0].x) / (vertices[0].y - vertices[1].y), 2);
     }
 
     [Fact]

@@ -54,11 +54,13 @@ public class HintTests : TestGame
         Tap(1);
         Assert.NotNull(Find("Hint_CollectVials"));
         Assert.True(PlayerData.HintSeen(HintID.CollectVials));
+        Assert.Equal(0.15f, Shader.GetGlobalVectorArray("highlightPositions")[Shader.GetGlobalInt("highlightPositionsCount") - 1].z);
         Assert.False(HeroRuns());
         Tap(1);
         Assert.Null(Find("Hint_CollectVials"));
         Assert.Null(Find("Finger"));
         Assert.True(HeroRuns());
+        Assert.Equal(1f, TimeManager.timeScale);
         RestartShowsNoHint("Map01", "Hint_TapToGrab");
     }
 

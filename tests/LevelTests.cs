@@ -50,6 +50,8 @@ public class LevelTests : TestGame
         probe.steps = new[] { 0.5f, 2f };
         probe.nested = new LevelTestsProbe.Nested { text = "hi", cell = new Vector2INT(-2, 3) };
         probe.nested.inner.Add(new LevelTestsProbe.Nested { text = "deep" });
+        probe.nested.inner.Add(null);
+        probe.nested.inner.Add(new LevelTestsProbe.Nested());
         probe.target = target.transform;
         probe.vial = vial.GetComponent<CollectableVial>();
         probe.skipped = 9;
@@ -66,7 +68,7 @@ public class LevelTests : TestGame
         Assert.Equal(new[] { 0.5f, 2f }, read.steps);
         Assert.Equal("hi", read.nested.text);
         Assert.Equal(new Vector2INT(-2, 3), read.nested.cell);
-        Assert.Equal("deep", read.nested.inner.Single().text);
+        Assert.Equal(new[] { "deep", null }, read.nested.inner.Where(x => x != null).Select(x => x.text));
         Assert.Equal(0, read.skipped);
         Assert.Same(copy.transform.Find("Target"), read.target);
         Assert.Equal(new Vector3(1, 2, 0), read.target.localPosition);

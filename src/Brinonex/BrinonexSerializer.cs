@@ -422,10 +422,11 @@ namespace Brinonex
             for (int i = 0; i < fields.Length; i++)
             {
                 MemberMetadataSerializer serializer = FindSerializer(TypeResolver.GetMemberValueType(fields[i].FieldType));
+                object fieldValue = fields[i].GetValue(value);
 
-                if (serializer != null)
+                if (serializer != null && fieldValue != null)
                 {
-                    members.Add(serializer(fields[i].Name, fields[i].GetValue(value), MemberType.Field));
+                    members.Add(serializer(fields[i].Name, fieldValue, MemberType.Field));
                 }
 
             }
@@ -435,10 +436,11 @@ namespace Brinonex
             for (int i = 0; i < properties.Length; i++)
             {
                 MemberMetadataSerializer serializer = FindSerializer(TypeResolver.GetMemberValueType(properties[i].PropertyType));
+                object propertyValue = properties[i].GetValue(value, null);
 
-                if (serializer != null)
+                if (serializer != null && propertyValue != null)
                 {
-                    members.Add(serializer(properties[i].Name, properties[i].GetValue(value, null), MemberType.Property));
+                    members.Add(serializer(properties[i].Name, propertyValue, MemberType.Property));
                 }
             }
 
@@ -456,7 +458,7 @@ namespace Brinonex
             {
                 object entryValue = listValue[i];
 
-                if (TypeResolver.IsSerializable(entryValue.GetType()))
+                if (entryValue != null && TypeResolver.IsSerializable(entryValue.GetType()))
                 {//Since there is no way for us in this moment to know the name of the field so we just use the i value as the name of the entry.
                     MemberMetadataSerializer serializer = FindSerializer(TypeResolver.GetMemberValueType(entryValue.GetType()));
 
@@ -482,7 +484,7 @@ namespace Brinonex
             {
                 var entryValue = array.GetValue(i);
 
-                if (TypeResolver.IsSerializable(entryValue.GetType()))
+                if (entryValue != null && TypeResolver.IsSerializable(entryValue.GetType()))
                 {//Since there is no way for us in this moment to know the name of the field so we just use the i value as the name of the entry.
                     MemberMetadataSerializer serializer = FindSerializer(TypeResolver.GetMemberValueType(entryValue.GetType()));
 

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Shader: named shaders and the global values set on them, read back as Unity's GetGlobal* does.
+// Stand-in for Unity's UnityEngine.Shader: named shaders and the global values set on them, read back as Unity's GetGlobal* does;
+// as in Unity, a global array keeps the length it was first set with (a longer one is cut, a shorter one fills its first elements).
 using System.Collections.Generic;
 
 namespace UnityEngine;
@@ -19,7 +20,12 @@ public class Shader : Object
 
     public static void SetGlobalFloat(string name, float value) => globals[name] = value;
     public static void SetGlobalInt(string name, int value) => globals[name] = (float)value;
-    public static void SetGlobalVectorArray(string name, List<Vector4> values) => globals[name] = values.ToArray();
+    public static void SetGlobalVectorArray(string name, List<Vector4> values)
+    {
+        Vector4[] array = globals.TryGetValue(name, out object value) ? (Vector4[])value : new Vector4[values.Count];
+        values.CopyTo(0, array, 0, System.Math.Min(values.Count, array.Length));
+        globals[name] = array;
+    }
     public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out object value) ? (float)value : 0f;
     public static int GetGlobalInt(string name) => (int)GetGlobalFloat(name);
     public static Vector4[] GetGlobalVectorArray(string name) => globals.TryGetValue(name, out object value) ? (Vector4[])value : null;
