@@ -54,13 +54,13 @@ public class GameManager : Singleton<GameManager> {
 
 		if( shouldRecalculateCharactersCount ) {
 
-			int number = 0;
+			int unlockedCount = 0;
 			foreach( PlayerModel pm in self.avialablePlayerModels ) {
 				if( PlayerData.IsNPCUnlocked( pm.characterID ) ) {
-					number++;
+					unlockedCount++;
 				}
 			}
-			totalUnlockedCharactersCount = number;
+			totalUnlockedCharactersCount = unlockedCount;
 		}
 
 		return totalUnlockedCharactersCount;

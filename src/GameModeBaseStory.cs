@@ -122,8 +122,8 @@ public class GameModeBaseStory : GameMode
         collectedVials.Clear();
 
         // Initializes vialsToCollect with all collectables in current level scene
-        CollectableVial[] collTrans = Singleton<Scene>.self.GetComponentsInChildren<CollectableVial>();
-        foreach (CollectableVial item in collTrans)
+        CollectableVial[] vials = Singleton<Scene>.self.GetComponentsInChildren<CollectableVial>();
+        foreach (CollectableVial item in vials)
         {
             vialsToCollect.Add(item);
         }
@@ -140,7 +140,7 @@ public class GameModeBaseStory : GameMode
         collectedBolts.Clear();
 
         // Initializes boltsToCollect with all collectables in current level scene
-        CollectableBolt[] collTrans = Singleton<Scene>.self.GetComponentsInChildren<CollectableBolt>();
+        CollectableBolt[] bolts = Singleton<Scene>.self.GetComponentsInChildren<CollectableBolt>();
 
         int worldIndex;
         int mapIndex;
@@ -151,13 +151,13 @@ public class GameModeBaseStory : GameMode
             if (boltsCount != 0)
             {
                 collectedBoltBefore = true;
-                foreach (CollectableBolt item in collTrans)
+                foreach (CollectableBolt item in bolts)
                 {
                     DestroyImmediate(item.gameObject);
                 }
                 return;
             }
-            foreach (CollectableBolt item in collTrans)
+            foreach (CollectableBolt item in bolts)
             {
                 boltsToCollect.Add(item);
             }
@@ -559,23 +559,23 @@ public class GameModeBaseStory : GameMode
 
         if (tries <= 1 && collectedVials.Count > 0)
         {
-            bool finished = false;
+            bool panelFinished = false;
             bool successful = false;
             string currencyUsed = string.Empty;
 
             gameUI.ShowContinuePanel(continueCost, (string type) =>
             {
-                finished = true;
+                panelFinished = true;
                 successful = true;
                 currencyUsed = type;
             },
             () =>
             {
-                finished = true;
+                panelFinished = true;
                 successful = false;
             });
 
-            while (finished == false)
+            while (panelFinished == false)
             {
                 yield return null;
             }
@@ -621,10 +621,10 @@ public class GameModeBaseStory : GameMode
                 });
             });
 
-        int loadBolts = collectedBoltBefore == false ? collectedBolts.Count : 1;
-        int loadBoltsCount = collectedBoltBefore == false ? boltsToCollect.Count : 1;
+        int currentBolts = collectedBoltBefore == false ? collectedBolts.Count : 1;
+        int maxBolts = collectedBoltBefore == false ? boltsToCollect.Count : 1;
+        gameUI.ShowLoosePanel(levelIndex + 1, worldIndex, currentBolts, maxBolts,
 
-        gameUI.ShowLoosePanel(levelIndex + 1, worldIndex, loadBolts, loadBoltsCount,
             collectedVials.Count, vialsToCollect.Count,
             () =>
             {

@@ -277,12 +277,12 @@ public class GameModeBaseStoryWorldSettings : ScriptableSingleton<GameModeBaseSt
                         string value = text.Substring(startIndex, commaIndex - startIndex);
                         int prefabID = int.Parse(value);
 
-                        Object gameModeStory = BrinonexDatabase.GetItem(prefabID);
+                        Object prefab = BrinonexDatabase.GetItem(prefabID);
 
-                        if (gameModeStory != null)
+                        if (prefab != null)
                         {
-                            GameObject gameObject = (gameModeStory as GameObject);
-                            result = gameObject.GetComponent<CollectableNPC>();
+                            GameObject prefabObject = prefab as GameObject;
+                            result = prefabObject.GetComponent<CollectableNPC>();
 
                             //add to cache
                             collectableCharactersCache.Add(cacheKey, result);

@@ -7,7 +7,7 @@ public class GameplayDialogHint : GameplayHint
     /// <summary>
     /// Index of currently shown hint
     /// </summary>
-    protected int currentHintID = 0;
+    protected int currentHintIndex = 0;
     protected float nextClickTime = 0.0f;
 
     public float delayBetweenHints = 1.0f;
@@ -19,10 +19,10 @@ public class GameplayDialogHint : GameplayHint
 
     protected virtual void OnEnable()
     {
-        currentHintID = 0;
+        currentHintIndex = 0;
         UpdateNextClickTime();
 
-        ShowHint(currentHintID);
+        ShowHint(currentHintIndex);
     }
 
     public virtual void ShowHint(int index)
@@ -52,7 +52,7 @@ public class GameplayDialogHint : GameplayHint
 
     protected virtual IEnumerator Coordinator()
     {
-        while (currentHintID < GetHintsCount())
+        while (currentHintIndex < GetHintsCount())
         {
             yield return null;
         }
@@ -69,9 +69,9 @@ public class GameplayDialogHint : GameplayHint
     protected virtual void MoveToNextHint()
     {
         // Ensure next valid hint index
-        currentHintID++;
+        currentHintIndex++;
         // now show
-        ShowHint(currentHintID);
+        ShowHint(currentHintIndex);
     }
 
     private void Update()
@@ -81,10 +81,10 @@ public class GameplayDialogHint : GameplayHint
             return;
         }
 
-        if (Input.GetMouseButtonDown(0) && currentHintID < GetHintsCount())
+        if (Input.GetMouseButtonDown(0) && currentHintIndex < GetHintsCount())
         {
             // hide current
-            HideHint(currentHintID);
+            HideHint(currentHintIndex);
             // show next tip
             MoveToNextHint();
 

@@ -9,8 +9,8 @@ public class GameplayHint : MonoBehaviour
     {
         get
         {
-            string[] arr = name.Split('_');
-            return (HintID)System.Enum.Parse(typeof(HintID), arr[1]);
+            string[] nameParts = name.Split('_');
+            return (HintID)System.Enum.Parse(typeof(HintID), nameParts[1]);
         }
     }
 

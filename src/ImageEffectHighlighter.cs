@@ -32,9 +32,9 @@ public class ImageEffectHighlighter : ImageEffect
         {
             var pos = entry.position;
             float t = (Mathf.Sin(time * flashingSpeed) + 1f) / 2f;
-            float i = Mathf.Lerp(0.75f * entry.intensity, entry.intensity, t);
+            float intensity = Mathf.Lerp(0.75f * entry.intensity, entry.intensity, t);
+            result.Add(new Vector4(pos.x, pos.y, entry.radius, intensity));
 
-            result.Add(new Vector4(pos.x, pos.y, entry.radius, i));
         }
 
 

@@ -32,14 +32,12 @@ public class LaboratoryCharacterBar : MonoBehaviour
 
     float GetScrollerNormalizedChildPosition(RectTransform transform)
     {
-        var viewportSize = scorller.viewport;
+        var viewport = scorller.viewport;
         var containerSize = rectSizeFitter.rectTransform.sizeDelta;
 
-        var viewportWidth = viewportSize.rect.width;
+        var viewportWidth = viewport.rect.width;
 
-        float ret = (transform.anchoredPosition.x - rectSizeFitter.padding.left - viewportWidth / 2.0f + transform.sizeDelta.x / 2.0f) / (containerSize.x - viewportWidth);
-
-        return ret;
+        return (transform.anchoredPosition.x - rectSizeFitter.padding.left - viewportWidth / 2.0f + transform.sizeDelta.x / 2.0f) / (containerSize.x - viewportWidth);
     }
 
     public float GetChildNormalizedPosition(string childName)

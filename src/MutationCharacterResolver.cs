@@ -21,11 +21,11 @@ public class MutationEntry
     public List<string> GetAllCharactersBut(string characterID)
     {
         List<string> result = new List<string>();
-        foreach (var v in models)
+        foreach (var model in models)
         {
-            if (v.characterID != characterID)
+            if (model.characterID != characterID)
             {
-                result.Add(v.characterID);
+                result.Add(model.characterID);
             }
         }
         return result;

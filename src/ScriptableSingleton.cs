@@ -13,10 +13,10 @@ public abstract class ScriptableSingleton<T> : ScriptableObject where T : Script
     public static T self {
         get {
             if (_self == null) {
-                Type self = typeof(T);
+                Type type = typeof(T);
 
                 //Extract path to file.
-                object[] pathAttributes = self.GetCustomAttributes(typeof(ResourcesPathAttribute), false);
+                object[] pathAttributes = type.GetCustomAttributes(typeof(ResourcesPathAttribute), false);
                 if(pathAttributes.Length > 0) 
                 {
                 	string path = ((ResourcesPathAttribute)pathAttributes[0]).path;

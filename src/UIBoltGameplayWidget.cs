@@ -85,10 +85,10 @@ public class UIBoltGameplayWidget : UIWidget
 
     private Vector3 GetCanvasSpacePosition()
     {
-        var vector = root.InverseTransformPoint(transform.position);
+        var localPosition = root.InverseTransformPoint(transform.position);
         var offset = (Vector3)(root.sizeDelta / 2);
 
-        return vector + offset;
+        return localPosition + offset;
     }
     private Vector3 TransformViewportToLocalCanvasPosition(Vector3 viewportPosition)
     {
@@ -102,13 +102,13 @@ public class UIBoltGameplayWidget : UIWidget
         if (sprite != null)
             prop.sprite = sprite;
 
-        var pos1 = CameraControler.self.targetCamera.WorldToViewportPoint(worldPosition);
-        var pos2 = TransformViewportToLocalCanvasPosition(pos1);
+        var viewportPosition = CameraControler.self.targetCamera.WorldToViewportPoint(worldPosition);
+        var startPosition = TransformViewportToLocalCanvasPosition(viewportPosition);
 
         var canvasPosition = GetCanvasSpacePosition();
 
         props.Add(prop.gameObject);
-        StartCoroutine(TransitionAnimation(prop.rectTransform, pos2, canvasPosition));
+        StartCoroutine(TransitionAnimation(prop.rectTransform, startPosition, canvasPosition));
     }
 
     protected virtual void Reset()

@@ -32,13 +32,13 @@ public class UILaboratoryPageRow : MonoBehaviour
     public GameObject rightCharacterLockedMarker;
     public GameObject outcomeCharacterLockedMarker;
 
-    void SetCharacterState(SkeletonGraphic character, GameObject characterActiveMarker, string skinID, bool active)
+    void SetCharacterState(SkeletonGraphic character, GameObject characterLockedMarker, string skinID, bool active)
     {
         character.timeScale = 0;
         PlayerModel model = GameManager.self.avialablePlayerModels.Find(x => x.characterID == skinID);
         SpineUtility.SetSkinWithDataAsset(character, model.GetModelSkeletonDataAsset(), skinID);
 
-        characterActiveMarker.SetActive(!active);
+        characterLockedMarker.SetActive(!active);
 
         character.material = active ? activeMaterial : inactiveMaterial;
         character.color = active ? colorActive : colorInactive;

@@ -31,8 +31,8 @@ public class UIMapWidget : UIWidget {
     
     private int GetMapIndex() {
         int mapIndex = transform.GetSiblingIndex() + 1;
-        UnityEngine.Transform prevParent = transform.parent.parent;
-        mapIndex += (prevParent.parent.childCount - (prevParent.GetSiblingIndex() + 1)) * transform.parent.childCount;
+        UnityEngine.Transform worldPanel = transform.parent.parent;
+        mapIndex += (worldPanel.parent.childCount - (worldPanel.GetSiblingIndex() + 1)) * transform.parent.childCount;
         return mapIndex;
     }
 

@@ -51,9 +51,9 @@ public class UINotebookPagesManager : MonoBehaviour, IPointerDownHandler, IPoint
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        Vector2 endPos = eventData.pressPosition - eventData.position;
+        Vector2 dragDelta = eventData.pressPosition - eventData.position;
+        var deltaX = dragDelta.x / Screen.width;
 
-        var deltaX = endPos.x / Screen.width;
 
         print("pointer up deltaX: " + deltaX);
 

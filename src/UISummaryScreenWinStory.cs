@@ -77,8 +77,8 @@ public class UISummaryScreenWinStory : UIWidget {
 
     UnityEngine.Vector3 GetViewportPosition(UnityEngine.RectTransform widget, UnityEngine.RectTransform root) {
         UnityEngine.Vector3 localSpacePosition = root.InverseTransformPoint(widget.position);
-        UnityEngine.Vector3 temp = root.sizeDelta / 2.0f;
-        localSpacePosition += temp;
+        UnityEngine.Vector3 halfSize = root.sizeDelta / 2.0f;
+        localSpacePosition += halfSize;
         return new UnityEngine.Vector3(localSpacePosition.x / root.sizeDelta.x, localSpacePosition.y / root.sizeDelta.y);
     }
 

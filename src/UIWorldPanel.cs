@@ -143,8 +143,8 @@ public class UIWorldPanel : UIWidget
         this.gameObject.SetActive(true);
 
         //Get current map and world from PlayerData
-        int onlyUnlockedWorld, onlyUnlockedMap;
-        PlayerData.GetCurrentMap(out onlyUnlockedWorld, out onlyUnlockedMap);
+        int currentWorldIndex, currentMapIndex;
+        PlayerData.GetCurrentMap(out currentWorldIndex, out currentMapIndex);
 
         //Go through all map widgets and initialize them.
         for(int i = 0; i < mapWidgets.Count; i++)
@@ -154,7 +154,7 @@ public class UIWorldPanel : UIWidget
             InitializeMapWidgetCallbacks(widget);
             InitializeMapWidgetsState(widget, worldIndex, i);
 
-            if (worldIndex == onlyUnlockedWorld && i == onlyUnlockedMap)
+            if (worldIndex == currentWorldIndex && i == currentMapIndex)
             {
                 //put marker above the latest map in the world.
                 currentMapMarker.transform.position = widget.GetCharacterPinPointPosition();

@@ -107,12 +107,12 @@ public class WorldMapTutorial : GameplayDialogHint
     {
         base.MoveToNextHint();
 
-        if(currentHintID == 1)
+        if(currentHintIndex == 1)
         {
             HighlightSettingsButton();
         }
 
-        if(currentHintID == 2)
+        if(currentHintIndex == 2)
         {
             if(!HighlightLaboratoryButton())
             {
@@ -121,7 +121,7 @@ public class WorldMapTutorial : GameplayDialogHint
             }
         }
 
-        if(currentHintID > 2)
+        if(currentHintIndex > 2)
         {
             transform.root.gameObject.SetActive(false);
             cameraControler.enabled = true;

@@ -612,15 +612,15 @@ namespace Brinonex
             }
 
             List<MemberMetadata> properties = new List<MemberMetadata>();
-            var transformProperties = SupportedUnityDataTypes.GetProperties(TypeResolver.GameObjectType);
+            var gameObjectProperties = SupportedUnityDataTypes.GetProperties(TypeResolver.GameObjectType);
 
-            for(int i = 0; i < transformProperties.Length; i++)
+            for(int i = 0; i < gameObjectProperties.Length; i++)
             {
-                object value = transformProperties[i].GetValue(gameObject, null);
+                object value = gameObjectProperties[i].GetValue(gameObject, null);
                 
                 if(TypeResolver.IsPrimitive(value.GetType()))
                 {//These values are primitive like vectors or quaternion, so we can use a single method for all the cases.
-                    properties.Add(MemberMetadataFromPrimitive(transformProperties[i].Name, value, MemberType.Property));
+                    properties.Add(MemberMetadataFromPrimitive(gameObjectProperties[i].Name, value, MemberType.Property));
                 }
             }
 
