@@ -159,7 +159,7 @@ internal class CacheWorldMapMetadata : LoadingAction
                 sum += parser.GetProgress();
             }
 
-            return sum / ((float)parsers.Count);
+            return sum / parsers.Count;
         }
     }
 
@@ -200,11 +200,8 @@ internal class CacheWorldMapMetadata : LoadingAction
         
         for (int worldIndex = 0; worldIndex < worldCount; worldIndex++)
         {
-            var mapCount = GameModeBaseStoryWorldSettings.GetWorldMapCount(worldIndex);
             var worldPack = GameModeBaseStoryWorldSettings.GetWorld(worldIndex);
             var mapAssets = worldPack.GetMapAssets();
-
-            List<WorldData> worldDatas = new List<WorldData>();
 
             for (int mapIndex = 0; mapIndex < mapAssets.Count; mapIndex++)
             {

@@ -31,8 +31,7 @@ public class CameraControler : Singleton<CameraControler>, ISceneObject
 	{
 		get 
 		{
-			float aspect = targetCamera.aspect;
-			return referenceAspectRatio / aspect;
+			return referenceAspectRatio / targetCamera.aspect;
 		}
 	}
 

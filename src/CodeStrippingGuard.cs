@@ -23,8 +23,7 @@ public class CodeStrippingGuard
 		animationCurve.keys = new Keyframe[0];
 		animationCurve.preWrapMode = WrapMode.Once;
 		animationCurve.postWrapMode = WrapMode.Once;
-		Keyframe keyframe;
-		keyframe = new Keyframe();
+		Keyframe keyframe = new Keyframe();
 		keyframe.time = 0f;
 		keyframe.value = 0f;
 		keyframe.inTangent = 0f;

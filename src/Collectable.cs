@@ -23,7 +23,7 @@ public class Collectable : ImpulseSender
         
     void InvokeCollectedCallbackAndSaveData()
     {
-        PlayerData.IncreaseEventSum("CLD", this.GetType().Name, 1);
+        PlayerData.IncreaseEventSum("CLD", GetType().Name, 1);
 
         if(OnCollectedAny != null)
         {

@@ -105,9 +105,7 @@ public class GameMechanicTutorial : MonoBehaviour {
 
             yield return new WaitForSeconds(this.minimumTimeForRobotMessage);
 
-            while (!(
-                    Input.GetMouseButtonDown(0)
-                )) {
+            while (!Input.GetMouseButtonDown(0)) {
                 yield return null;
             }
         }

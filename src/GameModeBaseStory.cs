@@ -88,7 +88,6 @@ public class GameModeBaseStory : GameMode
             int nextWorldIndex = machineWorldIndex + 1;
             if (nextWorldIndex < ScriptableSingleton<GameModeBaseStoryWorldSettings>.self.worlds.Count)
             {
-                WorldData nextWorldData = ScriptableSingleton<GameModeBaseStoryWorldSettings>.self.worlds[nextWorldIndex];
                 bool hasEnoughBolts = PlayerData.GetTotalBoltsCount() >= machineWorldData.boltsRequiredToLeaveWorld;
                 if (hasEnoughBolts)
                 {
@@ -226,9 +225,6 @@ public class GameModeBaseStory : GameMode
 
         float currentSize = Singleton<CameraControler>.self.targetCamera.orthographicSize;
         Vector3 currentPosition = Singleton<CameraControler>.self.targetCamera.transform.position;
-
-        Vector3 boundsCenter = bounds.center;
-        boundsCenter.z = currentPosition.z;
 
         Singleton<CameraControler>.self.ChangeCameraSize(bounds.size.x + showcaseSizeOffset);
         Singleton<CameraControler>.self.MoveCameraToPosition((Vector2)bounds.center);

@@ -18,7 +18,7 @@ public class GameplayHintManager : Singleton<GameplayHintManager>
 
         if (hint != null)
         {
-            content.gameObject.SetActive(true);
+            content.SetActive(true);
             hint.Show();
 
             return hint;

@@ -33,7 +33,7 @@ public class ImageEffect : MonoBehaviour
 
     public void SetMaterial(Material mat)
     {
-        this.effectMaterial = mat;
+        effectMaterial = mat;
     }
 
     public static T AddImageEffectToMainCamera<T>() where T : ImageEffect

@@ -20,8 +20,7 @@ public class ImageEffectHighlighter : ImageEffect
 
     protected void Awake()
     {
-        Material mat = new Material(Shader.Find("ImageEffects/Highlighter"));
-        effectMaterial = mat;
+        effectMaterial = new Material(Shader.Find("ImageEffects/Highlighter"));
     }
 
     List<Vector4> GenerateHighlightVectorList()
@@ -98,8 +97,7 @@ public class ImageEffectHighlighter : ImageEffect
 
     public void AddHighlightPoint(Vector2 viewportPosition, float radius = 0.1f, float intensity = 1.25f)
     {
-        HighlighterEntry entry;
-        entry = new HighlighterEntry();
+        HighlighterEntry entry = new HighlighterEntry();
 
         entry.position = viewportPosition;
         entry.radius = radius;

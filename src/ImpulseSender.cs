@@ -102,7 +102,7 @@ public class ImpulseSender : ImpulseReceiver
 
     public void InitializeEventDelegates()
     {
-        var type = (GetType());
+        var type = GetType();
 
         foreach (var entry in events)
         {

@@ -108,10 +108,8 @@ public class LevelLoader : Singleton<LevelLoader> {
 
         Object[] items = Resources.LoadAll("Levels");
         foreach (Object item in items) {
-            bool isTextAsset = item is TextAsset;
-            if (isTextAsset) {
-                TextAsset textAsset = item as TextAsset;
-                levelAssets.Add(textAsset);
+            if (item is TextAsset) {
+                levelAssets.Add(item as TextAsset);
             }
         }
 

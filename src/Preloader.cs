@@ -83,7 +83,7 @@ public class Preloader : MonoBehaviour
 
         playerModel.SetActive(true);
 
-        var worldMetadataCaching = StartCoroutine(cacheWorldMetadata.GetAction());
+        StartCoroutine(cacheWorldMetadata.GetAction());
         StartCoroutine(levelPreloadingAction.GetAction());
 
         var loadingActions = new List<LoadingAction> { cacheWorldMetadata, levelPreloadingAction };

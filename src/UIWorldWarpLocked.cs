@@ -48,7 +48,6 @@ public class UIWorldWarpLocked : MonoBehaviour
             return;
         }
 
-        var world = GameModeBaseStoryWorldSettings.GetWorld(myWorld.worldIndex);
         int mapCount = GameModeBaseStoryWorldSettings.GetWorldMapCount(myWorld.worldIndex);
         int boltsRequired = GameModeBaseStoryWorldSettings.self.worlds[myWorld.worldIndex].boltsRequiredToLeaveWorld;
         int boltsNeeded = boltsRequired - PlayerData.GetTotalBoltsCount() ;

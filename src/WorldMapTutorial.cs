@@ -6,7 +6,7 @@ public class WorldMapTutorial : GameplayDialogHint
     [Header("References")]
     public ImageEffectHighlighter highlighter;
     public BoundedCameraControler cameraControler;
-    public UnityEngine.RectTransform machine;
+    public RectTransform machine;
 
     void SetMachinePositionBottom()
     {

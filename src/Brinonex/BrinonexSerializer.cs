@@ -300,7 +300,7 @@ namespace Brinonex
                 {
                     GameObject child = root.transform.GetChild(i).gameObject;
 
-                    DeserializeGameObjectMembersAndComponents(child, data.children[i], references, false || data.children.Count > 0);
+                    DeserializeGameObjectMembersAndComponents(child, data.children[i], references, data.children.Count > 0);
                 }
             }
         }      
@@ -515,9 +515,7 @@ namespace Brinonex
         }
         private static MemberMetadata MemberMetadataFromEnum(string name, object value, MemberType memberType)
         {
-            MemberMetadata memberMetadata = new MemberMetadata(name, value, value.GetType().AssemblyQualifiedName, memberType, MemberValueType.Enum);
-
-            return memberMetadata;
+            return new MemberMetadata(name, value, value.GetType().AssemblyQualifiedName, memberType, MemberValueType.Enum);
         }
         //**GENERIC
         private static MemberMetadataSerializer FindSerializer(MemberValueType memberValueType)
